@@ -1,0 +1,102 @@
+using UnityEngine;
+
+public class AI_Enemy_Infected : AI_Enemy {
+
+    enum EnemyStates {Movement, GetHit, Attack, Locked, Attack_Anticipation, Dead, Ready}
+    EnemyStates enemyStates;
+    int Damage;
+
+    Enemy_Manager eM;
+    AI_Sensors aiSensors;
+    public AttackBox attackBoxRight;
+    public AttackBox attackBoxLeft;
+
+    // Use this for initialization
+    void Start () {
+        eM = GetComponent<Enemy_Manager>();
+        aiSensors = GetComponent<AI_Sensors>();
+	}
+
+    public void GetBla()
+    { }
+	
+	// Update is called once per frame
+	void Update () {
+        // enemyStates starts at Movement, its first value, and only ReturnToMove changes it here.
+        switch (enemyStates)
+        {
+            case EnemyStates.Ready:
+
+                break;
+
+            case EnemyStates.Movement:
+
+                // While the player is in range the enemy stands still and attacks when the manager
+                // allows it; otherwise it keeps walking.
+                if (aiSensors.DetectPlayer)
+                {
+                    eM.DoWalk = false;
+                    if (eM.GetReadyToAttack())
+                    {
+                        eM.StartAttack(.8f);
+                    }
+                }
+                else
+                {
+					eM.DoWalk = true;
+
+                }
+
+				// Hitting something turns the enemy around.
+				if (aiSensors.DetectCollision)
+				{
+					eM.LookRight = !eM.LookRight;
+				}
+                break;
+
+            case EnemyStates.Locked:
+
+                break;
+            case EnemyStates.GetHit:
+
+                break;
+
+            case EnemyStates.Attack_Anticipation:
+            attackBoxRight.InitNewDamage();
+                attackBoxLeft.InitNewDamage();
+                eM.DoWalk = false;
+              
+
+                break;
+
+            // Damage is never assigned here, so it stays 0. Each frame in this state also queues
+            // one more ReturnToMove 0.4 s later.
+            case EnemyStates.Attack:
+
+                if (eM.LookRight)
+                {
+                    attackBoxRight.DealDamage(Damage);
+                }
+                else
+                {
+                    attackBoxLeft.DealDamage(Damage);
+                }
+               
+                Invoke("ReturnToMove", .4f);
+
+                break;
+        }
+    }
+
+    void ReturnToMove()
+    {
+        enemyStates = EnemyStates.Movement;
+    }
+
+    void ChangeState()
+    {
+
+    }
+
+
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Passes Damage to any Player or Enemy that enters this trigger. The receiver needs an ApplyDamage
+/// method.
+/// </summary>
+public class KillByContact : MonoBehaviour
+{
+    public int Damage;
+
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+    }
+
+    private void OnTriggerEnter2D(Collider2D _other)
+    {
+        if (_other.gameObject.tag == "Player")
+        {
+            _other.SendMessage("ApplyDamage", Damage);
+        }
+        if (_other.gameObject.tag == "Enemy")
+        {
+            Debug.Log("Bla");
+            _other.SendMessage("ApplyDamage", Damage);
+        }
+        Debug.Log(_other.name);
+    }
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using TMPro;
+using UnityStandardAssets._2D;
+
+/// <summary>
+/// Displays the level number of each of five save slots in their text fields.
+/// </summary>
+public class ShowSaveStates : MonoBehaviour
+{
+    public TextMeshProUGUI Location1;
+    public TextMeshProUGUI Location2;
+    public TextMeshProUGUI Location3;
+    public TextMeshProUGUI Location4;
+    public TextMeshProUGUI Location5;
+    private LoadAndSave loadAndSave;
+    /// <summary>
+    /// The array starts with five null entries, and loadSaveData fills none of them.
+    /// </summary>
+    private GameData[] saveStates = new GameData[5];
+
+
+	private void Awake()
+	{
+        loadAndSave = GetComponent<LoadAndSave>();
+        loadSaveData();
+	}
+
+    public void loadSaveData()
+    {
+    }
+
+    /// <summary>
+    /// Reading levelNumber throws while the matching slot is still null.
+    /// </summary>
+    public void DisplayValuesOnGuiElement()
+    {
+        Location1.text = saveStates[0].levelNumber.ToString();
+        Location2.text = saveStates[1].levelNumber.ToString();
+        Location3.text = saveStates[2].levelNumber.ToString();
+        Location4.text = saveStates[3].levelNumber.ToString();
+        Location5.text = saveStates[4].levelNumber.ToString();
+    }
+}
