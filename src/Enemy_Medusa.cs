@@ -1,13 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DamageNumbersPro;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 using TMPro;
 using UnityStandardAssets._2D;
 using UnityEngine.SceneManagement;
-using UnityEngine.PostProcessing;
 
 /// <summary>
 /// Floating enemy that bobs left and right between wall sensors, drops a pair of bombs when the

@@ -2,10 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.PostProcessing;
 using UnityEngine.UI;
 using UnityStandardAssets._2D;
-using DamageNumbersPro;
 
 /// <summary>
 /// Rifle enemy driven by States: 0 stand, 1 aim and fire, 2 reload, 3 hit reaction, 4 surrender,

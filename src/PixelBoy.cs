@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
  
 /// <summary>
 /// Runs in edit mode so the pixelated look is visible in the Scene setup too.

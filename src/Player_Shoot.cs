@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityStandardAssets._2D;
-using UnityEngine.UIElements;
 using UnityEngine.SceneManagement;
 
 public class Player_Shoot : MonoBehaviour

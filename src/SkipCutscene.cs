@@ -1,4 +1,3 @@
-using UnityEngine.Rendering;
 using UnityEngine;
 using UnityStandardAssets._2D;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using AOT;
 
 using System.Runtime.CompilerServices;
 using Steamworks;

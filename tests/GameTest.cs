@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a fresh engine, an empty temporary persistentDataPath and no PlayerPrefs.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string folder;
+
+    protected GameTest()
+    {
+        Engine.Reset();
+        Debug.echo = false;
+        folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        Application.persistentDataPath = Path.Combine(folder, "save");
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Directory.Delete(folder, true);
+    }
+
+    /// <summary>A file the game wrote as persistentDataPath + name, without a separator.</summary>
+    protected string SaveFile(string name) => Application.persistentDataPath + name;
+
+    protected static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+}
