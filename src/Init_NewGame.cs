@@ -20,7 +20,7 @@ public class Init_NewGame : MonoBehaviour
         this.tmp_Data.Orb_Gold = false;
         this.tmp_Data.Orb_Red = false;
         this.tmp_Data.Orb_White = false;
-        this.tmp_Data.WorldState = TemporaryData.worldState.level1;
+        this.tmp_Data.WorldState = (int)TemporaryData.worldState.level1;
         this.tmp_Data.Score = 0;
 
         for (int i = 0; i < tmp_Data.Inventory.Length;i++)

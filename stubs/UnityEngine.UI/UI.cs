@@ -120,7 +120,9 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
+        public Image image;
         public void Select() { EventSystem.current?.SetSelectedGameObject(gameObject); }
+        public virtual void OnSelect(BaseEventData eventData) { }
     }
 
     public class Button : Selectable

@@ -38,6 +38,7 @@ namespace UnityEngine
             PlayerPrefs.Reset();
             Resources.Reset();
             Physics2D.Reset();
+            Steamworks.SteamAPI.Reset();
             Random.InitState(0);
             Application.persistentDataPath = null;
         }

@@ -2,16 +2,33 @@
 // textures are blank placeholders with a name.
 namespace UnityEngine
 {
-    public class Texture : Object { public int width, height; }
+    public enum FilterMode { Point, Bilinear, Trilinear }
+    public class Texture : Object { public int width, height; public FilterMode filterMode = FilterMode.Bilinear; }
     public class Texture2D : Texture { }
-    public class RenderTexture : Texture { }
-    public class Sprite : Object { }
+    public class RenderTexture : Texture
+    {
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture { width = width, height = height };
+        public static void ReleaseTemporary(RenderTexture texture) { }
+    }
+    public class Sprite : Object
+    {
+        public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
+    }
+    public static class Graphics
+    {
+        public static void Blit(Texture source, RenderTexture destination) { }
+    }
+    public static class SystemInfo
+    {
+        public static bool supportsImageEffects => true;
+    }
     public class Material : Object
     {
         public Color color = Color.white;
-        public Vector2 mainTextureOffset;
-        public Material() { }
-        public Material(Material source) { color = source.color; name = source.name; }
+        readonly System.Collections.Generic.Dictionary<string, Vector2> offsets = new System.Collections.Generic.Dictionary<string, Vector2>();
+        public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
+        public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
+        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
     }
 
     public class Camera : Behaviour
@@ -21,6 +38,8 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public Color backgroundColor;
         public float aspect => (float)Screen.width / Screen.height;
+        public int pixelWidth => Screen.width;
+        public int pixelHeight => Screen.height;
         public static Camera main
         {
             get
@@ -51,7 +70,10 @@ namespace UnityEngine
         public Material sharedMaterial { get => material; set => material = value; }
         public string sortingLayerName = "Default";
         public int sortingOrder;
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.Scale(Vector3.one, transform.lossyScale));
+        public virtual Bounds bounds
+        {
+            get { Vector3 s = transform.lossyScale; return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z))); }
+        }
         public bool isVisible
         {
             get
