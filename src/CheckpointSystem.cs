@@ -9,8 +9,8 @@ public class CheckpointSystem : MonoBehaviour
 
     private void Start()
     {
-        // Needs an object named "Player_1" at Start, or Find returns null and this line throws.
-        PlayerPos = GameObject.Find("Player_1").GetComponent<Transform>();
+        // Needs an object named "Player_1/Character" at Start, or Find returns null and this line throws.
+        PlayerPos = GameObject.Find("Player_1/Character").GetComponent<Transform>();
     }
     
     /// <summary>

@@ -13,7 +13,7 @@ public class DestroyWhenPlayerPref : MonoBehaviour
 
         // A missing key reads as 0, so a ValueToDestroy of 0 removes the object when nothing was
         // ever saved.
-        value = PlayerPrefs.GetInt("Durchgespielt_24");
+        value = PlayerPrefs.GetInt(PlayerprefName);
 
         if (value == ValueToDestroy)
         {

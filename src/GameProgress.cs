@@ -303,6 +303,7 @@ public class GameProgress : MonoBehaviour {
         if (Time.time > NextClockCounterForCombo)
         {
             ComboTimer = ComboTimer - 1;
+            if (MusketTimeIsLimited) MusketTimer = MusketTimer - 1;
             NextClockCounterForCombo = Time.time + 0.04f;
         }
 

@@ -20,12 +20,12 @@ public class KillByContact : MonoBehaviour
     {
         if (_other.gameObject.tag == "Player")
         {
-            _other.SendMessage("ApplyDamage", Damage);
+            _other.SendMessage("ApplyDamage", new Vector3(transform.position.x, transform.position.y, Damage));
         }
         if (_other.gameObject.tag == "Enemy")
         {
             Debug.Log("Bla");
-            _other.SendMessage("ApplyDamage", Damage);
+            _other.SendMessage("ApplyDamage", new Vector3(transform.position.x, transform.position.y, Damage));
         }
         Debug.Log(_other.name);
     }

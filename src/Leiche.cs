@@ -87,7 +87,7 @@ public class Leiche : MonoBehaviour
     {
         if(collision.tag == "Player")
         {
-            collision.SendMessage("ApplyDamage", 1);
+            collision.SendMessage("ApplyDamage", new Vector3(transform.position.x, transform.position.y, 1));
         }
     }
 

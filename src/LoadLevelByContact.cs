@@ -21,8 +21,8 @@ public class LoadLevelByContact : MonoBehaviour
 
     void LoadLevel()
     {
-        // Same "EntryPos" key as MainMenu.LoadScene(int, int).
-        PlayerPrefs.SetInt("EntryPos", EnterPos);
+        // Same entry point as MainMenu.LoadScene(int, int).
+        Resources.Load<TemporaryData>("ScriptableObjects/TemporaryData").EntryPoint = EnterPos;
         SceneManager.LoadScene(LevelName);
     }
 

@@ -127,7 +127,7 @@ public class MainMenu : MonoBehaviour
 
     public void LoadScene(int _number, int _enterPos)
     {
-        PlayerPrefs.SetInt("EntryPos", _enterPos);
+        Resources.Load<TemporaryData>("ScriptableObjects/TemporaryData").EntryPoint = _enterPos;
         SceneManager.LoadScene(_number);
     }
 

@@ -24,7 +24,7 @@ public class SaveViaCheckpoint : MonoBehaviour {
         if(allowToSave && Input.GetAxis("Player1_Vertical") > 0.25f)
         {
             controls.enabled = false;
-            // saveMenu is never assigned in this class, so it must be set before this runs.
+            saveMenu = FindObjectOfType<ShowSaveStates>(true).gameObject;
             saveMenu.SetActive(true);
         }
 	}

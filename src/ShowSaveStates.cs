@@ -13,9 +13,6 @@ public class ShowSaveStates : MonoBehaviour
     public TextMeshProUGUI Location4;
     public TextMeshProUGUI Location5;
     private LoadAndSave loadAndSave;
-    /// <summary>
-    /// The array starts with five null entries, and loadSaveData fills none of them.
-    /// </summary>
     private GameData[] saveStates = new GameData[5];
 
 
@@ -27,11 +24,10 @@ public class ShowSaveStates : MonoBehaviour
 
     public void loadSaveData()
     {
+        saveStates = loadAndSave.GetAllSaveGames();
+        DisplayValuesOnGuiElement();
     }
 
-    /// <summary>
-    /// Reading levelNumber throws while the matching slot is still null.
-    /// </summary>
     public void DisplayValuesOnGuiElement()
     {
         Location1.text = saveStates[0].levelNumber.ToString();

@@ -48,7 +48,7 @@ public class Spike_Bottom : MonoBehaviour
             if (_other.gameObject.tag == "Player")
             {
                 // SendMessageUpwards reaches ApplyDamage on the collider's object or any parent.
-                _other.SendMessageUpwards("ApplyDamage", Damage);
+                _other.SendMessageUpwards("ApplyDamage", new Vector3(transform.position.x, transform.position.y, Damage));
                 spriteRenderer.sprite = deadPlayer;
             }
 

@@ -17,6 +17,8 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+        /// <summary>Instantiate gives a copied object its own event with the calls the scene wired.</summary>
+        internal UnityEvent Copy() { UnityEvent n = (UnityEvent)Activator.CreateInstance(GetType()); n.listeners.AddRange(listeners); return n; }
     }
 
     public class UnityEvent<T0>

@@ -29,7 +29,7 @@ namespace UnityEngine
         /// <summary>Forgets every object, scene, input, time and pref: a fresh engine.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects) g.destroyed = true;
+            foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
             inFrame = inFixed = building = quit = false;
             Time.Reset();
@@ -270,6 +270,7 @@ namespace UnityEngine
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o) return o != null && map.TryGetValue(o, out Object m) ? m : value;
+            if (value is Events.UnityEvent e) return e.Copy();
             if (value is Array a)
             {
                 Array n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
@@ -291,7 +292,7 @@ namespace UnityEngine
             bool engineType = type.Assembly == typeof(Engine).Assembly;
             for (Type t = type; t != null && t != typeof(Object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (engineType || (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField)))
+                    if (engineType || (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute))) || f.IsDefined(typeof(SerializeField)))
                         yield return f;
         }
 

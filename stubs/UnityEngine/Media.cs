@@ -1,5 +1,6 @@
 // Stand-in for Unity's animation, sound and particles: Animator keeps its parameters and the state last played,
-// AudioSource records what it plays, AudioMixer keeps its floats, ParticleSystem keeps its state.
+// AudioSource records what it plays, AudioMixer keeps its floats, ParticleSystem keeps its state and reports
+// the collisions that the host makes (Collide).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -84,11 +85,27 @@ namespace UnityEngine
         public void Stop() { playing = false; }
         public void Emit(int count) { emitted += count; }
         public void Clear() { }
+        internal readonly List<ParticleCollisionEvent> collisions = new List<ParticleCollisionEvent>();
+
+        /// <summary>Host: particles of this system hit other's collider at the given points; the system's object then
+        /// gets OnParticleCollision(other), as in Unity.</summary>
+        public void Collide(GameObject other, params Vector3[] points)
+        {
+            collisions.Clear();
+            foreach (Vector3 p in points) collisions.Add(new ParticleCollisionEvent { intersection = p, colliderComponent = other.GetComponent<Collider2D>() });
+            gameObject.SendMessage("OnParticleCollision", other, SendMessageOptions.DontRequireReceiver);
+            collisions.Clear();
+        }
     }
 
     public static class ParticlePhysicsExtensions
     {
-        public static int GetCollisionEvents(this ParticleSystem ps, GameObject go, List<ParticleCollisionEvent> events) => 0;
+        public static int GetCollisionEvents(this ParticleSystem ps, GameObject go, List<ParticleCollisionEvent> events)
+        {
+            events.Clear();
+            events.AddRange(ps.collisions);
+            return events.Count;
+        }
     }
 }
 

@@ -59,6 +59,8 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>(bool includeInactive) where T : Object =>
+            includeInactive ? Engine.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault(c => !c.destroyed) : FindObjectOfType<T>();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindAll(typeof(T)).Cast<T>().ToArray();
         public static Object FindObjectOfType(Type type) => Engine.FindAll(type).FirstOrDefault();
         public static Object[] FindObjectsOfType(Type type) => Engine.FindAll(type).ToArray();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's rendering: Camera, Renderer and SpriteRenderer hold their values; Sprites, Materials and
+// Stand-in for Unity's rendering: Camera, Renderer and SpriteRenderer hold their values, Camera.Render runs the image effects
 // textures are blank placeholders with a name.
 namespace UnityEngine
 {
@@ -7,6 +7,8 @@ namespace UnityEngine
     public class Texture2D : Texture { }
     public class RenderTexture : Texture
     {
+        /// <summary>The texture that Graphics.Blit last drew into this one.</summary>
+        public Texture drawnFrom;
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture { width = width, height = height };
         public static void ReleaseTemporary(RenderTexture texture) { }
     }
@@ -16,7 +18,7 @@ namespace UnityEngine
     }
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture destination) { }
+        public static void Blit(Texture source, RenderTexture destination) { if (destination != null) destination.drawnFrom = source; }
     }
     public static class SystemInfo
     {
@@ -37,6 +39,7 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
         public Color backgroundColor;
+        public RenderTexture targetTexture;
         public float aspect => (float)Screen.width / Screen.height;
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
@@ -57,6 +60,18 @@ namespace UnityEngine
         {
             Vector3 c = transform.position;
             return new Vector3(c.x + (v.x - 0.5f) * 2 * orthographicSize * aspect, c.y + (v.y - 0.5f) * 2 * orthographicSize, c.z + v.z);
+        }
+        /// <summary>Renders the view: each enabled behaviour on the camera's object with OnRenderImage gets the rendered
+        /// image as source and targetTexture (null: the screen) as destination, as image effects do.</summary>
+        public void Render()
+        {
+            RenderTexture source = new RenderTexture { width = pixelWidth, height = pixelHeight };
+            foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+            {
+                var m = mb.GetType().GetMethod("OnRenderImage", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic,
+                    null, new[] { typeof(RenderTexture), typeof(RenderTexture) }, null);
+                if (mb.enabled && m != null) m.Invoke(mb, new object[] { source, targetTexture });
+            }
         }
         public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z));

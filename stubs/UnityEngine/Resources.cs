@@ -79,7 +79,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(object) && t != typeof(Object) && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         yield return f;
             if (type.IsValueType && type.Assembly == typeof(Object).Assembly)
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public)) yield return f;

@@ -160,7 +160,9 @@ namespace UnityEngine
 
         static void Set(string key, object value)
         {
-            Values[key] = JsonSerializer.SerializeToElement(value);
+            JsonElement e = JsonSerializer.SerializeToElement(value);
+            if (Values.TryGetValue(key, out JsonElement old) && old.GetRawText() == e.GetRawText()) return;
+            Values[key] = e;
             Save();
         }
         public static void Save()
