@@ -15,6 +15,7 @@ public class AI_Enemy_Infected : AI_Enemy {
     void Start () {
         eM = GetComponent<Enemy_Manager>();
         aiSensors = GetComponent<AI_Sensors>();
+        Damage = eM.Damage;
 	}
 
     public void GetBla()
@@ -22,7 +23,8 @@ public class AI_Enemy_Infected : AI_Enemy {
 	
 	// Update is called once per frame
 	void Update () {
-        // enemyStates starts at Movement, its first value, and only ReturnToMove changes it here.
+        // The state is the manager's: StartAttack moves it on to the anticipation and the attack.
+        enemyStates = (EnemyStates)System.Enum.Parse(typeof(EnemyStates), eM.GetState());
         switch (enemyStates)
         {
             case EnemyStates.Ready:
@@ -69,8 +71,7 @@ public class AI_Enemy_Infected : AI_Enemy {
 
                 break;
 
-            // Damage is never assigned here, so it stays 0. Each frame in this state also queues
-            // one more ReturnToMove 0.4 s later.
+            // Each frame in this state also queues one more ReturnToMove 0.4 s later.
             case EnemyStates.Attack:
 
                 if (eM.LookRight)

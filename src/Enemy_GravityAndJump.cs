@@ -36,7 +36,7 @@ public class Enemy_GravityAndJump : MonoBehaviour
         JumpCalculation();
     }
 
-    void FixedLateUpdate()
+    void FixedUpdate()
     {
         rb2D.velocity = newVelocity;
     }

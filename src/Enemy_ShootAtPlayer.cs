@@ -62,6 +62,7 @@ public class Enemy_ShootAtPlayer : MonoBehaviour
     {
         renderer = GetComponent<Renderer>();
         PlayerPos = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
+        HardModeInit();
     }
 
     private void HardModeInit()

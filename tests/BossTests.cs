@@ -94,12 +94,11 @@ public class BossTests : GameTest
             Engine.Frame();
             foreach (Rigidbody2D b in Object.FindObjectsOfType<Rigidbody2D>())
                 if (b.GetComponent<Bullet>() != null && seen.Add(b))
-                {    shots.Add(R(b.velocity)); Log.Add(Time.time.ToString("F2") + " " + R(b.velocity)); }
+                    shots.Add(R(b.velocity));
         }
         return shots;
     }
 
-    public static List<string> Log = new List<string>();
     static Vector2 V(float x, float y) => new Vector2(x, y);
     static Vector2 R(Vector2 v) => new Vector2((float)System.Math.Round(v.x, 2), (float)System.Math.Round(v.y, 2));
 
@@ -185,7 +184,6 @@ public class BossTests : GameTest
         Engine.Seconds(2f);
         Assert.Equal("Level_2", SceneManager.GetActiveScene().name);
         Assert.Equal(1, Resources.Load<TemporaryData>("ScriptableObjects/TemporaryData").EntryPoint);
-        System.IO.File.WriteAllLines("/tmp/h10-msgs.txt", Debug.messages.Select(m => m.type + " " + m.message).Distinct());
     }
 
     EnemySpawnBasedOnBossHealth Wave(string name, int percentage) =>
@@ -402,5 +400,132 @@ public class BossTests : GameTest
         Fire(king.transform.position.x - 3, king.transform.position.y, 20);
         Assert.True(king == null);
         Assert.False(phantom.activeSelf);
+    }
+
+    [Fact]
+    public void BelowFifteenTheFinaleSwitchesTheWorldInFlashesAndThunderThenRepeatsItsBulletCycle()
+    {
+        Boss("Finale", 10, 16);
+        Boss_ActivateFinalePhase finale = boss.AddComponent<Boss_ActivateFinalePhase>();
+        finale.animator = boss.GetComponent<Animator>();
+        finale.rootManager = root;
+        GameObject space = finale.SpaceWorld = new GameObject("SpaceWorld");
+        GameObject flash = finale.WhiteFlash = new GameObject("WhiteFlash");
+        GameObject castle = new GameObject("Castle"), tornado = new GameObject("Tornado");
+        tornado.SetActive(false);
+        flash.SetActive(false);
+        finale.DestroyWhenFinalePhase = new[] { castle };
+        finale.ToAriseWhenFinalePhase = new[] { tornado };
+        finale.ThunderSound = new AudioClip { name = "Thunder" };
+        finale.audioSource = boss.GetComponent<AudioSource>();
+        finale.FinaleMusic = new AudioClip { name = "Finale" };
+        AudioSource bossMusic = finale.bossMusic = music.Boss_Music.GetComponent<AudioSource>();
+        finale.Bullet = shot;
+        finale.bulletSpawn = Child(boss, "Eye", 0, 3).transform;
+        finale.spawnEnemies = boss.AddComponent<Boss_SpawnEnemies>();
+        finale.spawnEnemies.boss_RootManager = root;
+        finale.spawnEnemies.spawner = new[] { Wave("Finale", 100) };
+        SpriteRenderer summoning = finale.spawnEnemies.spawner[0].enemySpawn.GetComponent<SpriteRenderer>();
+        finale.subAttack = boss.AddComponent<Boss_SubAttack>();
+        finale.subAttack.animator = finale.animator;
+
+        Fire(7, 1, 20);
+        Assert.Empty(Shots(3f));
+        Assert.False(space.activeSelf);
+        Assert.False(finale.animator.GetBool("FinalPhase"));
+        Fire(7, 1, 20);
+        Assert.True(finale.animator.GetBool("FinalPhase"));
+        Assert.True(castle.activeSelf);
+        int flashes = 0;
+        for (int i = 0; i < 115; i++)
+        {
+            bool was = flash.activeSelf;
+            Engine.Frame();
+            if (!was && flash.activeSelf) flashes++;
+        }
+        Assert.Equal(3, flashes);
+        Assert.False(castle.activeSelf || flash.activeSelf);
+        Assert.True(tornado.activeSelf && space.activeSelf);
+        Assert.Equal(3, finale.audioSource.played.Count(c => c == finale.ThunderSound));
+        Assert.Equal(finale.FinaleMusic, bossMusic.played.Last());
+        Assert.True(bossMusic.isPlaying);
+
+        List<Vector2> first = Shots(2f);
+        Assert.Single(first);
+        Assert.Equal(8f, first[0].magnitude, 1);
+        Assert.True(first[0].y < 5.7f);
+        Assert.NotNull(GameObject.Find("FinaleSoldier(Clone)"));
+        Fire(7, 1, 20, 13);
+        Assert.Equal(1, root.Health);
+        Assert.Empty(Shots(17.3f));
+        Assert.True(finale.animator.IsTriggered("SubAttack"));
+        Assert.False(summoning.enabled);
+        Engine.Seconds(2.1f);
+        Assert.True(summoning.enabled);
+    }
+
+    [Fact]
+    public void TheFinaleHelpersPickPosesSpawnGhostsShakeAndBurstTheWormWithItsBody()
+    {
+        Level();
+        GameObject head = new GameObject("FinaleHead", typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource));
+        head.transform.position = new Vector3(10, 4, 0);
+        Animator animator = head.GetComponent<Animator>();
+        AudioSource voice = head.GetComponent<AudioSource>();
+        Boss_RandomNumber pose = head.AddComponent<Boss_RandomNumber>();
+        pose.min = 1;
+        pose.max = 3;
+        Boss_SpawnGhosts ghosts = head.AddComponent<Boss_SpawnGhosts>();
+        ghosts.shootBullet = Child(head, "Mouth", 0, 0).AddComponent<ShootBullet>();
+        ghosts.shootBullet.dontDisplayMusket = true;
+        ghosts.Ghost = shot;
+        ghosts.SpawnDirection = Vector3.left;
+        Boss_Screenshake shake = head.AddComponent<Boss_Screenshake>();
+        shake.TheOneAudioSource = voice;
+        shake.HitSound = new AudioClip { name = "Hit" };
+        Boss_SoundContainer sounds = head.AddComponent<Boss_SoundContainer>();
+        sounds.TheOneAudioSourceOnBoss = voice;
+        sounds.Clips = new[] { new AudioClip { name = "Laugh" }, new AudioClip { name = "Roar" } };
+
+        CentralSoundEffects central = Object.FindObjectOfType<CentralSoundEffects>();
+        central.explosionSound = new AudioClip { name = "Boom" };
+        GameObject worm = new GameObject("Worm");
+        worm.transform.position = new Vector3(14, 1, 0);
+        WormDestroyer destroyer = worm.AddComponent<WormDestroyer>();
+        destroyer.WurmElemente = Enumerable.Range(0, 3).Select(i => Child(worm, "Segment", i, 0, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>()).ToArray();
+        foreach (SpriteRenderer segment in destroyer.WurmElemente) segment.sprite = new Sprite { name = "Segment" + segment.transform.localPosition.x };
+        destroyer.ThrowAwayFlesh = Engine.Prefab(new GameObject("Piece", typeof(Rigidbody2D), typeof(SpriteRenderer))).GetComponent<Rigidbody2D>();
+        destroyer.BloodExplosion = Engine.Prefab(new GameObject("Blood", typeof(Rigidbody2D))).GetComponent<Rigidbody2D>();
+        GameObject body = PlayerRig.Block("WormBody", new Vector2(8, 1), new Vector2(1, 2));
+        body.tag = "Flesh";
+        Flesh flesh = body.AddComponent<Flesh>();
+        flesh.wormDestroyer = destroyer;
+        flesh.FinalElement = destroyer.BloodExplosion;
+        flesh.ObjectsAfterDeath = new Rigidbody2D[0];
+
+        List<int> poses = new List<int>();
+        for (int i = 0; i < 250; i++)
+        {
+            Engine.Frame();
+            int p = animator.GetInteger("RandomNumber");
+            if (poses.Count == 0 || poses.Last() != p) poses.Add(p);
+        }
+        Assert.Equal(5, poses.Count);
+        Assert.All(poses, p => Assert.InRange(p, 1, 3));
+
+        ghosts.SpawnTwoGhosts();
+        Assert.Equal(new[] { V(-2, 0), V(-2, 0) }, Shots(0.02f));
+        sounds.PlaySounds(1);
+        Input.SetKey(KeyCode.G, true);
+        Engine.Frame();
+        Input.SetKey(KeyCode.G, false);
+        Assert.True(rig.MainCamera.GetComponent<CameraShake>().shakeDuration > 0.4f);
+        Assert.Equal(new[] { sounds.Clips[1], shake.HitSound }, voice.played);
+
+        Fire(6, 1, 20);
+        Engine.Seconds(3f);
+        Assert.True(worm == null && body == null);
+        Assert.Equal(destroyer.WurmElemente.Select(e => e.sprite), Object.FindObjectsOfType<SpriteRenderer>().Where(r => r.name == "Piece(Clone)").Select(r => r.sprite));
+        Assert.Equal(5, central.GetComponent<AudioSource>().played.Count(c => c == central.explosionSound));
     }
 }

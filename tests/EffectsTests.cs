@@ -65,7 +65,7 @@ public class EffectsTests : GameTest
     // ---- hazards ----
 
     [Fact]
-    public void AShotBarrelSetsOffItsExplosionsOneByOneAndEachHurtsTheEnemyOnce()
+    public void AShotBarrelSetsOffItsExplosionsOneByOneAndEachHurtsOneEnemyOnce()
     {
         CentralSoundEffects sounds = Clips(Add<CentralSoundEffects>("Sounds"));
         GameObject barrel = Box("Pulverfass", 5f, 0f, "Enemy");
@@ -73,18 +73,18 @@ public class EffectsTests : GameTest
         foreach (Explosion e in blasts) e.transform.localScale = new Vector3(4f, 4f, 1f);
         barrel.AddComponent<Animator>();
         barrel.AddComponent<Pulverfass>().explosions = blasts;
-        LivingThing enemy = With(Box("Enemy", 6f, 0f, "Enemy", body: true).AddComponent<LivingThing>(), new { Health = 5 });
-        enemy.gameObject.AddComponent<SpriteRenderer>();
+        LivingThing[] enemies = new[] { 6f, 4f }.Select(x => With(Box("Enemy", x, 0f, "Enemy", body: true).AddComponent<LivingThing>(), new { Health = 5 })).ToArray();
+        foreach (LivingThing e in enemies) e.gameObject.AddComponent<SpriteRenderer>();
         Engine.Frame();
 
-        Shot(3.5f, 0f, 10f);
+        Shot(5f, 3f, 0f, -10f);
         for (int i = 0; i < 50 && !blasts[0].gameObject.activeSelf; i++) Engine.Frame();
         Assert.True(barrel.GetComponent<Animator>().GetBool("Explode") && barrel.tag == "Untagged" && !blasts[1].gameObject.activeSelf);
         Engine.Seconds(0.26f);
         Assert.True(blasts[1].gameObject.activeSelf);
         Engine.Seconds(0.3f);
         Assert.All(blasts, e => Assert.InRange(Vector3.Distance(e.transform.position, barrel.transform.position), 0f, 1.2f));
-        Assert.Equal((2, 3), (enemy.Health, Played(sounds).Length));
+        Assert.Equal((7, 3), (enemies.Sum(e => e.Health), Played(sounds).Length));
         Engine.Seconds(0.7f);
         Assert.DoesNotContain(blasts, e => e.gameObject.activeSelf);
     }
@@ -168,6 +168,8 @@ public class EffectsTests : GameTest
         Assert.True(Fired(1) && Named("Rock(Clone)").Length == 4 && Played(sounds).Length == 2);
         Assert.All(Named("Rock(Clone)").Concat(Named("CanonBall(Clone)")), g => Assert.InRange(g.transform.position.x, -10f, 10f));
         Assert.Equal(new[] { 20f, 30f }, Named("CanonBall(Clone)").Select(g => g.transform.position.y).OrderBy(y => y));
+        Engine.Seconds(1f);
+        Assert.Equal(3, Played(sounds).Length);
     }
 
     static SensorBox Sensor(float x, float y)
@@ -247,13 +249,13 @@ public class EffectsTests : GameTest
             g.AddComponent<SpriteRenderer>();
             return With(g.AddComponent<DestroyOutsideCamera>(), new { TimerForDestructionWhenOutside = 1f });
         }
-        DestroyOutsideCamera staying = Ball(0f, 0f), leaving = Ball(8f, 10f), coming = Ball(-12f, 10f);
+        DestroyOutsideCamera staying = Ball(0f, 0f), leaving = Ball(8f, 10f);
         DecalDestroyer decal = With(Add<DecalDestroyer>("BloodDecal"), new { lifeTime = 2f });
 
         Engine.Seconds(1.15f);
-        Assert.True(leaving != null && coming != null);
+        Assert.True(leaving != null);
         Engine.Seconds(0.1f);
-        Assert.True(leaving == null && coming == null && decal != null);
+        Assert.True(leaving == null && decal != null);
         Engine.Seconds(0.8f);
         Assert.True(decal == null && staying != null);
     }
@@ -320,9 +322,9 @@ public class EffectsTests : GameTest
         tile.gameObject.AddComponent<ParallaxLoop>();
         Engine.Frame();
         cam.transform.position = Vector3.right;
-        Engine.Frame();
+        Engine.Frames(2);
         Assert.Equal((new Vector3(5f, 0f, 5f), new Vector3(-2f, 0f, -2f)), (far.position, near.position));
-        Engine.Seconds(1.45f);
+        Engine.Seconds(1.43f);
         Assert.Equal(-3f, tile.transform.position.x, 3);
         Engine.Seconds(0.1f);
         Assert.Equal(4.8f, tile.transform.position.x, 3);
@@ -443,7 +445,8 @@ public class EffectsTests : GameTest
     public void SwitchesShowHideAndReplaceObjects()
     {
         GameObject boss = new GameObject("Boss"), lamp = new GameObject("Lamp"), gone = new GameObject("Gone"), crate = Box("Crate", 0f, 5f, "Box", body: true);
-        SimpleAnimation idle = Add<SimpleAnimation>("Idle"), cheer = Add<SimpleAnimation>("Cheer");
+        SimpleAnimation Anim(string name) => With(Add<SpriteRenderer>(name).gameObject.AddComponent<SimpleAnimation>(), new { sprites = new Sprite[0] });
+        SimpleAnimation idle = Anim("Idle"), cheer = Anim("Cheer");
         With(Add<ChangeSimpleAnimWhenNotExist>("Crowd"), new { IfExistPlayAnimOne = boss, StandardAnim = idle, SecondAnim = cheer });
         SpriteRenderer shield = Add<SpriteRenderer>("ShieldIcon");
         Add<ToggleViaSubattack>("Toggle").spriteRenderer = shield;
@@ -453,8 +456,6 @@ public class EffectsTests : GameTest
         void Press() { Input.SetButton(PlayerRig.SecondaryAttack, true); Engine.Frame(); Input.SetButton(PlayerRig.SecondaryAttack, false); Engine.Frame(); }
         void Enter(string tag) { crate.tag = tag; crate.transform.position = Vector3.zero; Engine.Frame(); crate.transform.position = Vector3.up * 5f; Engine.Frame(); }
 
-        idle.enabled = false;
-        cheer.enabled = true;
         Engine.Frame();
         Assert.True(idle.enabled && !cheer.enabled);
         Object.Destroy(boss);

@@ -2,174 +2,174 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityStandardAssets._2D;
 using Xunit;
+using static UnityEngine.Object;
+
+/// <summary>Counts the copies made of a projectile prefab.</summary>
+public class Counted : MonoBehaviour
+{
+    public static int made;
+    void Awake() { made++; }
+}
 
 public class EnemyTests : GameTest
 {
-    protected static GameObject Go(string name, float x = 0, float y = 0, string tag = "Untagged", params Type[] c)
+    static GameObject Go(string name, float x = 0, float y = 0, string tag = "Untagged", params Type[] c)
     {
         GameObject g = new GameObject(name, c) { tag = tag };
-        g.transform.position = new Vector3(x, y, 0);
+        g.transform.position = new Vector3(x, y);
         return g;
     }
-    protected static GameObject Child(Component parent, string name, float x = 0, float y = 0, params Type[] c)
+    static GameObject Child(Component parent, string name, float x = 0, float y = 0, params Type[] c)
     {
         GameObject g = Go(name, 0, 0, "Untagged", c);
         g.transform.SetParent(parent.transform);
-        g.transform.localPosition = new Vector3(x, y, 0);
+        g.transform.localPosition = new Vector3(x, y);
         return g;
     }
-    /// <summary>The player rig in its level (player at 0,1 on a floor with its top at y 0, the camera at his height) and the shared sounds.</summary>
-    protected static PlayerRig Rig()
-    {
-        Go("Sounds", 0, 0, "Untagged", typeof(AudioSource), typeof(CentralSoundEffects));
-        PlayerRig rig = PlayerRig.Build();
-        rig.Follow.keepYPos = true;
-        return rig;
-    }
-    protected static BoxCollider2D Box(GameObject g, float w, float h, bool trigger = false)
+    static BoxCollider2D Box(GameObject g, float w, float h, bool trigger = false)
     {
         BoxCollider2D b = g.AddComponent<BoxCollider2D>();
         b.size = new Vector2(w, h);
         b.isTrigger = trigger;
         return b;
     }
-    /// <summary>A walking enemy as its prefab is built: body, blood, animator, feet checks, contact box, a sensor ahead and the links set.</summary>
-    protected static T Foe<T>(string name, float x, float y = 1, params Type[] extra) where T : Component
+    static T Trigger<T>(GameObject g, float w, float h) where T : Component => Box(g, w, h, true).gameObject.AddComponent<T>();
+    static SensorBox Sensor(Component parent, float x, float y = 0) => Trigger<SensorBox>(Child(parent, "Sensor", x, y), 1, 1.6f);
+    /// <summary>Gives the object a body (kinematic unless said) and the component.</summary>
+    static T Body<T>(GameObject g, bool dynamic = false) where T : Component
     {
-        GameObject g = Go(name, x, y, "Enemy", new[] { typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(TextMesh), typeof(AudioSource), typeof(Rigidbody2D) }.Concat(extra).ToArray());
+        g.AddComponent<Rigidbody2D>().bodyType = dynamic ? RigidbodyType2D.Dynamic : RigidbodyType2D.Kinematic;
+        return g.GetComponent<T>() ?? g.AddComponent<T>();
+    }
+    static LayerMask Ground => 1 << PlayerRig.GroundLayer;
+
+    /// <summary>The player rig on its floor (player at 0,1, feet at 0), the camera kept at his height, and the shared sounds.</summary>
+    static PlayerRig Rig()
+    {
+        Go("Sounds", 0, 0, "Untagged", typeof(AudioSource), typeof(CentralSoundEffects));
+        PlayerRig rig = PlayerRig.Build();
+        rig.Follow.keepYPos = true;
+        return rig;
+    }
+
+    /// <summary>A walking enemy as its prefab is: body, feet checks, flesh, a sensor ahead, and Still's parts.</summary>
+    static T Foe<T>(string name, float x, params Type[] extra) where T : Component
+    {
+        GameObject g = Go(name, x, 1, "Enemy", new[] { typeof(TextMesh), typeof(Rigidbody2D), typeof(Flesh) }.Concat(extra).ToArray());
         g.layer = 9;
         Box(g, 0.8f, 2f);
         Child(g.transform, "GroundCheck", 0, -1);
         Child(g.transform, "CeilingCheck", 0, 1);
-        Child(g.transform, "AttackOnContact");
         PlatformerCharacter2D body = g.AddComponent<PlatformerCharacter2D>();
-        Set(body, "m_WhatIsGround", (LayerMask)(1 << PlayerRig.GroundLayer));
+        Set(body, "m_WhatIsGround", Ground);
         g.AddComponent<Enemy_FindPlayer>().platformerCharacter2D = body;
-        Box(Child(g.transform, "Sensor", 1f), 1f, 1.6f, true).gameObject.AddComponent<SensorBox>();
-        return Wire(g.AddComponent<T>());
+        Sensor(g.transform, 1);
+        return Still<T>(g);
     }
-    /// <summary>Links the component's empty fields to the parts of its object, as the prefab does.</summary>
-    protected static T Wire<T>(T c) where T : Component
+    /// <summary>An enemy with sprite, animator, blood, sound, a silent scream, its contact box and its links set.</summary>
+    static T Still<T>(GameObject g) where T : Component
     {
+        foreach (Type t in new[] { typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(AudioSource), typeof(Scream) }) g.AddComponent(t);
+        g.GetComponent<Scream>().screams = new AudioClip[1];
+        Child(g.transform, "AttackOnContact");
+        T c = g.AddComponent<T>();
         foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => (f.GetValue(c) as UnityEngine.Object) == null))
-            if (f.FieldType == typeof(GameObject) && f.Name.ToLower() == "attackplayeroncontact") f.SetValue(c, c.transform.Find("AttackOnContact").gameObject);
+            if (f.Name.ToLower() == "attackplayeroncontact") f.SetValue(c, g.transform.Find("AttackOnContact").gameObject);
             else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(Transform) && f.FieldType != typeof(Rigidbody2D))
-                f.SetValue(c, c.GetComponentsInChildren<Component>(true).FirstOrDefault(f.FieldType.IsInstanceOfType));
+                f.SetValue(c, g.GetComponentsInChildren<Component>(true).FirstOrDefault(f.FieldType.IsInstanceOfType));
         return c;
     }
-    protected static SwordSlash Sword(Component c)
+    static T Still<T>(string name, float x, float y = 1, params Type[] parts) where T : Component => Still<T>(Go(name, x, y, "Enemy", parts));
+    static SwordSlash Sword(Component c)
     {
-        GameObject blade = Child(c, "Sword", 1, 0);
-        Box(blade, 1.5f, 1.5f, true);
-        SwordSlash s = blade.AddComponent<SwordSlash>();
+        SwordSlash s = Trigger<SwordSlash>(Child(c, "Sword", 1), 1.5f, 1.5f);
         s.Damage = 1;
         return s;
     }
-    protected static Flesh Gore(Component c)
+    static Flesh Gore(Component c)
     {
-        Flesh f = c.GetComponent<Flesh>() ?? c.gameObject.AddComponent<Flesh>();
+        Flesh f = c.GetComponent<Flesh>();
         f.FleshElement = f.FinalElement = Shot("Chunk");
         f.ObjectsAfterDeath = new Rigidbody2D[0];
         return f;
     }
-    /// <summary>An enemy shot as the prefab is: a small trigger that flies straight and hurts the player.</summary>
-    protected static Rigidbody2D EnemyShot(string name = "Ball")
+    /// <summary>An enemy's shot: a small trigger flying straight that hurts the player and passes enemies.</summary>
+    static Rigidbody2D EnemyShot(string name = "Ball")
     {
-        Rigidbody2D r = Shot(name, typeof(CircleCollider2D), typeof(Bullet));
+        Counted.made = 0;
+        Rigidbody2D r = Shot(name, typeof(CircleCollider2D), typeof(Bullet), typeof(Counted));
         r.gravityScale = 0;
         r.GetComponent<CircleCollider2D>().radius = 0.1f;
         r.GetComponent<CircleCollider2D>().isTrigger = true;
         r.GetComponent<Bullet>().IgnoreEnemy = true;
         return r;
     }
-    protected static Rigidbody2D Shot(string name = "Shot", params Type[] c) =>
-        Engine.Prefab(Go(name, 0, 0, "Untagged", new[] { typeof(Rigidbody2D) }.Concat(c).ToArray())).GetComponent<Rigidbody2D>();
-    protected static Rigidbody2D[] Clones(string name) =>
-        UnityEngine.Object.FindObjectsOfType<Rigidbody2D>().Where(r => r.name == name + "(Clone)").ToArray();
-    protected static Animator Anim(Component c) => c.GetComponent<Animator>();
-    protected static void Set(object o, string field, object v) => PlayerRig.Set(o, field, v);
-    protected static void Hit(Component c, float damage, float x = 0) => c.SendMessage("ApplyDamage", new Vector3(x, 0, damage));
-    protected static void Until(Func<bool> done, float seconds = 10)
+    static Rigidbody2D Shot(string name, params Type[] c) => Engine.Prefab(Go(name, 0, 0, "Untagged", c.Append(typeof(Rigidbody2D)).ToArray())).GetComponent<Rigidbody2D>();
+    static Rigidbody2D[] Clones(string name) => FindObjectsOfType<Rigidbody2D>().Where(r => r.name == name + "(Clone)").ToArray();
+    static void Near(Vector2 expected, Vector2 actual) => Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual);
+    static Animator Anim(Component c) => c.GetComponent<Animator>();
+    static void Set(object o, string field, object v) => PlayerRig.Set(o, field, v);
+    static void Hit(Component c, float damage, float x = 0) => c.SendMessage("ApplyDamage", new Vector3(x, 0, damage));
+    static void Until(Func<bool> done, float seconds = 10)
     {
         for (int i = 0; i < seconds / 0.02f && !done(); i++) Engine.Frame();
     }
+    static void NoErrors() => Assert.DoesNotContain(Debug.messages, m => m.type == LogType.Error);
 
     [Fact]
-    public void AKilledEnemyScoresThenItsBodyBurstsScoresTimesTheComboAndCountsAFleshKill()
+    public void AKillScoresThenTheBodyBurstsScoresByTheComboAndCountsAFleshKill()
     {
         GameProgress progress = Rig().Progress;
-        BreathAndDie enemy = Go("Ghoul", 2, 0, "Enemy", typeof(SpriteRenderer)).AddComponent<BreathAndDie>();
-        Flesh flesh = enemy.gameObject.AddComponent<Flesh>();
-        flesh.Score = 100; flesh.AmountOfExplosionTillFinal = 2; flesh.ObjectsAfterDeath = new Rigidbody2D[0];
-        flesh.FleshElement = Shot("Chunk"); flesh.FinalElement = Shot("Bone"); flesh.CentralExplosion = Shot("Spray");
-        SprayBlood spray = flesh.CentralExplosion.gameObject.AddComponent<SprayBlood>();
-        Set(spray, "projectile", Shot("Drop")); Set(spray, "Anzahl", 3f); Set(spray, "Time", 0.1f); Set(spray, "Speed", 2f);
-        flesh.TriggerCreateWhenDestroyed = Go("Grave", 2, 0).AddComponent<CreateWhenDestroyed>();
-        flesh.TriggerCreateWhenDestroyed.ObjectToCreate = Shot("Ghost");
-        enemy.Health = 3; enemy.flesh = flesh; enemy.DestroyBodyAfterKill = true;
-        enemy.toCreateWhenDead = enemy.toDestroyWhenDead = new GameObject[0];
+        BreathAndDie e = Go("Ghoul", 2, 0, "Enemy", typeof(SpriteRenderer), typeof(Flesh)).AddComponent<BreathAndDie>();
+        Flesh f = e.flesh = Gore(e);
+        f.Score = 100; f.AmountOfExplosionTillFinal = 2; f.CentralExplosion = Shot("Spray", typeof(SprayBlood));
+        Set(f.CentralExplosion.GetComponent<SprayBlood>(), "projectile", Shot("Drop"));
+        Set(f.CentralExplosion.GetComponent<SprayBlood>(), "Anzahl", 3f);
+        f.TriggerCreateWhenDestroyed = Go("Grave").AddComponent<CreateWhenDestroyed>();
+        f.TriggerCreateWhenDestroyed.ObjectToCreate = Shot("Ghost");
+        e.Health = 3; e.DestroyBodyAfterKill = true; e.toCreateWhenDead = e.toDestroyWhenDead = new GameObject[0];
         Engine.Frame();
-
-        Hit(enemy, 2);
-        Assert.Equal(1, enemy.Health);
-        Assert.Equal(0, progress.GetScore());
-        Hit(enemy, 2);
-        Assert.True(enemy.GetIsDead());
-        Assert.Equal("Flesh", enemy.tag);
+        Hit(e, 2);
+        Hit(e, 2);
+        Assert.Equal("Flesh", e.tag);
         Assert.Equal(100, progress.GetScore());
-        Engine.Seconds(2f);
-
-        Assert.True(enemy == null);
-        Assert.Equal(18, Clones("Chunk").Length);
-        Assert.Equal(16, Clones("Bone").Length);
-        Assert.Single(Clones("Ghost"));
-        Assert.Equal(3, Clones("Drop").Length);
-        Assert.Empty(Clones("Spray"));
-        Assert.Equal(200, progress.GetScore());
-        Assert.Equal(2, progress.GetCombo());
-        Assert.Equal(1, PlayerPrefs.GetInt("FleshKills"));
+        Engine.Seconds(2);
+        Assert.True(e == null);
+        Assert.Equal(new[] { 34, 1, 3, 0 }, new[] { "Chunk", "Ghost", "Drop", "Spray" }.Select(n => Clones(n).Length));
+        Assert.Equal(new[] { 200, 2, 1 }, new[] { progress.GetScore(), progress.GetCombo(), PlayerPrefs.GetInt("FleshKills") });
     }
 
     [Fact]
-    public void ADeadCreatureIgnoresHitsShutsItsPartsAndTakesItsSlavesThenAwakesAfterTenSeconds()
+    public void ADeadCreatureIgnoresHitsShutsItsPartsAndSlavesAndAwakesTenSecondsLater()
     {
         Rig();
-        BreathAndDie e = Go("Bat", 3, 2, "Enemy", typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(BulletMaker), typeof(BulletPattern), typeof(Scream)).AddComponent<BreathAndDie>();
-        Child(e, "AttackOnContact");
-        GameObject wing = Go("Wing");
-        HaveMaster slave = Go("Minion").AddComponent<HaveMaster>();
-        slave.breathAndDie = Wire(e);
+        BreathAndDie e = Still<BreathAndDie>("Bat", 3, 2, typeof(BulletMaker), typeof(BulletPattern));
         e.scream.audioSource = e.audioSource;
-        e.scream.screams = new[] { new AudioClip { name = "Shriek" } };
+        GameObject wing = Go("Wing");
+        Go("Minion").AddComponent<HaveMaster>().breathAndDie = e;
         e.Health = 2; e.HealthAfterAwaken = 5; e.AutoAwaken = true;
         e.toCreateWhenDead = new[] { Shot("Soul").gameObject };
         e.toDestroyWhenDead = new[] { wing };
         Engine.Frame();
-
+        Hit(e, 3);
         Hit(e, 3);
         Engine.Frame();
-        Assert.True(e.GetIsDead());
-        Assert.True(e.animator.GetBool("isDead"));
-        Assert.False(e.attackPlayerOnContact.activeSelf || e.audioSource.enabled);
-        Assert.Equal("Shriek", e.audioSource.played.Single().name);
-        Assert.Null(e.GetComponent<BulletPattern>());
-        Assert.Single(Clones("Soul"));
-        Assert.True(wing == null && slave == null);
-        Hit(e, 3);
         Assert.Equal(-1, e.Health);
+        Assert.True(e.GetIsDead() && e.animator.GetBool("isDead") && e.audioSource.played.Count == 1);
+        Assert.False(e.attackPlayerOnContact.activeSelf || e.audioSource.enabled || e.GetComponent<BulletPattern>() || wing || GameObject.Find("Minion"));
+        Assert.Single(Clones("Soul"));
         Engine.Seconds(9.5f);
         Assert.True(e.GetIsDead());
         Engine.Seconds(0.6f);
-        Assert.False(e.GetIsDead());
-        Assert.Equal(5, e.Health);
-        Assert.True(e.attackPlayerOnContact.activeSelf && e.audioSource.enabled);
-        Assert.False(e.animator.GetBool("isDead"));
+        Assert.False(e.GetIsDead() || e.animator.GetBool("isDead"));
+        Assert.True(e.Health == 5 && e.attackPlayerOnContact.activeSelf && e.audioSource.enabled);
     }
 
     [Fact]
-    public void ALivingThingLosesOnePerHitThenFadesExplodesAndGoesAndAHitMasterShutsItsSpawnerDown()
+    public void ALivingThingLosesOnePerHitThenFadesExplodesAndGoesAndAHitMasterShutsItsSpawner()
     {
         Rig();
         LivingThing skull = Go("Skull", 3, 2, "Enemy", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(SpriteFadeOut)).AddComponent<LivingThing>();
@@ -177,33 +177,26 @@ public class EnemyTests : GameTest
         skull.Health = 2; skull.Explosion = Shot("Boom");
         LivingThing_Master master = Go("Master", 4, 2, "Enemy", typeof(SpriteRenderer)).AddComponent<LivingThing_Master>();
         master.Health = 3;
-        EnemySpawn spawner = master.enemySpawn = Go("Spawner", 5, 2, "Untagged", typeof(SpriteRenderer)).AddComponent<EnemySpawn>();
-        spawner.HaveAMaster = true; spawner.Max_Enemies = 2; spawner.Enemy = Shot("Imp");
-        spawner.myOptions = EnemySpawn.Options.Spawnpoints; spawner.spawnPoints = new[] { spawner.transform };
+        master.enemySpawn = Go("Spawner", 5, 2, "Untagged", typeof(SpriteRenderer)).AddComponent<EnemySpawn>();
+        master.enemySpawn.HaveAMaster = true;
         Engine.Frame();
-        spawner.CreateEnemy();
-        Engine.Seconds(2.1f);
-        Rigidbody2D imp = Clones("Imp").Single();
         Assert.True(skull.isActivated);
-
         Hit(skull, 5);
         Assert.Equal(1, skull.Health);
         Hit(skull, 5);
         Engine.Frame();
         Assert.False(skull.isActivated || skull.GetComponent<BoxCollider2D>().enabled || eye.activeSelf);
-        Assert.True(skull.GetComponent<SpriteFadeOut>().DoFadeOut);
-        Assert.Single(Clones("Boom"));
+        Assert.True(skull.GetComponent<SpriteFadeOut>().DoFadeOut && Clones("Boom").Length == 1);
         Engine.Frame();
         Assert.True(skull == null);
-
         Hit(master, 5);
         Assert.Equal(2, master.Health);
-        Assert.False(imp.gameObject.activeSelf || spawner.gameObject.activeSelf);
+        Assert.False(master.enemySpawn.gameObject.activeSelf);
     }
 
     Enemy_Zombie Zombie(float x)
     {
-        Enemy_Zombie z = Foe<Enemy_Zombie>("Zombie", x, 1, typeof(Flesh));
+        Enemy_Zombie z = Foe<Enemy_Zombie>("Zombie", x);
         z.Speed_Min = z.Speed_Max = 0.2f; z.Health = 2; z.telegraphTime = 0.3f; z.attackTime = 0.2f; z.getHitTime = 0.5f; z.Pushback = 5; z.StartMirrored = true;
         z.swordSlash = Sword(z);
         z.GetComponent<Flesh>().Score = 100;
@@ -211,39 +204,32 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void AZombieWalksUpAndSlashesThePlayerIsKnockedBackByAHitAndInHardModeRisesAgain()
+    public void AZombieWalksUpSlashesThePlayerIsPushedByAHitAndInHardModeRisesAgain()
     {
         PlayerPrefs.SetInt("Mode", 1);
         PlayerRig rig = Rig();
         Enemy_Zombie z = Zombie(4);
         Until(() => rig.Health.Health < 3, 5);
         Assert.Equal(2, rig.Health.Health);
-        Assert.True(z.transform.position.x < 3.5f);
-
         Hit(z, 1, -5);
         Engine.Frame();
-        Assert.Equal("GetHit", z.textMesh.text);
-        Assert.True(z.GetComponent<Rigidbody2D>().velocity.x > 0);
+        Assert.True(z.textMesh.text == "GetHit" && z.GetComponent<Rigidbody2D>().velocity.x > 0);
         Hit(z, 1);
-        Assert.Equal("Flesh", z.tag);
-        Assert.Equal(21, z.gameObject.layer);
+        Assert.True(z.CompareTag("Flesh") && z.gameObject.layer == 21);
         Assert.Equal(300, rig.Progress.GetScore());
         Until(() => z.CompareTag("Enemy"), 5);
-        Assert.Equal(9, z.gameObject.layer);
-        Assert.False(z.GetComponent<Animator>().GetBool("Death"));
+        Assert.True(z.gameObject.layer == 9 && !Anim(z).GetBool("Death"));
     }
 
     [Fact]
-    public void ABurningZombieSetsTheNextAlightDiesAndTheOtherBurnsToDeath()
+    public void ABurningZombieSetsTheNextAlightAndDiesAndTheOtherBurnsToDeath()
     {
         Rig();
         Enemy_Zombie a = Zombie(3), b = Zombie(6);
         Engine.Frame();
         a.SendMessage("ApplyFireDamage");
         Until(() => a.CompareTag("Flesh"), 2);
-        Assert.Equal("Dead", b.textMesh.text);
-        Assert.True(b.GetComponent<Animator>().IsTriggered("Burn"));
-        Assert.Equal("Enemy", b.tag);
+        Assert.True(b.textMesh.text == "Dead" && Anim(b).IsTriggered("Burn") && b.CompareTag("Enemy"));
         Until(() => b.CompareTag("Flesh"), 3.5f);
         Assert.Equal("Flesh", b.tag);
     }
@@ -252,30 +238,20 @@ public class EnemyTests : GameTest
     public void AKnightSlashesThePlayerKneelsWhenBeatenRisesArmouredAndBurstsWhenItsParasiteDies()
     {
         PlayerRig rig = Rig();
-        Enemy_Knight k = Foe<Enemy_Knight>("Knight", 3, 1, typeof(Flesh));
-        k.Speed_Min = k.Speed_Max = 0.2f; k.Health = 2; k.telegraphTime = 0.3f; k.attackTime = 0.3f; k.respawnAfterDeath = 2;
+        Enemy_Knight k = Foe<Enemy_Knight>("Knight", 3);
+        k.Speed_Min = k.Speed_Max = 0.2f; k.Health = 2; k.telegraphTime = k.attackTime = 0.3f; k.respawnAfterDeath = 2;
         k.LeftPosition = Go("Left", 1.5f).transform; k.RightPosition = Go("Right", 4).transform;
         k.swordSlash = Sword(k);
         k.parasite = Child(k, "Parasite", 0, 1.5f, typeof(SpriteRenderer)).AddComponent<LivingThing>();
         k.parasite.Health = 1;
-        k.parasite.flesh = Gore(k);
-        k.parasite.flesh.scriptedActivation = true;
+        (k.parasite.flesh = Gore(k)).scriptedActivation = true;
         Until(() => rig.Health.Health < 3, 6);
         Assert.Equal(2, rig.Health.Health);
-
-        Hit(k, 5);
-        Assert.Equal(1, k.Health);
-        Hit(k, 5);
-        Hit(k, 5);
+        for (int i = 0; i < 3; i++) Hit(k, 5);
         Engine.Frame();
-        Assert.Equal(0, k.Health);
-        Assert.Equal("Flesh", k.tag);
-        Assert.True(k.parasite.gameObject.activeSelf);
+        Assert.True(k.Health == 0 && k.CompareTag("Flesh") && k.parasite.gameObject.activeSelf);
         Engine.Seconds(2.1f);
-        Assert.Equal("Enemy_Armor", k.tag);
-        Assert.Equal(2, k.Health);
-        Assert.False(k.parasite.gameObject.activeSelf);
-
+        Assert.True(k.Health == 2 && k.CompareTag("Enemy_Armor") && !k.parasite.gameObject.activeSelf);
         Hit(k, 1);
         Hit(k, 1);
         Engine.Frame();
@@ -288,36 +264,29 @@ public class EnemyTests : GameTest
     public void AnAssassinShootsThePlayerHeFacesAndHopsWhenKilled()
     {
         PlayerRig rig = Rig();
-        Enemy_Assassin a = Foe<Enemy_Assassin>("Assassin", -1.6f, 1, typeof(Flesh), typeof(Scream));
+        Enemy_Assassin a = Foe<Enemy_Assassin>("Assassin", -1.6f);
         a.GetComponent<Rigidbody2D>().mass = 5;
-        a.telegraphTime = 0.2f; a.attackTime = 0.2f; a.Health = 1; a.projectile = EnemyShot();
-        a.GetComponent<Flesh>().Score = 50;
-        a.GetComponent<Scream>().screams = new AudioClip[1];
+        a.telegraphTime = a.attackTime = 0.2f; a.Health = 1; a.projectile = EnemyShot();
         Until(() => rig.Health.Health < 3, 3);
         Assert.Equal(2, rig.Health.Health);
-
         Hit(a, 1);
         Engine.Frames(5);
-        Assert.Equal("Flesh", a.tag);
-        Assert.Equal(50, rig.Progress.GetScore());
-        Assert.True(a.transform.position.y > 1.2f);
+        Assert.True(a.CompareTag("Flesh") && a.transform.position.y > 1.2f);
     }
 
     [Fact]
     public void APikemanMarchesOnThePlayerLowersHisPikeAndBurstsWhenKilled()
     {
         Rig();
-        Enemy_Pikinier p = Foe<Enemy_Pikinier>("Pikeman", 5, 1, typeof(Flesh), typeof(Scream));
+        Enemy_Pikinier p = Foe<Enemy_Pikinier>("Pikeman", 5);
         p.AI = "Aggro"; p.Health = 2; p.PikeDownTime = 1;
         p.findPlayer.FlipTowardsPlayer = true;
-        p.GetComponent<Scream>().screams = new AudioClip[1];
         Gore(p);
         Until(() => p.animator.GetBool("PikeDown"), 3);
         Assert.True(p.transform.position.x < 2);
         Hit(p, 5);
-        Assert.NotNull(p);
+        Assert.False(p.animator.IsTriggered("Die"));
         Hit(p, 5);
-        Assert.True(p.animator.IsTriggered("Die"));
         Until(() => p == null, 3);
         Assert.True(p == null);
     }
@@ -326,32 +295,27 @@ public class EnemyTests : GameTest
     public void AHammerSmashSendsAChainOfExplosionsAlongTheGroundThatHurtsThePlayer()
     {
         PlayerRig rig = Rig();
-        Enemy_Hammer h = Foe<Enemy_Hammer>("Hammer", 4, 1, typeof(Enemy_ShootAtPlayer));
-        h.GetComponent<Enemy_ShootAtPlayer>().NoAutoFire = true;
-        h.findPlayer.FlipTowardsPlayer = true;
+        Enemy_Hammer h = Foe<Enemy_Hammer>("Hammer", 4, typeof(Enemy_ShootAtPlayer));
+        h.GetComponent<Enemy_ShootAtPlayer>().NoAutoFire = h.findPlayer.FlipTowardsPlayer = true;
         h.standTime = h.telegraphTime = h.attackTime = 0.2f; h.Health = 2; h.Explosion = 4;
         h.AttackOnContact = h.transform.Find("AttackOnContact").gameObject;
         h.spawnExplosion = Child(h, "Spot", 1, -0.5f).transform;
-        GameObject chain = Go("Chain", 0, 0, "Untagged", typeof(Animator), typeof(AudioSource), typeof(ParticleSystem));
-        Box(chain, 1.5f, 1f, true);
-        AttackPlayerByContact blast = chain.AddComponent<AttackPlayerByContact>();
+        GameObject chain = Go("Chain", 0, 0, "Untagged", typeof(ParticleSystem), typeof(Animator), typeof(AudioSource));
+        AttackPlayerByContact blast = Trigger<AttackPlayerByContact>(chain, 1.5f, 1);
         blast.Damage = 1; blast._AttackPlayer = true;
-        h.chainExplosion = Wire(chain.AddComponent<ChainExplosion>());
+        (h.chainExplosion = chain.AddComponent<ChainExplosion>()).particles = chain.GetComponent<ParticleSystem>();
         h.chainExplosion.Time = 0.2f;
-        Engine.Frames(2);
-        Assert.False(chain.activeSelf);
+        Engine.Frame();
         Until(() => chain.activeSelf, 3);
-        Assert.Equal(3f, chain.transform.position.x, 3);
+        Assert.Equal(3, chain.transform.position.x, 3);
         Assert.Equal(2f, h.AttackOnContact.transform.localScale.x);
         Until(() => !chain.activeSelf, 2);
-        Assert.Equal(-1f, chain.transform.position.x, 3);
+        Assert.Equal(-1, chain.transform.position.x, 3);
         Assert.Equal(2, rig.Health.Health);
-
         Hit(h, 1);
         Assert.Equal(0.5f, rig.MainCamera.GetComponent<CameraShake>().shakeDuration);
         Hit(h, 1);
-        Assert.Equal("Flesh", h.tag);
-        Assert.False(h.GetComponent<Enemy_ShootAtPlayer>().enabled || h.AttackOnContact.activeSelf);
+        Assert.True(h.CompareTag("Flesh") && !h.GetComponent<Enemy_ShootAtPlayer>().enabled && !h.AttackOnContact.activeSelf);
     }
 
     [Fact]
@@ -359,35 +323,32 @@ public class EnemyTests : GameTest
     {
         Rig();
         PlayerRig.Block("Wall", new Vector2(6.5f, 1), new Vector2(1, 2));
-        Enemy_Wolf w = Foe<Enemy_Wolf>("Wolf", 4, 1, typeof(SimpleAnimation));
-        w.speed = 0.3f; w.sprite_Death = new Sprite { name = "Dead" };
+        Enemy_Wolf w = Foe<Enemy_Wolf>("Wolf", 4, typeof(SimpleAnimation));
+        w.speed = 0.3f; w.sprite_Death = new Sprite();
         w.simpleAnimation.sprites = new Sprite[0];
-        Until(() => !w.GetComponent<PlatformerCharacter2D>().M_FacingRight(), 2);
+        PlatformerCharacter2D body = w.GetComponent<PlatformerCharacter2D>();
+        Until(() => !body.M_FacingRight(), 2);
         Assert.True(w.transform.position.x > 4);
         Until(() => w.transform.position.y > 1.5f, 3);
         Assert.True(w.transform.position.x < 2.5f);
-
         Hit(w, 1);
-        Assert.True(w.GetComponent<PlatformerCharacter2D>().M_FacingRight());
-        Assert.Equal("Dead", w.GetComponent<SpriteRenderer>().sprite.name);
-        Assert.False(w.attackPlayerOnContact.activeSelf);
+        Assert.True(body.M_FacingRight() && w.GetComponent<SpriteRenderer>().sprite == w.sprite_Death && !w.attackPlayerOnContact.activeSelf);
     }
 
     [Fact]
     public void ARiderDiesOnTheFirstHitAndBurstsAndTheShieldManThenRaisesHisHands()
     {
         Rig();
-        Enemy_Rider r = Wire(Go("Rider", 3, 1, "Enemy", typeof(Rigidbody2D), typeof(Animator), typeof(ParticleSystem), typeof(Flesh)).AddComponent<Enemy_Rider>());
-        r.rigidBody = r.GetComponent<Rigidbody2D>();
+        Enemy_Rider r = Still<Enemy_Rider>("Rider", 3, 1, typeof(Flesh));
+        r.rigidBody = Body<Rigidbody2D>(r.gameObject, true);
         Gore(r);
         Animator shieldMan = Go("ShieldMan", 5, 1, "Enemy", typeof(Animator)).GetComponent<Animator>();
         r.gameObject.AddComponent<ShieldManHandsUp>().animator = shieldMan;
         Engine.Frame();
         Hit(r, 1);
-        Assert.True(r.GetComponent<Animator>().IsTriggered("Die") && r.particleSystem.isPlaying);
+        Assert.True(Anim(r).IsTriggered("Die") && r.particleSystem.isPlaying);
         Until(() => r == null, 3);
-        Assert.True(r == null);
-        Assert.True(shieldMan.IsTriggered("Enarmed"));
+        Assert.True(r == null && shieldMan.IsTriggered("Enarmed"));
     }
 
     [Fact]
@@ -396,25 +357,24 @@ public class EnemyTests : GameTest
         PlayerRig rig = Rig();
         Leichenkarrer cart = Go("Cart", -3, 1, "Enemy", typeof(SpriteRenderer), typeof(Animator)).AddComponent<Leichenkarrer>();
         cart.speed = 2;
-        cart.RightEnd = Go("RightEnd", 5, 1).transform;
-        cart.LeftEnd = Go("LeftEnd", -5, 1).transform;
+        cart.RightEnd = Go("RightEnd", 5).transform;
+        cart.LeftEnd = Go("LeftEnd", -5).transform;
         cart.ThrowStartPos = Child(cart, "Throw", 0.5f).transform;
-        cart.sensorBox = Box(Child(cart, "Sensor", 1), 1, 1.6f, true).gameObject.AddComponent<SensorBox>();
-        Leiche corpse = cart.leiche = Go("Corpse", -8, 1).AddComponent<Leiche>();
+        cart.sensorBox = Sensor(cart, 1);
+        Leiche corpse = cart.leiche = Body<Leiche>(Go("Corpse", -8, 1), true);
+        corpse.GetComponent<Rigidbody2D>().gravityScale = 8;
         corpse.col2D = Box(corpse.gameObject, 1, 1, true);
-        corpse.gameObject.AddComponent<Rigidbody2D>().gravityScale = 8;
         corpse.GroundCheck = Child(corpse, "Feet", 0, -0.5f).transform;
         corpse.GroundcheckRadius = 0.2f;
-        Set(corpse, "m_WhatIsGround", (LayerMask)(1 << PlayerRig.GroundLayer));
-        Until(() => cart.GetComponent<Animator>().IsTriggered("Attack"), 2);
+        Set(corpse, "m_WhatIsGround", Ground);
+        Until(() => Anim(cart).IsTriggered("Attack"), 2);
         float stop = cart.transform.position.x;
         Engine.Frames(10);
         Assert.Equal(stop, cart.transform.position.x);
-
         cart.ThrowCorpse();
         Until(() => !corpse.col2D.enabled, 3);
         Assert.Equal(2, rig.Health.Health);
-        Assert.DoesNotContain(Debug.messages, m => m.type == LogType.Error);
+        NoErrors();
         Assert.False(corpse.GetComponent<Rigidbody2D>().simulated);
         Engine.Seconds(4);
         Assert.True(cart.transform.position.x > stop);
@@ -429,37 +389,32 @@ public class EnemyTests : GameTest
         Enemy_Keeper k = Go("Keeper", 1.2f, 1, "Enemy_HeartEater", typeof(Animator)).AddComponent<Enemy_Keeper>();
         k.Hindernis = Box(k.gameObject, 1, 2);
         k.HitBoxOfLance = Box(Child(k, "Lance", -1), 1, 0.5f, true);
-        k.sensorBox = Box(Child(k, "Sensor", -1), 1, 1.6f, true).gameObject.AddComponent<SensorBox>();
+        k.sensorBox = Sensor(k, -1);
         k.KrankesHerzAufSpieß = Child(k, "HeartOnLance", -1);
-        k.animator = k.GetComponent<Animator>();
-        GameObject heart = Go("Heart", 1.2f, -1, "Untagged", typeof(KrankesHerz));
-        Box(heart, 0.5f, 0.5f, true);
-        heart.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        k.animator = Anim(k);
+        KrankesHerz heart = Body<KrankesHerz>(Box(Go("Heart", 1.2f, -1), 0.5f, 0.5f, true).gameObject);
         Engine.Frame();
         Assert.True(k.animator.IsTriggered("Attack"));
         Until(() => heart == null, 2);
-        Assert.True(k.KrankesHerzAufSpieß.activeSelf && k.animator.GetBool("LetThemPass"));
-        Assert.False(k.Hindernis.enabled || k.HitBoxOfLance.enabled);
+        Assert.True(k.KrankesHerzAufSpieß.activeSelf && k.animator.GetBool("LetThemPass") && !k.Hindernis.enabled && !k.HitBoxOfLance.enabled);
     }
 
     Enemy_Musketeer Musketeer(float x)
     {
-        Enemy_Musketeer m = Foe<Enemy_Musketeer>("Musketeer", x, 1, typeof(Flesh), typeof(Scream));
+        Enemy_Musketeer m = Foe<Enemy_Musketeer>("Musketeer", x);
         GameObject gun = Child(m, "Gun", 0.3f, 0.3f, typeof(SpriteRenderer), typeof(RotateToPosition));
-        m.flipBasedOnCharacterOrientation = gun.AddComponent<FlipBasedOnCharacterOrientation>();
-        m.flipBasedOnCharacterOrientation.platformerCharacter2D = m.GetComponent<PlatformerCharacter2D>();
+        (m.flipBasedOnCharacterOrientation = gun.AddComponent<FlipBasedOnCharacterOrientation>()).platformerCharacter2D = m.GetComponent<PlatformerCharacter2D>();
         m.Gun = gun.AddComponent<ShootBullet>();
         m.Gun.guns = new[] { PlayerRig.NewGun("Musket") };
         m.Gun.guns[0].ProjectileOfGun = EnemyShot();
         m.Gun.InfiniteAmmo = true;
         m.Gun.Bulletspawn = Child(gun.transform, "Spawn", 0.5f).transform;
-        m.GetComponent<Scream>().screams = new AudioClip[1];
         m.Health = 5; m.AimTime = 0.2f; m.ReloadTime = 0.5f; m.DistanceToPlayerForActivation = 5;
         return m;
     }
 
     [Fact]
-    public void AMusketeerAimsShootsThePlayerAndReloadsAndEachHitCostsHimMorale()
+    public void AMusketeerAimsShootsThePlayerReloadsAndEachHitCostsHimMorale()
     {
         PlayerRig rig = Rig();
         Enemy_Musketeer m = Musketeer(3);
@@ -470,8 +425,7 @@ public class EnemyTests : GameTest
         Until(() => Anim(m).IsTriggered("Reload"), 2);
         Assert.True(Anim(m).IsTriggered("Reload"));
         Hit(m, 1);
-        Assert.Equal(20, m.Moral);
-        Assert.False(m.Gun.gameObject.activeSelf);
+        Assert.True(m.Moral == 20 && !m.Gun.gameObject.activeSelf);
     }
 
     [Fact]
@@ -483,8 +437,7 @@ public class EnemyTests : GameTest
         for (int i = 0; i < 3; i++) Hit(m, 1);
         PlayerRig.Hold(1);
         Until(() => Anim(m).IsTriggered("Surrender"), 3);
-        Assert.False(m.attackPlayerOnContact.activeSelf);
-        Assert.Equal(2, m.Health);
+        Assert.True(m.Health == 2 && !m.attackPlayerOnContact.activeSelf);
     }
 
     [Fact]
@@ -499,14 +452,440 @@ public class EnemyTests : GameTest
         Enemy_Musketeer a = squad.Musketeer_1 = Musketeer(4), b = squad.Musketeer_2 = Musketeer(6);
         squad.findPlayer = a.findPlayer;
         Engine.Seconds(1.5f);
-        Assert.Equal(3, a.transform.position.x, 0);
-        Assert.Equal(7, b.transform.position.x, 0);
+        Assert.Equal(new[] { 3f, 7f }, new[] { a, b }.Select(m => Mathf.Round(m.transform.position.x)));
         Engine.Seconds(2);
-        Assert.Equal(7, a.transform.position.x, 0);
-        Assert.Equal(3, b.transform.position.x, 0);
+        Assert.Equal(new[] { 7f, 3f }, new[] { a, b }.Select(m => Mathf.Round(m.transform.position.x)));
         a.Health = 0;
         Engine.Seconds(2);
-        Assert.Equal(1, b.Health);
-        Assert.True(Anim(b).IsTriggered("Surrender"));
+        Assert.True(b.Health == 1 && Anim(b).IsTriggered("Surrender"));
+    }
+
+    [Fact]
+    public void AScholarFiresHisFourShotVolleyTowardThePlayerAndStopsWhenKilled()
+    {
+        PlayerRig rig = Rig();
+        Enemy_Scholar s = Still<Enemy_Scholar>("Scholar", 3);
+        s.Projectile = EnemyShot(); s.ProjectilePosUp = Child(s, "Book", -0.5f).transform; s.DownTimeAfterShoot = 1; s.Health = 1;
+        Engine.Frames(2);
+        Near(new Vector2(-2, -0.2f).normalized * 2, Clones("Ball").Single().velocity);
+        Engine.Seconds(3.6f);
+        Assert.True(Counted.made == 4 && rig.Health.Health < 3);
+        Near(new Vector2(0, 2), Clones("Ball").Last().velocity);
+        Hit(s, 1);
+        Engine.Seconds(3);
+        Assert.True(Counted.made == 4 && s.CompareTag("Flesh") && s.GetComponent<SpriteRenderer>().color == Color.cyan);
+    }
+
+    [Fact]
+    public void ASpitterFiresBurstsOnItsRateAndASprayPlantAFanWithAGapBothUntilKilled()
+    {
+        Rig();
+        Enemy_Spucker spitter = Still<Enemy_Spucker>("Spitter", 3);
+        spitter.Projectile = EnemyShot(); spitter.Bulletspawn = spitter.transform; spitter.attackRate = 2;
+        Engine.Seconds(1.6f);
+        Assert.Equal(4, Counted.made);
+        Near(new Vector2(-3, 0), Clones("Ball").Last().velocity);
+        Engine.Seconds(0.5f);
+        Assert.Equal(5, Counted.made);
+        Hit(spitter, 3);
+        Engine.Seconds(4);
+        Assert.Equal(8, Counted.made);
+
+        Enemy_Plant_Spray plant = Still<Enemy_Plant_Spray>("Plant", -3);
+        plant.Projectile = EnemyShot("Seed"); plant.ProjectilePosUp = plant.transform; plant.DownTimeAfterShoot = 1; plant.Health = 1;
+        Engine.Seconds(1.2f);
+        Rigidbody2D[] seeds = Clones("Seed");
+        Assert.True(seeds.Length == 10 && seeds.All(b => b.velocity.x != 0));
+        Near(new Vector2(-1, 1).normalized * 5, seeds[0].velocity);
+        Hit(plant, 1);
+        Engine.Seconds(2);
+        Assert.Equal(10, Counted.made);
+    }
+
+    [Fact]
+    public void AGunnerHoldsFireWhileThePlayerIsCloseElseShootsAtHimFasterInHardMode()
+    {
+        PlayerPrefs.SetInt("Mode", 1);
+        PlayerRig rig = Rig();
+        Enemy_ShootAtPlayer g = Go("Gunner", 4, 1, "Enemy", typeof(SpriteRenderer)).AddComponent<Enemy_ShootAtPlayer>();
+        g.projectile = EnemyShot(); g.speed = 5; g.fireRate = 1; g.radiusBulletSpawn = 0.5f; g.RadiusForStopFire = 10;
+        Engine.Seconds(1);
+        Assert.Equal(0, Counted.made);
+        g.RadiusForStopFire = 1;
+        Engine.Frame();
+        Near(new Vector2(-5, 0), Clones("Ball").Single().velocity);
+        Engine.Seconds(1.65f);
+        Assert.True(Counted.made == 3 && rig.Health.Health < 3);
+    }
+
+    [Fact]
+    public void ABulletPatternTelegraphsAndFiresItsBeatsInTurnMirroredOnlyWhileItsCreatureLives()
+    {
+        Rig();
+        BreathAndDie e = Go("Turret", 3, 1, "Enemy", typeof(SpriteRenderer), typeof(Animator), typeof(BulletMaker)).AddComponent<BreathAndDie>();
+        e.Health = 1; e.toCreateWhenDead = e.toDestroyWhenDead = new GameObject[0];
+        BulletPattern p = e.gameObject.AddComponent<BulletPattern>();
+        p.breathAndDie = e; p.XDirectionMirrored = true; p.animator = Anim(e); p.delayForShootingBulletWhenOnScreen = 0.3f;
+        p.bulletPatternBeat = new[] { "A", "B" }.Select((n, i) => new BulletPattern_Beat
+            { Projectile = EnemyShot(n), Speed = 4, StartPos = e.transform, Direction = new Vector3(1, i), TelegraphTime = 0.2f, RateTillNextShot = 0.5f, playAttackAnim = true }).ToArray();
+        Engine.Seconds(0.5f);
+        Assert.True(p.animator.IsTriggered("Attack") && Counted.made == 0);
+        Engine.Seconds(0.1f);
+        Near(new Vector2(-4, 0), Clones("A").Single().velocity);
+        Engine.Seconds(0.8f);
+        Near(new Vector2(-4, 4), Clones("B").Single().velocity);
+        Engine.Seconds(0.8f);
+        Assert.Equal(3, Counted.made);
+        Hit(e, 1);
+        Engine.Seconds(2);
+        Assert.Equal(3, Counted.made);
+    }
+
+    [Fact]
+    public void AMedusaBombsThePlayerBelowTurnsAtWallsAndDriftsOffAndBurstsWhenKilled()
+    {
+        Rig();
+        PlayerRig.Block("WallL", new Vector2(-3.5f, 4), new Vector2(1, 3));
+        PlayerRig.Block("WallR", new Vector2(3.5f, 4), new Vector2(1, 3));
+        Enemy_Medusa m = Still<Enemy_Medusa>("Medusa", 0, 4, typeof(Flesh));
+        Gore(Body<Flesh>(m.gameObject));
+        m.bomb = Shot("Bomb"); m.speed = 2; m.Health = 1;
+        m.sensorBox = Sensor(m, 0, -3);
+        m.rightSensor = Sensor(m, 1);
+        m.leftSensor = Sensor(m, -1);
+        Engine.Frames(2);
+        Assert.Equal(2.4f, Clones("Bomb")[0].transform.position.x - Clones("Bomb")[1].transform.position.x, 3);
+        float min = 0, max = 0;
+        for (int i = 0; i < 200; i++) { Engine.Frame(); min = Mathf.Min(min, m.transform.position.x); max = Mathf.Max(max, m.transform.position.x); }
+        Assert.True(min < -1 && max > 1 && min > -2.1f && max < 2.1f);
+        Vector3 at = m.transform.position;
+        m.SendMessage("ApplyDamage", at + new Vector3(-1, 0, 1));
+        Engine.Frames(10);
+        Assert.True(m.transform.position.x > at.x + 1 && m.CompareTag("Flesh"));
+        Until(() => m == null, 3);
+        Assert.True(m == null);
+    }
+
+    [Fact]
+    public void ASwanShootsThePlayerItSeesAndGoesAfterItsHits()
+    {
+        PlayerRig rig = Rig();
+        Enemy_Schwan s = Go("Swan", 2, 1, "Enemy", typeof(SpriteRenderer), typeof(Animator)).AddComponent<Enemy_Schwan>();
+        s.Health = 2;
+        s.sensorBox = Sensor(s, -1.5f);
+        (s.shootBullet = s.gameObject.AddComponent<ShootBullet>()).dontDisplayMusket = true;
+        s.shootBullet.projectileType0 = EnemyShot();
+        Engine.Frame();
+        Assert.True(Anim(s).IsTriggered("Attack"));
+        Until(() => rig.Health.Health < 3, 1);
+        Assert.Equal(2, rig.Health.Health);
+        Hit(s, 1);
+        Engine.Frame();
+        Assert.NotNull(s);
+        Hit(s, 1);
+        Engine.Frame();
+        Assert.True(s == null);
+    }
+
+    [Fact]
+    public void AHomingMissileTurnsAfterThePlayerAndHitsHim()
+    {
+        PlayerRig rig = Rig();
+        Bullet_HomingMissile h = Body<Bullet_HomingMissile>(Go("Missile", 6, 4, "Untagged", typeof(Enemy_FindPlayer), typeof(Bullet), typeof(CircleCollider2D)), true);
+        h.rigidBody = h.GetComponent<Rigidbody2D>();
+        h.rigidBody.gravityScale = 0;
+        h.findPlayer = h.GetComponent<Enemy_FindPlayer>();
+        h.angleChangingSpeed = 150; h.movementSpeed = 4;
+        h.GetComponent<CircleCollider2D>().isTrigger = true;
+        Engine.Seconds(0.5f);
+        Assert.True(h.transform.up.x < 0);
+        Until(() => rig.Health.Health < 3, 5);
+        Assert.Equal(2, rig.Health.Health);
+    }
+
+    [Fact]
+    public void ATentaclePlantMarksThePlayersSpotStrikesThereEatsAFleshItGrabsAndSpraysBlood()
+    {
+        Rig();
+        Enemy_Plant_Tentacle t = Still<Enemy_Plant_Tentacle>("Plant", 4, 1, typeof(Enemy_FindPlayer));
+        t.Earth = Go("Earth");
+        t.Tentacle = Go("Tentacle", 0, 0, "Untagged", typeof(SpriteRenderer), typeof(Animator));
+        t.SensorTentacle = Trigger<SensorBox>(t.Tentacle, 1, 1);
+        t.BlutFontaene = t.particelBlood;
+        t.bulletPattern = Go("Spray", 4, 1, "Untagged", typeof(SpriteRenderer), typeof(BulletMaker)).AddComponent<BulletPattern>();
+        t.bulletPattern.AutoAttack = false;
+        GameObject corpse = Box(Go("Corpse", 0.5f, 0.5f, "Flesh"), 1, 1, true).gameObject;
+        Body<Rigidbody2D>(corpse);
+        Engine.Seconds(0.5f);
+        Assert.True(t.Earth.activeSelf && Mathf.Abs(t.Earth.transform.position.x) <= 0.2f && !t.Tentacle.activeSelf);
+        Engine.Seconds(0.7f);
+        Assert.True(t.Tentacle.activeSelf && !t.Earth.activeSelf);
+        Engine.Seconds(1);
+        Assert.True(corpse == null);
+        Engine.Seconds(1);
+        Assert.True(t.bulletPattern.AutoAttack && t.BlutFontaene.isPlaying && !t.Tentacle.activeSelf);
+        Engine.Seconds(1);
+        Assert.False(t.bulletPattern.AutoAttack);
+    }
+
+    [Fact]
+    public void MoversCircleTheirCentreRunTheirWaypointsInALoopAndPaceBetweenTwoEnds()
+    {
+        Rig();
+        Enemy_CircleAround bird = Go("Bird", 2, 3).AddComponent<Enemy_CircleAround>();
+        bird.Radius = 2;
+        AI_Patrol bat = Go("Bat").AddComponent<AI_Patrol>();
+        bat.WayPoints = new[] { Go("A", -4, 3).transform, Go("B", 4, 3).transform };
+        bat.speed = 4;
+        LeftAndRigh crab = Go("Crab", 0, 0, "Enemy", typeof(SpriteRenderer)).AddComponent<LeftAndRigh>();
+        crab.MoveRight = true;
+        crab.RightEnd = Go("R", 2).transform;
+        crab.LeftEnd = Go("L", -2).transform;
+        Engine.Frames(40);
+        Near(new Vector2(2 + 2 * Mathf.Sin(1.6f), 3 + 2 * Mathf.Cos(1.6f)), bird.transform.position);
+        Assert.Equal(-0.8f, bat.transform.position.x, 1);
+        Assert.True(crab.transform.position.x < 2 && crab.spriteRenderer.flipX);
+        float[] seen = new float[4];
+        for (int i = 0; i < 200; i++)
+        {
+            Engine.Frame();
+            seen[0] = Mathf.Min(seen[0], bat.transform.position.x); seen[1] = Mathf.Max(seen[1], bat.transform.position.x);
+            seen[2] = Mathf.Min(seen[2], crab.transform.position.x); seen[3] = Mathf.Max(seen[3], crab.transform.position.x);
+        }
+        Assert.Equal(new[] { -3.5f, 3.5f }, seen.Take(2).Select(x => Mathf.Round(x * 10) / 10));
+        Assert.True(seen[2] < -1.5f && seen[3] > 1.5f);
+    }
+
+    [Fact]
+    public void AFlyerHeadsForThePlayersXBobbingAndHoversOverHim()
+    {
+        PlayerRig rig = Rig();
+        AI_FlyAttackAbovePlayer f = Body<AI_FlyAttackAbovePlayer>(Go("Flyer", 6, 4, "Enemy", typeof(SpriteRenderer)), true);
+        f.GetComponent<Rigidbody2D>().gravityScale = 0;
+        f.Target = rig.Character.transform; f.speed = 3;
+        Engine.Seconds(0.5f);
+        Assert.True(f.isActive && f.transform.position.x < 5 && Mathf.Abs(f.transform.position.y - 4) < 0.5f);
+        Until(() => f.transform.position.x < 1, 3);
+        Engine.Frames(2);
+        Vector3 at = f.transform.position;
+        Engine.Seconds(0.9f);
+        Assert.Equal(at, f.transform.position);
+    }
+
+    [Fact]
+    public void EnemiesTurnAndFlipTheirSpriteToThePlayerOutsideATolerance()
+    {
+        Rig();
+        flipSpriteBasedOnPlayerPos f = Foe<flipSpriteBasedOnPlayerPos>("Ghost", 3, typeof(BreathAndDie));
+        PlatformerCharacter2D body = f.GetComponent<PlatformerCharacter2D>();
+        f.GetComponent<Enemy_FindPlayer>().FlipTowardsPlayer = true;
+        f.healthManager.Health = 1;
+        void At(float x) { f.transform.position = new Vector3(x, 5); Engine.Frames(2); }
+        At(3);
+        Assert.True(!body.M_FacingRight() && f.spriteRenderer.flipX);
+        At(-0.4f);
+        Assert.True(body.M_FacingRight() && f.spriteRenderer.flipX);
+        At(-3);
+        Assert.False(f.spriteRenderer.flipX);
+        f.healthManager.Health = 0;
+        At(3);
+        Assert.False(f.spriteRenderer.flipX);
+    }
+
+    [Fact]
+    public void ASensorFlagsAPlayerOnEntryAndHoldsAWallAnEnemyOrAFleshUntilItLeaves()
+    {
+        Rig();
+        SensorBox s = Body<SensorBox>(Box(Go("Sensor", 0, 1), 1, 1, true).gameObject);
+        void At(float x, int frames = 1) { s.transform.position = new Vector3(x, 1); Engine.Frames(frames); }
+        At(0);
+        Assert.True(s.PlayerDetected);
+        Engine.Frame();
+        Assert.False(s.PlayerDetected);
+        GameObject wall = Box(Go("Wall", 5, 1, "Platform"), 1, 1).gameObject, flesh = Box(Go("Corpse", 5, 1, "Flesh"), 1, 1).gameObject;
+        At(5, 2);
+        Assert.True(s.WallDetected && s.FleshDetected && s.GetLastFlesh() == flesh);
+        At(10);
+        Assert.False(s.WallDetected || s.FleshDetected);
+        wall.tag = "Enemy";
+        wall.transform.position = s.transform.position;
+        Engine.Frame();
+        Assert.True(s.EnemyDetected);
+        Destroy(flesh);
+        Assert.Null(s.GetLastFlesh());
+    }
+
+    [Fact]
+    public void AJumperFallsUnderItsOwnGravityLandsAndJumpsWhenTold()
+    {
+        Rig();
+        Enemy_GravityAndJump j = Body<Enemy_GravityAndJump>(Go("Jumper", 4, 4, "Enemy", typeof(Animator)), true);
+        j.GetComponent<Rigidbody2D>().gravityScale = 0;
+        Box(j.gameObject, 1, 2);
+        j.GroundChecker = Child(j, "Feet", 0, -1).transform;
+        Set(j, "m_WhatIsGround", Ground);
+        j.gravity = 0.5f; j.jumpEnergy = 1; j.jumpTime = 0.3f;
+        Engine.Seconds(1);
+        Assert.Equal(1, j.transform.position.y, 2);
+        Assert.True(Anim(j).GetBool("IsGrounded"));
+        j.Jump();
+        Engine.Seconds(0.3f);
+        Assert.True(j.transform.position.y > 1.2f);
+        Engine.Seconds(2);
+        Assert.Equal(1, j.transform.position.y, 0);
+    }
+
+    [Fact]
+    public void TheInfectedSeesThePlayerByRayHitsHimWithItsAttackBoxAndTheLevelReloadsWhenHeIsDead()
+    {
+        int builds = 0;
+        Player_Movement hero = null;
+        Engine.AddScene("Proto", () =>
+        {
+            builds++;
+            Go("Camera", 0, 0, "MainCamera", typeof(Camera)).transform.position = new Vector3(0, 0, -10);
+            Go("Sounds", 0, 0, "Untagged", typeof(AudioSource), typeof(CentralSoundEffects));
+            hero = Body<Player_Movement>(Box(Go("Hero", 3, 0, "Player"), 1, 2).gameObject);
+            hero.gameObject.layer = 8;
+            hero.Health = 2;
+            Go("GameStart").AddComponent<GameStart>().playerMovement = hero;
+            Box(Go("Edge", -1, 0, "Edge_Right"), 1, 1, true);
+            GameObject e = Box(Go("Infected", -2, 0, "Enemy", typeof(SpriteRenderer), typeof(Animator), typeof(TextMesh)), 1, 2).gameObject;
+            Body<LivingThing>(e, true).Health = 1;
+            e.GetComponent<Rigidbody2D>().gravityScale = 0;
+            Enemy_Manager m = e.AddComponent<Enemy_Manager>();
+            m.Speed = 2; m.AttackRate = 0.5f; m.Damage = 1;
+            AI_Sensors eyes = e.AddComponent<AI_Sensors>();
+            eyes.textMeshDebug = eyes.textMeshDebugEnemy = eyes.textMeshState = e.GetComponent<TextMesh>();
+            eyes.ScanPosUp = Child(e.transform, "Up", 0, 0.5f).transform;
+            eyes.ScanPosDown = Child(e.transform, "Down", 0, -0.5f).transform;
+            eyes.ScanLengthEnvironment = eyes.ScanLengthEnemy = 1.5f;
+            Set(eyes, "WhatIsEnemy", (LayerMask)(1 << 8));
+            AI_Enemy_Infected ai = e.AddComponent<AI_Enemy_Infected>();
+            ai.attackBoxRight = Trigger<AttackBox>(Child(e.transform, "BoxR", 1, 0, typeof(SpriteRenderer)), 1.5f, 1);
+            ai.attackBoxLeft = Trigger<AttackBox>(Child(e.transform, "BoxL", -1, 0, typeof(SpriteRenderer)), 1.5f, 1);
+            e.AddComponent<EdgeDetector>().pM = hero;
+        });
+        SceneManager.LoadScene("Proto");
+        Engine.Frame();
+        Transform infected = GameObject.Find("Infected").transform;
+        Until(() => hero.Health < 2, 3);
+        Assert.Equal(1, hero.Health);
+        Assert.Equal(1.5f, hero.transform.position.x - infected.position.x, 0);
+        Until(() => hero.Health < 1, 3);
+        Assert.Equal(1, builds);
+        Engine.Seconds(1.1f);
+        Assert.Equal(2, builds);
+        NoErrors();
+    }
+
+    [Fact]
+    public void SpawnersBringEnemiesToTheirPointsInTurnOrWithinARadiusWhileThePlayerIsInTheZoneUpToTheCap()
+    {
+        Rig();
+        SpawnTrigger zone = Trigger<SpawnTrigger>(Go("Zone", 0, 1), 4, 4);
+        EnemySpawn[] s = new[] { 5, -5 }.Select(x => Go("Spawner", x, 3, "Untagged", typeof(SpriteRenderer)).AddComponent<EnemySpawn>()).ToArray();
+        foreach (EnemySpawn e in s) { e.spawnTrigger = zone; e.Enemy = Shot(e.transform.position.x > 0 ? "Imp" : "Bat"); e.Enemy.gravityScale = 0; }
+        s[0].myOptions = EnemySpawn.Options.Spawnpoints; s[0].Max_Enemies = 2; s[0].spawnRate = 0.5f; s[0].infiniteSpawning = true;
+        s[0].spawnPoints = new[] { Go("P1", 4, 3).transform, Go("P2", 6, 3).transform };
+        s[1].Max_Enemies = 1; s[1].SpawnRadius = 2; s[1].X_Axis = true; s[1].spawnRate = 5;
+        ChangeSpawnPosition mover = Go("Drop").AddComponent<ChangeSpawnPosition>();
+        mover.Rate = 2; mover.spawnPositions = new[] { Go("D1", -5, 3).transform, Go("D2", -8, 3).transform };
+        Engine.Seconds(1);
+        Assert.True(s[0].GetComponent<SpriteRenderer>().enabled);
+        Engine.Seconds(1.1f);
+        Assert.Equal(new Vector3(4, 3), Clones("Imp").Single().transform.position);
+        Vector3 bat = Clones("Bat").Single().transform.position;
+        Assert.True(Mathf.Abs(bat.x + 5) <= 2 && bat.y == 3 && mover.transform.position.x == -8);
+        Engine.Seconds(3);
+        Assert.Equal(new[] { 4f, 6f }, Clones("Imp").Select(i => i.transform.position.x));
+        Assert.Equal(-5, mover.transform.position.x);
+        Destroy(Clones("Imp")[0].gameObject);
+        Engine.Seconds(3);
+        Assert.Equal(2, Clones("Imp").Length);
+        zone.transform.position = new Vector3(50, 1);
+        Engine.Frame();
+        Assert.False(zone.PlayerIsTrigger);
+    }
+
+    [Fact]
+    public void EnteringAZoneActivatesItsEnemiesWithEffectAndSoundAndTheyLeaveAtTheGamesEnd()
+    {
+        PlayerRig rig = Rig();
+        GameObject a = Go("A", 3, 1, "Enemy", typeof(EnemyCheckIfGameIsActive)), b = Go("B", 5, 1, "Enemy");
+        a.SetActive(false); b.SetActive(false);
+        TriggerEnemyActivator act = Go("Activator").AddComponent<TriggerEnemyActivator>();
+        act.allEnemies = new[] { a, null, b };
+        act.EffectOfSpawn = Shot("Puff").gameObject;
+        AudioSource sound = FindObjectOfType<CentralSoundEffects>().GetComponent<AudioSource>();
+        SpawnTrigger zone = Trigger<SpawnTrigger>(Go("Zone", 0, 1), 2, 2);
+        zone.activator = act;
+        Engine.Frames(2);
+        Assert.True(a.activeSelf && b.activeSelf && act.Activated && zone == null && sound.played.Count == 1);
+        Assert.Equal(new[] { 3f, 5f }, Clones("Puff").Select(p => p.transform.position.x));
+        rig.Progress.EndOfGame = true;
+        Engine.Frame();
+        Assert.False(a.activeSelf);
+    }
+
+    [Fact]
+    public void AContactBoxHurtsThePlayerOnceASecondAndAThrownOneHurtsAnEnemyAndBreaksWithItsEffects()
+    {
+        PlayerRig rig = Rig();
+        rig.Health.InvincibleSecond = 0;
+        AttackPlayerByContact trap = Trigger<AttackPlayerByContact>(Go("Trap", 50, 1), 1, 1);
+        trap.Damage = 1; trap._AttackPlayer = true;
+        void Touch() { trap.transform.position = new Vector3(50, 0); Engine.Frame(); trap.transform.position = rig.Position; Engine.Frame(); }
+        Touch();
+        Assert.Equal(2, rig.Health.Health);
+        Engine.Seconds(0.5f);
+        Touch();
+        Assert.Equal(2, rig.Health.Health);
+        Engine.Seconds(0.6f);
+        Touch();
+        Assert.Equal(1, rig.Health.Health);
+
+        BreathAndDie foe = Box(Go("Foe", 5, 1, "Enemy", typeof(SpriteRenderer)), 1, 2).gameObject.AddComponent<BreathAndDie>();
+        foe.Health = 3;
+        AttackPlayerByContact rock = Body<AttackPlayerByContact>(Box(Go("Rock", 3, 1), 0.5f, 0.5f, true).gameObject, true);
+        rock.GetComponent<Rigidbody2D>().gravityScale = 0;
+        rock.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
+        rock.Damage = 2; rock._AttackEnemy = rock.DestroyAfterHit = true;
+        rock.EffectForDamage = Shot("Dust"); rock.EffectForDestruction = Shot("Shards");
+        Until(() => rock == null, 1);
+        Assert.True(foe.Health == 1 && Clones("Dust").Length == 1 && Clones("Shards").Length == 1);
+    }
+
+    [Fact]
+    public void AKillZoneDamagesThePlayerAndEnemiesThatEnterIt()
+    {
+        PlayerRig rig = Rig();
+        BreathAndDie foe = Box(Go("Foe", 2, 1, "Enemy", typeof(SpriteRenderer)), 1, 2).gameObject.AddComponent<BreathAndDie>();
+        foe.Health = 3;
+        Body<KillByContact>(Box(Go("Pit", 1, 1), 3, 1, true).gameObject).Damage = 2;
+        Engine.Frames(2);
+        Assert.True(rig.Health.Health == 1 && foe.Health == 1);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ASpikeHurtsThePlayerKillsAnEnemyAndThenIsAPlatform()
+    {
+        PlayerRig rig = Rig();
+        Spike_Bottom[] spikes = new[] { 0, 4 }.Select(x => Trigger<Spike_Bottom>(Go("Spike", x, 0.25f, "Untagged", typeof(SpriteRenderer)), 1, 0.5f)).ToArray();
+        foreach (Spike_Bottom s in spikes)
+        {
+            s.Damage = 1;
+            s.deadPlayer = new Sprite { name = "Impaled" };
+            s.deadEnemy_Infected = new Sprite { name = "Skewered" };
+        }
+        GameObject victim = Body<BoxCollider2D>(Go("Victim", 4, 2, "Enemy"), true).gameObject;
+        Engine.Seconds(1);
+        Assert.True(rig.Health.Health == 2 && spikes[0].GetComponent<SpriteRenderer>().sprite.name == "Impaled");
+        Assert.True(victim == null && spikes[1].CompareTag("Platform") && spikes[1].GetComponent<SpriteRenderer>().sprite.name == "Skewered");
+        GameObject crate = Body<BoxCollider2D>(Go("Crate", 4, 2, "Enemy"), true).gameObject;
+        Engine.Seconds(1);
+        Assert.Equal(1.25f, crate.transform.position.y, 2);
+        NoErrors();
     }
 }

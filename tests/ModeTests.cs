@@ -347,9 +347,7 @@ public class ModeTests : GameTest
         Assert.Equal(new Vector3(0f, 1.5f, 0f), commander.Line.position);
         Assert.Equal(new[] { new Vector3(3f, 1.5f, 0f), new Vector3(3f, 0.5f, 0f), new Vector3(4f, 0.5f, 0f) }, units.Select(m => m.transform.position));
 
-        Input.SetButton("A", true);
-        Engine.Frame();
-        Input.SetButton("A", false);
+        Press("A");
         Engine.Frame();
         Rigidbody2D[] shots = Shots("MusketBall");
         Assert.Equal(3, shots.Length);

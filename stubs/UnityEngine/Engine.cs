@@ -20,7 +20,7 @@ namespace UnityEngine
         static readonly List<InvokeCall> invokes = new List<InvokeCall>();
         static readonly List<(Object obj, float time)> destroys = new List<(Object, float)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-        internal static bool inFrame, inFixed, building;
+        internal static bool inFrame, inFixed, building, refreshPending;
         internal static bool quit;
 
         /// <summary>True once the game called Application.Quit.</summary>
@@ -40,6 +40,7 @@ namespace UnityEngine
             Physics2D.Reset();
             Steamworks.SteamAPI.Reset();
             Random.InitState(0);
+            Debug.messages.Clear();
             Application.persistentDataPath = null;
         }
 
@@ -63,7 +64,7 @@ namespace UnityEngine
             {
                 Time.Advance(frameTime);
                 Input.BeginFrame();
-                RefreshAll();
+                if (refreshPending) RefreshAll();
                 foreach (MonoBehaviour mb in LiveBehaviours().Where(m => !m.started).ToList())
                 {
                     if (!mb.live || mb.started) continue;
@@ -125,13 +126,14 @@ namespace UnityEngine
         internal static void Added(Component c)
         {
             if (c is Transform) return;
-            if (inFrame && !building) Refresh(c.gameObject);
+            Refresh(c.gameObject);
         }
 
         /// <summary>Brings the components of g and its children in line with their active and enabled state.</summary>
         internal static void Refresh(GameObject root)
         {
-            if (!inFrame || building || !root.inScene) return;
+            if (!root.inScene) return;
+            if (!inFrame || building) { refreshPending = true; return; }
             foreach (GameObject g in root.SelfAndDescendants(true).ToList())
             {
                 bool active = g.activeInHierarchy;
@@ -153,6 +155,7 @@ namespace UnityEngine
 
         internal static void RefreshAll()
         {
+            refreshPending = false;
             foreach (GameObject g in objects.ToList())
                 if (g.transform.parent == null && !g.destroyed) Refresh(g);
         }

@@ -274,6 +274,23 @@ public class PlayerRig
         return s;
     }
 
+    /// <summary>Holds a button for one frame.</summary>
+    public static void Press(string button)
+    {
+        Input.SetButton(button, true);
+        Engine.Frame();
+        Input.SetButton(button, false);
+    }
+
+    /// <summary>An object at (x, 1) with a sprite, a trigger box and the component T, as pickups are built.</summary>
+    public static T Pickup<T>(float x) where T : Component
+    {
+        GameObject g = new GameObject(typeof(T).Name, typeof(SpriteRenderer), typeof(BoxCollider2D));
+        g.transform.position = new Vector3(x, 1f, 0f);
+        g.GetComponent<BoxCollider2D>().isTrigger = true;
+        return g.AddComponent<T>();
+    }
+
     /// <summary>Holds the movement axes at the given values.</summary>
     public static void Hold(float horizontal, float vertical = 0f)
     {
