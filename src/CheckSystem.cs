@@ -64,7 +64,7 @@ public class CheckSystem : MonoBehaviour
 
         if (id == 1)
         {
-            systemDisplay.text = "Language = English\n";
+            systemDisplay.text = "Language = German\n";
         }
 
         yield return new WaitForSeconds(exeTime);

@@ -8,11 +8,11 @@ public class BootCheckTests : GameTest
 {
     TextMeshProUGUI display;
 
-    void RegisterScenes()
+    void RegisterScenes(int language = 0)
     {
         Engine.AddScene("InitAndChecksAndLogo", () =>
         {
-            new GameObject("Localization").AddComponent<LocalizationManager>();
+            new GameObject("Localization").AddComponent<LocalizationManager>().currentLanguageID = language;
             GameObject check = new GameObject("Check", typeof(AudioSource));
             display = new GameObject("Display").AddComponent<TextMeshProUGUI>();
             check.AddComponent<CheckSystem>().systemDisplay = display;
@@ -48,8 +48,10 @@ public class BootCheckTests : GameTest
         PlayerPrefs.SetFloat("MusicVolume", 0.9f);
         File.WriteAllText(SaveFile("Highscore.txt"), "AAA,5!");
         File.WriteAllText(SaveFile("LevelUnlocked.txt"), "Level_1!");
-        RegisterScenes();
+        RegisterScenes(1);
         SceneManager.LoadScene("InitAndChecksAndLogo");
+        Engine.Seconds(1.6f);
+        Assert.Equal("Language = German\n", display.text);
         for (int i = 0; i < 2000 && !display.text.StartsWith("Levels Found"); i++) Engine.Frame();
         RunUntilMenu();
 

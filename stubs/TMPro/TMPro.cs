@@ -4,7 +4,6 @@ namespace TMPro
     public class TMP_Text : UnityEngine.UI.MaskableGraphic
     {
         public string text = "";
-        public float fontSize = 36f;
         public void SetText(string value) { text = value; }
     }
 

@@ -14,8 +14,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
         /// <summary>Instantiate gives a copied object its own event with the calls the scene wired.</summary>
         internal UnityEvent Copy() { UnityEvent n = (UnityEvent)Activator.CreateInstance(GetType()); n.listeners.AddRange(listeners); return n; }
@@ -25,8 +23,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
     }
 }
@@ -57,12 +53,10 @@ namespace UnityEngine.EventSystems
     {
         static EventSystem currentSystem;
         GameObject selected;
-        public GameObject firstSelectedGameObject;
         public static EventSystem current { get => currentSystem != null ? currentSystem : FindObjectOfType<EventSystem>(); set => currentSystem = value; }
         public GameObject currentSelectedGameObject => selected;
 
         void OnEnable() { if (currentSystem == null) currentSystem = this; }
-        void Start() { if (selected == null && firstSelectedGameObject != null) SetSelectedGameObject(firstSelectedGameObject); }
 
         public void SetSelectedGameObject(GameObject g)
         {
@@ -95,7 +89,6 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public Material material;
-        public bool raycastTarget = true;
     }
 
     public class MaskableGraphic : Graphic { }
@@ -103,20 +96,11 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite;
-        public float fillAmount = 1f;
-        public bool preserveAspect;
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
     }
 
     public class Selectable : UIBehaviour
@@ -140,14 +124,13 @@ namespace UnityEngine.UI
         public class SliderEvent : Events.UnityEvent<float> { }
         float current;
         public float minValue, maxValue = 1f;
-        public bool wholeNumbers;
         public SliderEvent onValueChanged = new SliderEvent();
         public float value
         {
             get => current;
             set
             {
-                float v = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
+                float v = Mathf.Clamp(value, minValue, maxValue);
                 if (v == current) return;
                 current = v;
                 onValueChanged.Invoke(v);

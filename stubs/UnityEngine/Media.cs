@@ -16,7 +16,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool playOnAwake = true;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
         /// <summary>Every clip this source played, in order.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
@@ -26,8 +25,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c) { played.Add(c); }
         public void PlayOneShot(AudioClip c, float volumeScale) { played.Add(c); }
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
     }
 
     public class AudioListener : Behaviour
@@ -39,10 +36,8 @@ namespace UnityEngine
     {
         internal string state;
         public bool IsName(string name) => state == name;
-        public float normalizedTime;
     }
 
-    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
@@ -50,7 +45,6 @@ namespace UnityEngine
         /// <summary>The state last played.</summary>
         public string state = "";
         public float speed = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController;
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public void SetFloat(string name, float value) { parameters[name] = value; }
@@ -78,12 +72,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         bool playing;
-        public int emitted;
         public bool isPlaying => playing;
-        public bool isStopped => !playing;
         public void Play() { playing = true; }
         public void Stop() { playing = false; }
-        public void Emit(int count) { emitted += count; }
         public void Clear() { }
         internal readonly List<ParticleCollisionEvent> collisions = new List<ParticleCollisionEvent>();
 

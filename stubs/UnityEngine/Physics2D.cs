@@ -20,13 +20,11 @@ namespace UnityEngine
         public float angularVelocity;
         public float gravityScale = 1f;
         public float mass = 1f;
-        public float drag;
         public bool simulated = true;
         public RigidbodyConstraints2D constraints;
         public RigidbodyType2D bodyType;
         public RigidbodySleepMode2D sleepMode = RigidbodySleepMode2D.StartAwake;
         internal Vector2 force;
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
@@ -124,7 +122,6 @@ namespace UnityEngine
             if (dynamic)
             {
                 v += (gravity * body.gravityScale + body.force / body.mass) * dt;
-                v *= 1f / (1f + body.drag * dt);
             }
             body.force = Vector2.zero;
             if ((body.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0f;

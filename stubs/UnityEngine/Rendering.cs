@@ -35,10 +35,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
-        public Color backgroundColor;
         public RenderTexture targetTexture;
         public float aspect => (float)Screen.width / Screen.height;
         public int pixelWidth => Screen.width;
@@ -73,7 +70,6 @@ namespace UnityEngine
                 if (mb.enabled && m != null) m.Invoke(mb, new object[] { source, targetTexture });
             }
         }
-        public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z));
     }
 
@@ -82,7 +78,6 @@ namespace UnityEngine
         bool enabledFlag = true;
         public bool enabled { get => enabledFlag; set => enabledFlag = value; }
         public Material material = new Material();
-        public Material sharedMaterial { get => material; set => material = value; }
         public string sortingLayerName = "Default";
         public int sortingOrder;
         public virtual Bounds bounds
@@ -116,7 +111,6 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public enum LightType { Spot, Directional, Point }
     public class Light : Behaviour
     {
         public float intensity = 1f;

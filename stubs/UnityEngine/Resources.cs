@@ -59,16 +59,6 @@ namespace UnityEngine
     /// <summary>Unity's JSON rules: the public and [SerializeField] fields, enums as numbers, no top-level arrays.</summary>
     public static class JsonUtility
     {
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint) =>
-            obj == null ? "" : ToNode(obj, obj.GetType()).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-        public static object FromJson(string json, Type type)
-        {
-            object o = Activator.CreateInstance(type);
-            FromJsonOverwrite(json, o);
-            return o;
-        }
         public static void FromJsonOverwrite(string json, object target)
         {
             if (string.IsNullOrEmpty(json)) return;
@@ -118,21 +108,5 @@ namespace UnityEngine
             return value;
         }
 
-        static JsonNode ToNode(object value, Type type)
-        {
-            if (value == null) return type == typeof(string) ? JsonValue.Create("") : null;
-            if (type.IsEnum) return JsonValue.Create(Convert.ToInt32(value));
-            if (type == typeof(string) || type.IsPrimitive) return JsonSerializer.SerializeToNode(value, type);
-            if (ElementType(type) != null)
-            {
-                JsonArray a = new JsonArray();
-                foreach (object item in (IEnumerable)value) a.Add(ToNode(item, ElementType(type)));
-                return a;
-            }
-            if (value is Object o) return new JsonObject { ["instanceID"] = o.GetInstanceID() };
-            JsonObject json = new JsonObject();
-            foreach (FieldInfo f in Fields(type)) json[f.Name] = ToNode(f.GetValue(value), f.FieldType);
-            return json;
-        }
     }
 }

@@ -15,12 +15,9 @@ namespace UnityEngine
         public static float time, unscaledTime, fixedTime, timeSinceLevelLoad;
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
-        public static float maximumDeltaTime = 0.3333333f;
         public static int frameCount;
         public static float deltaTime => Engine.inFixed ? fixedDeltaTime : scaledDelta;
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime => scaledDelta;
         public static float realtimeSinceStartup => unscaledTime;
 
         internal static void Reset()
@@ -98,7 +95,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => GetButtonUp("mouse:" + button);
         public static bool anyKey => before.Count > 0;
         public static bool anyKeyDown => down.Count > 0;
-        public static string[] GetJoystickNames() => new string[0];
 
         static KeyCode KeyName(string key)
         {
@@ -113,20 +109,13 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { WindowsPlayer = 2, LinuxPlayer = 13 }
-    public enum SystemLanguage { German = 12, English = 10, Unknown = 42 }
 
     public static class Application
     {
         /// <summary>Where PlayerPrefs and the game's files live; the host sets it.</summary>
         public static string persistentDataPath { get; set; }
-        public static string dataPath => AppContext.BaseDirectory;
         public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static string version = "1.0";
-        public static int targetFrameRate = -1;
         public static void Quit() { Engine.quit = true; }
         [Obsolete("Use SceneManager.GetActiveScene")] public static int loadedLevel => SceneManager.GetActiveScene().buildIndex;
         [Obsolete("Use SceneManager.GetActiveScene")] public static string loadedLevelName => SceneManager.GetActiveScene().name;
@@ -210,24 +199,16 @@ namespace UnityEngine
         }
         public static void Log(object message) { Write(LogType.Log, message); }
         public static void Log(object message, Object context) { Write(LogType.Log, message); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
-        public static void LogWarning(object message) { Write(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
         public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogException(Exception e) { Write(LogType.Exception, e); }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
 
     public static class Screen
     {
         public static int width = 1920, height = 1080;
-        public static bool fullScreen = true;
     }
 
     public static class Cursor
@@ -251,8 +232,6 @@ namespace UnityEngine
             names.Add(name);
             return names.Count - 1;
         }
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Count ? names[layer] : "";
-        public static int GetMask(params string[] layerNames) => layerNames.Aggregate(0, (m, n) => m | 1 << NameToLayer(n));
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

@@ -12,20 +12,17 @@ namespace UnityEngine
         public bool allowSceneActivation = true;
         public bool isDone => done;
         public float progress => done ? 1f : 0.9f;
-        public int priority;
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
 
     public struct Scene
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
         public bool isLoaded => buildIndex >= 0;
-        public bool IsValid() => buildIndex >= 0;
         public override string ToString() => name;
     }
 
@@ -36,8 +33,6 @@ namespace UnityEngine.SceneManagement
         static int pending = -1;
         static AsyncOperation pendingOperation;
 
-        public static int sceneCountInBuildSettings => scenes.Count;
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         internal static void Reset()
         {
@@ -45,7 +40,6 @@ namespace UnityEngine.SceneManagement
             active = new Scene { name = "", buildIndex = -1 };
             pending = -1;
             pendingOperation = null;
-            sceneLoaded = null;
         }
 
         internal static void Add(string name, Action build)
@@ -55,7 +49,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static Scene GetActiveScene() => active;
-        public static Scene GetSceneByBuildIndex(int index) => index >= 0 && index < scenes.Count ? new Scene { name = scenes[index].name, buildIndex = index } : new Scene { buildIndex = -1 };
 
         static int IndexOf(string name)
         {
@@ -66,8 +59,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string name) { Request(IndexOf(name)); }
         public static void LoadScene(int index) { Request(index); }
-        public static void LoadScene(string name, LoadSceneMode mode) { Request(IndexOf(name)); }
-        public static void LoadScene(int index, LoadSceneMode mode) { Request(index); }
         public static AsyncOperation LoadSceneAsync(string name) => RequestAsync(IndexOf(name));
         public static AsyncOperation LoadSceneAsync(int index) => RequestAsync(index);
 
@@ -113,7 +104,6 @@ namespace UnityEngine.SceneManagement
             bool outside = !Engine.inFrame;
             Engine.inFrame = true;
             try { Engine.RefreshAll(); } finally { Engine.inFrame = !outside; }
-            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
     }
 }
