@@ -15,13 +15,6 @@ public class ModeTests : GameTest
         return g;
     }
 
-    static void Press(string button)
-    {
-        Input.SetButton(button, true);
-        Engine.Frame();
-        Input.SetButton(button, false);
-    }
-
     // ---- versus mode ----
 
     PlayerRig rig;
@@ -136,13 +129,13 @@ public class ModeTests : GameTest
             Assert.Equal("Player 2 killed", rig.MessageText.text);
             if (life == 0) break;
             p2.transform.position = Vector3.zero;
-            Press("Player1_Jump");
+            PlayerRig.Press("Player1_Jump");
             Assert.False(p2.gameObject.activeSelf);
-            Press("Player2_Jump");
+            PlayerRig.Press("Player2_Jump");
             Assert.True(p2.gameObject.activeSelf);
             Assert.Equal((2, false, 3f), (p2.Health, p2.isDead, p2.transform.position.x));
         }
-        Press("Player2_Jump");
+        PlayerRig.Press("Player2_Jump");
         Assert.False(p2.gameObject.activeSelf);
         Assert.True(vs.VictoryScreen_P1.gameObject.activeSelf);
         Assert.False(vs.VictoryScreen_P2.gameObject.activeSelf);
@@ -220,23 +213,23 @@ public class ModeTests : GameTest
         Engine.Seconds(2f);
         Assert.InRange(craftBody.velocity.y, -5.2f, -4.5f);
         Input.SetAxis("Horizontal", -0.2f);
-        Press("Player1_Jump");
+        PlayerRig.Press("Player1_Jump");
         Engine.Frame();
         Assert.True(craft.GetComponent<SpriteRenderer>().flipX);
         Assert.InRange(craftBody.velocity.y, 2.5f, 3.1f);
         Assert.InRange(craftBody.velocity.x, -0.2f, -0.1f);
 
         Input.SetAxis("Horizontal", 0f);
-        Press("Player1_Attack");
+        PlayerRig.Press("Player1_Attack");
         Rigidbody2D bomb = Assert.Single(Shots("Bomb"));
         Assert.Equal(craft.transform.position + Vector3.down * 2.5f, bomb.transform.position);
         Assert.Equal(Vector2.right, bomb.velocity);
-        Press("Player1_Attack");
+        PlayerRig.Press("Player1_Attack");
         Assert.Single(Shots("Bomb"));
 
         Engine.Seconds(0.5f);
         Input.SetAxis("Horizontal", 1f);
-        Press("Player1_Attack");
+        PlayerRig.Press("Player1_Attack");
         Rigidbody2D thrown = Shots("Bomb").Single(b => b != bomb);
         Assert.Equal(craft.transform.position + Vector3.right * 2f, thrown.transform.position);
         Assert.Equal(new Vector2(5f, 0f), thrown.velocity);
@@ -347,7 +340,7 @@ public class ModeTests : GameTest
         Assert.Equal(new Vector3(0f, 1.5f, 0f), commander.Line.position);
         Assert.Equal(new[] { new Vector3(3f, 1.5f, 0f), new Vector3(3f, 0.5f, 0f), new Vector3(4f, 0.5f, 0f) }, units.Select(m => m.transform.position));
 
-        Press("A");
+        PlayerRig.Press("A");
         Engine.Frame();
         Rigidbody2D[] shots = Shots("MusketBall");
         Assert.Equal(3, shots.Length);
