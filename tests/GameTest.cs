@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
         folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         Application.persistentDataPath = Path.Combine(folder, "save");
+        Directory.CreateDirectory(Application.persistentDataPath);
     }
 
     public void Dispose()

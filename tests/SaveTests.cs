@@ -11,12 +11,6 @@ using Xunit;
 
 public class SaveTests : GameTest
 {
-    public SaveTests()
-    {
-        Directory.CreateDirectory(Application.persistentDataPath);
-        Debug.messages.Clear();
-    }
-
     static TemporaryData Run => Resources.Load<TemporaryData>("ScriptableObjects/TemporaryData");
 
     static Button SlotButton(LoadAndSave save, int slot)
