@@ -472,7 +472,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal readonly string methodName;
         internal object waitingFor;
         internal int startFrame;
         internal bool done;
@@ -481,9 +480,7 @@ namespace UnityEngine
         {
             this.owner = owner;
             stack.Push(routine);
-            methodName = routine.GetType().Name.Split('>')[0].TrimStart('<');
         }
-        internal bool Runs(IEnumerator routine) => stack.Contains(routine);
     }
 
     public sealed class WaitForSeconds : YieldInstruction
