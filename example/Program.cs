@@ -34,7 +34,7 @@ static class Program
         Engine.AddScene("Level_1", () =>
         {
             rig = PlayerRig.Build();
-            enemy = PlayerRig.Enemy("Zombie", new Vector2(8f, 1f));
+            enemy = PlayerRig.Enemy("Zombie", new Vector2(8f, 1f), health: 1);
         });
 
         SceneManager.LoadScene("InitAndChecksAndLogo");
@@ -80,7 +80,7 @@ static class Program
         string line = $"{Time.time,6:F2}s  {step,-16} scene {SceneManager.GetActiveScene().name}";
         if (rig != null && rig.Character != null)
             line += $"  player {rig.Position}  health {rig.Health.Health}  ammo {rig.Bullets.normalBullets}"
-                + $"  score {PlayerPrefs.GetInt("CurrentScore")}  enemy health {(enemy != null ? enemy.Health.ToString() : "dead")}";
+                + $"  score {rig.Progress.GetScore()}  enemy health {(enemy != null ? enemy.Health.ToString() : "dead")}";
         Console.WriteLine(line);
     }
 }
