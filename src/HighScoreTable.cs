@@ -66,7 +66,7 @@ public class HighScoreTable : MonoBehaviour
         this.AllHighScoreEntries = new HighScoreEntry[10];
         this.Comment.text = "Check";
 
-        this.lastName = PlayerPrefs.GetString("LastName");
+        this.lastName = PlayerPrefs.GetString("LastName", this.lastName);
         TextUpdate_LastName();
 
         // The file name is appended to persistentDataPath with no separator. Format: "NAME,SCORE!"

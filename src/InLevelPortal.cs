@@ -29,8 +29,6 @@ public class InLevelPortal : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Nothing here sets isTriggered to true, so the arrow and up input depend on it being set
-        // elsewhere.
         if(IsDoor == true)
         {
             Arrow.SetActive(isTriggered);
@@ -54,12 +52,13 @@ public class InLevelPortal : MonoBehaviour
 
     }
 
-    /// <summary>
-    /// This teleports even for doors, as soon as the player enters.
-    /// </summary>
     private void OnTriggerEnter2D(Collider2D _other)
     {
-        if(_other.gameObject.tag == "Player")
+        if(_other.gameObject.tag == "Player" && IsDoor == true)
+        {
+            isTriggered = true;
+        }
+        else if(_other.gameObject.tag == "Player")
         {
             SetToNewPos();
         }

@@ -16,9 +16,8 @@ public class IngameMenu_Inventory : MonoBehaviour
 
         for(int i = 0; i < tmp_Data.Inventory.Length; i++)
         {
-            // This check skips only empty strings; a null slot, as written by Init_NewGame, would
-            // pass it.
-            if(tmp_Data.Inventory[i] != string.Empty)
+            // Skips empty slots, "" or null as Init_NewGame writes them.
+            if(!string.IsNullOrEmpty(tmp_Data.Inventory[i]))
             {
                 GameObject _tmpInventoryElement = Instantiate(this.InventoryElement);
                 _tmpInventoryElement.transform.parent = this.gameObject.transform;

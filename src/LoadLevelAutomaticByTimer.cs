@@ -17,7 +17,6 @@ public class LoadLevelAutomaticByTimer : MonoBehaviour
 
     void Start()
     {
-        // GameProgress is looked up before ChangeLevel can run below, because ChangeLevel uses it.
         gameProgress = FindObjectOfType<GameProgress>();
 
         // The path is relative to a Resources folder and has no file extension.
@@ -25,7 +24,7 @@ public class LoadLevelAutomaticByTimer : MonoBehaviour
 
         if (startLevelChange)
         {
-            ChangeLevel();
+            StartCoroutine(LevelChangeMachine());
         }
     }
 

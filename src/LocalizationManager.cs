@@ -16,6 +16,13 @@ public class LocalizationManager : MonoBehaviour
     {
         Instance = this;
         JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("Languages").text, this);
+        // The choice of an earlier scene or run, kept by OnDestroy.
+        currentLanguageID = PlayerPrefs.GetInt("Language", currentLanguageID);
+    }
+
+    private void OnDestroy()
+    {
+        PlayerPrefs.SetInt("Language", currentLanguageID);
     }
 
     /// <summary>

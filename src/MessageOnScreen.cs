@@ -23,6 +23,7 @@ public class MessageOnScreen : MonoBehaviour
 
     public void DisplayText(string _text)
     {
+        CancelInvoke("DeactivateText");
         textIsActivated = true;
         textObj.enabled = true;
         textObj.text = _text;
@@ -32,6 +33,7 @@ public class MessageOnScreen : MonoBehaviour
 
     public void DisplayText(string _text, float _time)
     {
+        CancelInvoke("DeactivateText");
         textIsActivated = true;
         textObj.enabled = true;
         textObj.text = _text;
@@ -48,6 +50,7 @@ public class MessageOnScreen : MonoBehaviour
 
     public void ActivateText()
     {
+        CancelInvoke("DeactivateText");
         textObj.enabled = true;
     }
 

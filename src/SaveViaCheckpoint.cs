@@ -4,7 +4,7 @@ public class SaveViaCheckpoint : MonoBehaviour {
 
     GameObject saveMenu;
     /// <summary>
-    /// Set when a checkpoint trigger is entered; nothing here resets it on leaving.
+    /// Set when a checkpoint trigger is entered, cleared on leaving it.
     /// </summary>
     bool allowToSave = false;
     Platformer2DUserControl controls;
@@ -43,5 +43,9 @@ public class SaveViaCheckpoint : MonoBehaviour {
     }
     void OnTriggerExit2D(Collider2D collision)
     {
+        if(collision.tag == "Checkpoint")
+        {
+            allowToSave = false;
+        }
     }
 }

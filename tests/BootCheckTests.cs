@@ -8,11 +8,11 @@ public class BootCheckTests : GameTest
 {
     TextMeshProUGUI display;
 
-    void RegisterScenes(int language = 0)
+    void RegisterScenes()
     {
         Engine.AddScene("InitAndChecksAndLogo", () =>
         {
-            new GameObject("Localization").AddComponent<LocalizationManager>().currentLanguageID = language;
+            new GameObject("Localization").AddComponent<LocalizationManager>();
             GameObject check = new GameObject("Check", typeof(AudioSource));
             display = new GameObject("Display").AddComponent<TextMeshProUGUI>();
             check.AddComponent<CheckSystem>().systemDisplay = display;
@@ -48,7 +48,18 @@ public class BootCheckTests : GameTest
         PlayerPrefs.SetFloat("MusicVolume", 0.9f);
         File.WriteAllText(SaveFile("Highscore.txt"), "AAA,5!");
         File.WriteAllText(SaveFile("LevelUnlocked.txt"), "Level_1!");
-        RegisterScenes(1);
+        RegisterScenes();
+        UnityEngine.UI.Button german = null;
+        Engine.AddScene("Level_1", () =>
+        {
+            new GameObject("Localization").AddComponent<LocalizationManager>();
+            IngameMenu menu = new GameObject("IngameMenu").AddComponent<IngameMenu>();
+            german = new GameObject("Deutsch").AddComponent<UnityEngine.UI.Button>();
+            german.onClick.AddListener(() => menu.SetLanguage(1));
+        });
+        SceneManager.LoadScene("Level_1");
+        Engine.Frame();
+        german.Click();
         SceneManager.LoadScene("InitAndChecksAndLogo");
         Engine.Seconds(1.6f);
         Assert.Equal("Language = German\n", display.text);

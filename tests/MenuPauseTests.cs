@@ -111,10 +111,9 @@ public class MenuPauseTests : MenuTest
     }
 
     [Fact]
-    public void StatisticsPageShowsKillsDeathsHumanWorthAndModeAndRefreshesWhilePaused()
+    public void StatisticsPageShowsKillsDeathsHumanWorthWithNoDeathsAsOneAndModeAndRefreshesWhilePaused()
     {
         PlayerPrefs.SetInt("FleshKills", 10);
-        PlayerPrefs.SetInt("PlayerDeaths", 4);
         Add<LocalizationManager>("Localization");
         IngameMenu_UltraMachine page = Add<IngameMenu_UltraMachine>("UltraMachine");
         (page.OptionMenu, page.SynopsisMenu, page.DebugMenu) = (new GameObject("Options"), new GameObject("Synopsis"), new GameObject("Debug"));
@@ -133,7 +132,7 @@ public class MenuPauseTests : MenuTest
 
         Engine.Frame();
         Assert.False(page.DebugMenu.activeSelf);
-        Shows("10 Flesh Kills", "4 Deaths", 2.5f, "Normal mode");
+        Shows("10 Flesh Kills", "0 Deaths", 10f, "Normal mode");
 
         Time.timeScale = 0f;
         PlayerPrefs.SetInt("FleshKills", 21);
@@ -151,9 +150,11 @@ public class MenuPauseTests : MenuTest
     }
 
     [Fact]
-    public void InventoryPageListsTheItemsTemporaryDataHolds()
+    public void InventoryPageListsTheItemsTemporaryDataHoldsAfterANewGame()
     {
         TemporaryData data = Resources.Load<TemporaryData>("ScriptableObjects/TemporaryData");
+        Add<Init_NewGame>("NewGame");
+        Engine.Frame();
         data.Inventory[0] = "KEY_RED";
         data.Inventory[4] = "ORB_BLUE";
         GameObject element = Engine.Prefab(new GameObject("InventoryElement", typeof(TextMeshProUGUI)));

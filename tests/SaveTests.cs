@@ -159,7 +159,7 @@ public class SaveTests : GameTest
     }
 
     [Fact]
-    public void PushingUpAtACheckpointOpensTheSaveMenuAndBackGivesControlBack()
+    public void PushingUpAtACheckpointOpensTheSaveMenuBackGivesControlBackAndAwayFromItUpDoesNothing()
     {
         PlayerRig rig = null;
         GameObject menu = null;
@@ -193,7 +193,7 @@ public class SaveTests : GameTest
         Assert.True(rig.Control.enabled);
 
         rig.Progress.ApplyScore(300);
-        WalkTo(rig, 4f);
+        WalkTo(rig, 3f);
         PlayerRig.Hold(0f, 1f);
         Engine.Frame();
         PlayerRig.Hold(0f);
@@ -215,6 +215,12 @@ public class SaveTests : GameTest
         Assert.True(rig.Control.enabled);
         Engine.Seconds(0.5f);
         Assert.True(rig.Position.x > x + 1f);
+
+        WalkTo(rig, 14f);
+        PlayerRig.Hold(0f, 1f);
+        Engine.Frames(3);
+        Assert.False(menu.activeSelf);
+        Assert.True(rig.Control.enabled);
     }
 
     static string Unlocked() => File.ReadAllText(Application.persistentDataPath + "LevelUnlocked.txt").Trim();
@@ -360,6 +366,7 @@ public class SaveTests : GameTest
         SceneManager.LoadScene("Highscore");
         Engine.Frame();
         Assert.Equal((true, false, "Rank: 4", "Enter 1st Char"), (nameEntry.activeSelf, tableView.activeSelf, rank.text, comment.text));
+        Assert.Equal("[SUBWEAPON BUTTON] for: SEX", table.LastName.text);
 
         Stick(-1f, 1);
         Press(PlayerRig.Attack);

@@ -48,7 +48,7 @@ public partial class WorldTests
     }
 
     [Fact]
-    public void AHintShowsItsLocalizedTextOnEntryAndTimesOutWhileASignNeedsTheAttackButtonHeld()
+    public void AHintShowsItsLocalizedTextOnEntryAndTimesOutWhileASignNeedsTheAttackButtonHeldAndStaysLitAfterAHint()
     {
         Add<LocalizationManager>("Localization");
         MessageOnScreen messages = Messages();
@@ -68,7 +68,7 @@ public partial class WorldTests
 
         MoveTo(walker, 10);
         Assert.Equal(("Checkpoint", false), (text.text, text.enabled));
-        MoveTo(walker, 20);
+        MoveTo(walker, 5);
         Input.SetButton("Player1_Attack", true);
         MoveTo(walker, 10);
         Engine.Seconds(3);

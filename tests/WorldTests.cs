@@ -117,7 +117,7 @@ public partial class WorldTests : GameTest
     }
 
     [Fact]
-    public void ALevelLinkLoadsItsLevelAtItsEntryAtOnceWhenTheEnemiesAreDownOrLaterAfterTheBoss()
+    public void ALevelLinkLoadsItsLevelAtItsEntryAfterItsTimerAtOnceWhenTheEnemiesAreDownOrLaterAfterTheBoss()
     {
         PlayerRig rig = null;
         LoadLevelAutomaticByTimer exit = null;
@@ -128,7 +128,7 @@ public partial class WorldTests : GameTest
             {
                 rig = PlayerRig.Build();
                 exit = Add<LoadLevelAutomaticByTimer>("Exit");
-                (exit.levelLink, exit.startLevelChange) = (link, atStart);
+                (exit.levelLink, exit.startLevelChange, exit.secondsToChange) = (link, atStart, 3);
                 LoadLevelAfterDestroyedEnemies arena = exit.gameObject.AddComponent<LoadLevelAfterDestroyedEnemies>();
                 arena.loadLevelAutomaticByTimer = exit;
                 arena.ArrayOfEnemies = new[] { wolf = new GameObject("Wolf"), bear = new GameObject("Bear") };
@@ -141,7 +141,9 @@ public partial class WorldTests : GameTest
         Level("EmptyRoom", null, false);
 
         SceneManager.LoadScene("Passage");
-        Engine.Frames(3);
+        Engine.Seconds(2.9f);
+        Assert.Equal("Passage", Scene);
+        Engine.Seconds(0.2f);
         Assert.Equal(("Stage_2", new Vector3(50, 1, 0)), (Scene, rig.Position));
 
         SceneManager.LoadScene("Arena");
@@ -169,7 +171,7 @@ public partial class WorldTests : GameTest
     }
 
     [Fact]
-    public void PortalsMoveThePlayerAndTheCameraToTheLinkedPlace()
+    public void PortalsMoveThePlayerAndTheCameraToTheLinkedPlaceADoorOnUp()
     {
         PlayerRig rig = PlayerRig.Build();
         InLevelPortal portal = Trigger<InLevelPortal>(5);
@@ -177,6 +179,10 @@ public partial class WorldTests : GameTest
         portal.LinkedPosition = new GameObject("Tower").transform;
         portal.LinkedPosition.position = new Vector3(30, 1, 0);
         portal.EffectOfSpawn = Engine.Prefab(new GameObject("Sparks")).AddComponent<Rigidbody2D>();
+        InLevelPortal door = Trigger<InLevelPortal>(40);
+        door.GetComponent<BoxCollider2D>().size = new Vector2(1, 4);
+        (door.IsDoor, door.Arrow, door.LinkedPosition) = (true, new GameObject("Arrow"), new GameObject("Cellar").transform);
+        door.LinkedPosition.position = new Vector3(60, 1, 0);
         Engine.Frame();
         PlayerRig.Hold(1);
         RunWhile(() => rig.Position.x < 20, 200);
@@ -184,6 +190,17 @@ public partial class WorldTests : GameTest
         Assert.InRange(rig.Position.x, 30, 30.2f);
         Assert.InRange(rig.Follow.transform.position.x, 30, 31);
         Assert.Equal(new Vector3(30, 1, 0), GameObject.Find("Sparks(Clone)").transform.position);
+
+        PlayerRig.Hold(1);
+        RunWhile(() => !door.Arrow.activeSelf, 200);
+        PlayerRig.Hold(0);
+        Engine.Frames(5);
+        Assert.InRange(rig.Position.x, 39, 41);
+        Input.SetAxis("Vertical", 1);
+        Engine.Frame();
+        Input.SetAxis("Vertical", 0);
+        Engine.Frame();
+        Assert.Equal((60f, false), (rig.Position.x, door.Arrow.activeSelf));
 
         GameObject walker = Walker();
         walker.AddComponent<Map_Movement>().speed = 3;
