@@ -17,6 +17,7 @@ public class DisplayPlayerHealth : MonoBehaviour
     void Update()
     {
         bossHealthBar.HP = healthManager.Health;
+        bossHealthBar.UpdateHealthBarPos();
     }
 
     

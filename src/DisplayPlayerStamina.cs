@@ -17,5 +17,6 @@ public class DisplayPlayerStamina : MonoBehaviour
     void Update()
     {
         bossHealthBar.HP = staminaManager.CurrentStamina;
+        bossHealthBar.UpdateHealthBarPos();
     }
 }

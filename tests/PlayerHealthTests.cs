@@ -48,6 +48,7 @@ public class PlayerHealthTests : GameTest
         Hit(1f);
         Engine.Frame();
         Assert.Equal((2, true, true, 2), (rig.Health.Health, rig.Health.InvincibleFrame, rig.Health.particleBlood.isPlaying, bar.GetComponent<BossHealthBar>().HP));
+        Assert.Equal(2f / 3f, bar.transform.localScale.x, 3);
         Assert.Equal(Color.red, rig.Character.GetComponent<SpriteRenderer>().color);
         Assert.Equal(new[] { true, false, false, false }, flame.Select(f => f.activeSelf));
         Assert.Equal(Color.yellow, light.light.color);

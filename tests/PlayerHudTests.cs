@@ -19,7 +19,7 @@ public class PlayerHudTests : GameTest
         BossHealthBar bar = new GameObject("StaminaBar", typeof(BossHealthBar)) { tag = "PlayerStaminaBar" }.GetComponent<BossHealthBar>();
         rig.Character.AddComponent<DisplayPlayerStamina>().staminaManager = rig.Stamina;
         Engine.Frames(2);
-        Assert.Equal((100, 90, 90), (bar.maxHP, rig.Stamina.CurrentStamina, bar.HP));
+        Assert.Equal((100, 90, 90, 0.9f), (bar.maxHP, rig.Stamina.CurrentStamina, bar.HP, bar.transform.localScale.x));
         Engine.Seconds(0.45f);
         Assert.Equal(90, rig.Stamina.CurrentStamina);
         Engine.Seconds(0.1f);

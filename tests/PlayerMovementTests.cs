@@ -97,6 +97,8 @@ public class PlayerMovementTests : GameTest
         UntilClimbed();
         Assert.Equal((false, false), (rig.Control.GetHighEdge(), rig.Shoot.ForbidAttack));
         Assert.True(Vector3.Distance(rig.Position, new Vector3(1.35f, 3.5f, 0f)) < 0.1f);
+        Engine.Seconds(1f);
+        Assert.InRange(rig.Position.y, 3.4f, 3.6f);
 
         Hold(-1f);
         Engine.Seconds(0.6f);
@@ -124,6 +126,9 @@ public class PlayerMovementTests : GameTest
         Assert.True(rig.Anim.IsTriggered("ClimbSmEdge"));
         UntilClimbed();
         Assert.True(Vector3.Distance(rig.Position, new Vector3(2.3f, 2f, 0f)) < 0.1f);
+        Hold(0f);
+        Engine.Seconds(1f);
+        Assert.InRange(rig.Position.y, 1.9f, 2.1f);
     }
 
     [Fact]

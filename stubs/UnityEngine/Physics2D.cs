@@ -145,13 +145,15 @@ namespace UnityEngine
             body.velocity = v;
         }
 
-        /// <summary>How far box me may move by d along axis (0 x, 1 y) before it meets solid box s ahead of it.</summary>
+        /// <summary>How far box me may move by d along axis (0 x, 1 y) before it meets solid box s ahead of it.
+        /// s is ahead while its near face lies beyond me's centre, so a box that ended slightly inside s stays there.</summary>
         static float Clamp(Bounds me, Bounds s, int axis, float d)
         {
             int other = 1 - axis;
             if (!(Lo(me, other) < Hi(s, other) - Skin && Hi(me, other) > Lo(s, other) + Skin)) return d;
-            if (d > 0 && Lo(s, axis) >= Hi(me, axis) - Skin) return Math.Min(d, Math.Max(0f, Lo(s, axis) - Hi(me, axis)));
-            if (d < 0 && Hi(s, axis) <= Lo(me, axis) + Skin) return Math.Max(d, Math.Min(0f, Hi(s, axis) - Lo(me, axis)));
+            float centre = (Lo(me, axis) + Hi(me, axis)) / 2f;
+            if (d > 0 && Lo(s, axis) >= centre) return Math.Min(d, Math.Max(0f, Lo(s, axis) - Hi(me, axis)));
+            if (d < 0 && Hi(s, axis) <= centre) return Math.Max(d, Math.Min(0f, Hi(s, axis) - Lo(me, axis)));
             return d;
         }
         static float Lo(Bounds b, int axis) => axis == 0 ? b.min.x : b.min.y;
