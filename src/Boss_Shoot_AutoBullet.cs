@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Fires four aimed shots per cycle while boss health is above 60 percent.
+/// Fires four aimed shots per cycle while boss health is above 60 percent, then a sub attack
+/// every 5 s.
 /// </summary>
 public class Boss_Shoot_AutoBullet : MonoBehaviour
 {
@@ -43,9 +44,6 @@ public class Boss_Shoot_AutoBullet : MonoBehaviour
         coRoutineStarted = false;
     }
 
-    /// <summary>
-    /// Update never starts this phase.
-    /// </summary>
     IEnumerator PhaseTwo()
     {
         coRoutineStarted = true;
@@ -60,11 +58,14 @@ public class Boss_Shoot_AutoBullet : MonoBehaviour
     {
         percentage = boss_RootManger.GetHealthPercentage();
         Debug.Log("percentage:" + percentage);
-        // At 60 percent or below no new cycle starts, but a cycle that is already running
-        // finishes.
+        // A cycle that is already running finishes before the other phase starts.
         if(percentage>60 && !coRoutineStarted)
         {
             StartCoroutine(PhaseOne());
+        }
+        else if(!coRoutineStarted)
+        {
+            StartCoroutine(PhaseTwo());
         }
 
       

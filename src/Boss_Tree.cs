@@ -77,11 +77,12 @@ public class Boss_Tree : MonoBehaviour
     }
 
     /// <summary>
-    /// Each hit costs exactly 1 health and always goes to the root manager, even after death.
+    /// Each hit costs exactly 1 of the root manager's health, hard mode's doubled one included,
+    /// and always goes to the root manager, even after death.
     /// </summary>
     public void ApplyDamage()
     {
-            Health--;
+            Health = rootManager.Health - 1;
             particelBlood.Play();
             rootManager.SetHealth(Health);
         // The isDead check keeps a second death sequence from starting on later hits.

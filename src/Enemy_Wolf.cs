@@ -95,6 +95,7 @@ public class Enemy_Wolf : MonoBehaviour {
     {
         // Every hit turns the wolf around, including after death.
         plattformerCharacter2D.Flip();
+        Health -= (int)_posDamage.z;
         if (Health <= 0 && !isDead)
         {
 

@@ -24,7 +24,7 @@ public class MoonKingGhost : MonoBehaviour
 
     private Vector3 Destination;
     private Vector3 Disposition = Vector3.up * 2f;
-    private int LastDeadOne = 0;
+    private int LastDeadOne = -1;
 
     private float Radius = 2f;
     private float _angle = 0;
@@ -188,7 +188,7 @@ public class MoonKingGhost : MonoBehaviour
         {
             for (int i = 0; i < Enemies.Length; i++)
             {
-                // LastDeadOne starts at 0, so index 0 is not chosen until another index has been.
+                // The one raised last is skipped; LastDeadOne starts at no index.
                 if (Enemies[i] != null && Enemies[i].gameObject.tag == "Flesh" && i != LastDeadOne)
                 {
                     breathAndCircle = false;
@@ -202,11 +202,14 @@ public class MoonKingGhost : MonoBehaviour
                 }
                 else
                 {
+                    // The circle's centre is taken where the circling starts and kept while it goes on.
+                    if (breathAndCircle == false)
+                    {
+                        PivotPunkt = transform.position;
+                    }
                     breathAndCircle = true;
                 }
             }
-            // The circling pivot resets to the current position on every search.
-            PivotPunkt = transform.position;
             particleSystem.Play();
         }
     }

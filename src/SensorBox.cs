@@ -76,8 +76,8 @@ public class SensorBox : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Stay runs for every overlapping collider each physics step, so the flags settle on whichever
-	/// collider is processed last.
+	/// Stay runs for every overlapping collider each physics step and only sets flags; Exit clears
+	/// them.
 	/// </summary>
 	private void OnTriggerStay2D(Collider2D _other)
 	{
@@ -97,11 +97,6 @@ public class SensorBox : MonoBehaviour
 		{
 			lastFlesh = _other.gameObject;
 			FleshDetected = true;
-		}
-		else
-		{
-			PlayerDetected = false;
-			EnemyDetected = false;
 		}
 	}
 

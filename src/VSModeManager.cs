@@ -19,6 +19,8 @@ public class VSModeManager : MonoBehaviour
 
     public int LivesP1;
     public int LivesP2;
+    // The lives chosen in setup by SetPlayerLives, that each battle starts with.
+    int chosenLives = 3;
 
     [Header("Text Output P1")]
     public TextMeshProUGUI Lives_P1;
@@ -219,10 +221,6 @@ public class VSModeManager : MonoBehaviour
 
     }
 
-    /// <summary>
-    /// Lives are set to 3 here, so a value from an earlier SetPlayerLives does not carry into the
-    /// battle.
-    /// </summary>
     public void StartBattle()
     {
         messageOnScreen.DisplayText("Fight!");
@@ -231,8 +229,8 @@ public class VSModeManager : MonoBehaviour
         healthManagerP2.gameObject.SetActive(true);
         healthManagerP1.SetAlive(2);
         healthManagerP2.SetAlive(2);
-        LivesP1 = 3;
-        LivesP2 = 3;
+        LivesP1 = chosenLives;
+        LivesP2 = chosenLives;
         bulletManagerP1.normalBullets = 5;
         bulletManagerP2.normalBullets = 5;
         SetPlayerToPosition(1, 1);
@@ -315,6 +313,7 @@ public class VSModeManager : MonoBehaviour
     {
         LivesP1 = _lives;
         LivesP2 = _lives;
+        chosenLives = _lives;
     }
 
 

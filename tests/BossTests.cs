@@ -190,7 +190,7 @@ public class BossTests : GameTest
         new EnemySpawnBasedOnBossHealth { enemySpawn = Spawner(name), PercentageOfBossHealth = percentage };
 
     [Fact]
-    public void JohannWilhelmFiresHisVolleysAndAimedShotsAndCallsSoldierWavesByHisHealth()
+    public void JohannWilhelmFiresHisVolleysAndAimedShotsCallsSoldierWavesByHisHealthAndSubAttacksBelowSixtyPercent()
     {
         Boss("JohannWilhelm", 10, 10);
         Boss_Shoot gun = boss.AddComponent<Boss_Shoot>();
@@ -203,6 +203,7 @@ public class BossTests : GameTest
         waves.spawner = new[] { Wave("Always", 100), Wave("Half", 50), Wave("Last", 30) };
         boss.AddComponent<Boss_JohannWilhelm_Attack>();
         boss.AddComponent<Boss_Shoot_AutoBullet>();
+        boss.AddComponent<Boss_SubAttack>().animator = boss.GetComponent<Animator>();
 
         Vector2 aimed = R((rig.Position - gun.PositionForShooting.position).normalized * 6);
 
@@ -222,6 +223,9 @@ public class BossTests : GameTest
         Assert.NotNull(GameObject.Find("AlwaysSoldier(Clone)"));
         Assert.NotNull(GameObject.Find("HalfSoldier(Clone)"));
         Assert.Null(GameObject.Find("LastSoldier(Clone)"));
+        Assert.False(boss.GetComponent<Animator>().IsTriggered("SubAttack"));
+        Engine.Seconds(5f);
+        Assert.True(boss.GetComponent<Animator>().IsTriggered("SubAttack"));
     }
 
     [Fact]
@@ -299,8 +303,9 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void TheTreeLosesOneHealthAHitAndDiesOnceInItsExplosions()
+    public void TheTreeLosesOneHealthAHitOfItsHardModeHealthAndDiesOnceInItsExplosions()
     {
+        PlayerPrefs.SetInt("Mode", 1);
         Boss("Tree", 6, 2, false);
         root.NameOfBoss = "The Tree";
         root.NameOfBossWhenDead = "Felled";
@@ -310,8 +315,10 @@ public class BossTests : GameTest
         GameObject explosion = tree.DeathExplosion = new GameObject("DeathExplosion");
 
         Fire(3, 1, 20);
-        Assert.Equal(1, root.Health);
+        Assert.Equal(3, root.Health);
         Assert.True(tree.particelBlood.isPlaying);
+        Fire(3, 1, 20);
+        Fire(3, 1, 20);
         Assert.False(explosion.activeSelf);
         Fire(3, 1, 20);
         Assert.Equal(0, root.Health);
@@ -346,11 +353,11 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void TheMoonKingFliesToADeadEnemyRaisesItWithAPillThenWarpsAndShootsWhenHit()
+    public void TheMoonKingFliesToTheFirstDeadEnemyRaisesItWithAPillCirclesInPlaceThenWarpsAndShootsWhenHit()
     {
         Level();
-        Zombie("Zombie", 4);
         BreathAndDie dead = Zombie("Dead", 7);
+        Zombie("Zombie", 4);
         GameObject king = new GameObject("MoonKing", typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource)) { tag = "Enemy" };
         king.transform.position = new Vector3(12, 5, 0);
         king.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
@@ -390,8 +397,10 @@ public class BossTests : GameTest
         Assert.Equal(ghost.HealSound, voice.played.Last());
         Assert.Equal("Enemy", dead.tag);
         Assert.Equal(2, dead.Health);
+        Engine.Seconds(11f);
+        Assert.InRange(Vector3.Distance(king.transform.position, new Vector3(7, 3, 0)), 1.5f, 2.1f);
 
-        Fire(4, 3, 20);
+        Fire(king.transform.position.x - 3, king.transform.position.y, 20);
         Vector3 warp = king.transform.position - rig.Position;
         Assert.True(Mathf.Abs(warp.x) <= 5 && Mathf.Abs(warp.y - 5) < 0.01f);
         Assert.Equal(new[] { V(0, 1), V(0, -1) }, Shots(0.02f));

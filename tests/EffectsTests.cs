@@ -565,12 +565,15 @@ public class EffectsTests : GameTest
     }
 
     [Fact]
-    public void AnAudioPlayerFindsThePlayersCharacterAtStart()
+    public void AnAudioPlayersVolumeFollowsTheDistanceToThePlayersCharacter()
     {
-        Add<AudioPlayerDistanceVolume>("Waterfall");
-        Assert.Throws<NullReferenceException>(() => Engine.Frame());
         PlayerRig.Build();
-        Add<AudioPlayerDistanceVolume>("River");
+        AudioSource river = new GameObject("River", typeof(AudioSource), typeof(AudioPlayerDistanceVolume)).GetComponent<AudioSource>();
+        river.transform.position = new Vector3(2.5f, 1, 0);
         Engine.Frames(2);
+        Assert.Equal(0.5f, river.volume, 3);
+        river.transform.position = new Vector3(-8, 1, 0);
+        Engine.Frame();
+        Assert.Equal(0f, river.volume);
     }
 }

@@ -180,13 +180,16 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void AZombieSlashesThePlayerAndRisesAgainInHardMode()
+    public void AZombieSlashesThePlayerAgainWhileHeStaysAndRisesAgainInHardMode()
     {
         PlayerPrefs.SetInt("Mode", 1);
         var rig = Rig();
+        rig.Rb.mass = 20; // heavy enough, as a scene's mass would be, that a hit leaves him beside the zombie
         var z = Zombie(4);
         Until(() => rig.Health.Health < 3, 5);
         Assert.Equal(2, rig.Health.Health);
+        Until(() => rig.Health.Health < 2, 6);
+        Assert.Equal(1, rig.Health.Health);
         Hit(z, 1, -5); Engine.Frame();
         Assert.True(z.textMesh.text == "GetHit" && z.GetComponent<Rigidbody2D>().velocity.x > 0);
         Hit(z, 1);
@@ -284,14 +287,16 @@ public class EnemyTests : GameTest
         Rig();
         PlayerRig.Block("Wall", new Vector2(6.5f, 1), new Vector2(1, 2));
         var w = Foe<Enemy_Wolf>("Wolf", 4, typeof(SimpleAnimation));
-        w.speed = 0.3f; w.sprite_Death = new Sprite(); w.simpleAnimation.sprites = new Sprite[0];
+        w.speed = 0.3f; w.Health = 2; w.sprite_Death = new Sprite(); w.simpleAnimation.sprites = new Sprite[0];
         var body = w.GetComponent<PlatformerCharacter2D>();
         Until(() => !body.M_FacingRight(), 2);
         Assert.True(w.transform.position.x > 4);
         Until(() => w.transform.position.y > 1.5f, 3);
         Assert.True(w.transform.position.x < 2.5f);
         Hit(w, 1);
-        Assert.True(body.M_FacingRight() && w.GetComponent<SpriteRenderer>().sprite == w.sprite_Death && !w.attackPlayerOnContact.activeSelf);
+        Assert.True(body.M_FacingRight() && w.GetComponent<SpriteRenderer>().sprite != w.sprite_Death && w.attackPlayerOnContact.activeSelf);
+        Hit(w, 1);
+        Assert.True(!body.M_FacingRight() && w.GetComponent<SpriteRenderer>().sprite == w.sprite_Death && !w.attackPlayerOnContact.activeSelf);
     }
 
     [Fact]
@@ -346,6 +351,8 @@ public class EnemyTests : GameTest
         k.animator = Anim(k);
         var heart = Body<KrankesHerz>(Box(Go("Heart", 1.2f, -1), 0.5f, 0.5f, true).gameObject);
         Engine.Frame();
+        Assert.True(k.animator.IsTriggered("Attack"));
+        Engine.Frames(5);
         Assert.True(k.animator.IsTriggered("Attack"));
         Until(() => heart == null, 2);
         Assert.True(k.KrankesHerzAufSpieß.activeSelf && k.animator.GetBool("LetThemPass") && !k.Hindernis.enabled && !k.HitBoxOfLance.enabled);

@@ -113,14 +113,17 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void VersusLivesRespawnAndVictoryOfThePlayerLeftStandingThenBackToSetup()
+    public void VersusLivesChosenInSetupRespawnAndVictoryOfThePlayerLeftStandingThenBackToSetup()
     {
         VersusScene();
+        Button fourLives = Child(vs.SetUpMenu.gameObject, "FourLives").AddComponent<Button>();
+        fourLives.onClick.AddListener(() => vs.SetPlayerLives(4));
         Engine.Frame();
+        fourLives.Click();
         startButton.Click();
         Engine.Frame();
 
-        for (int life = 2; life >= 0; life--)
+        for (int life = 3; life >= 0; life--)
         {
             p2.ApplyDamage(new Vector3(0f, 0f, 2f));
             Engine.Frames(3);
@@ -139,7 +142,7 @@ public class ModeTests : GameTest
         Assert.False(p2.gameObject.activeSelf);
         Assert.True(vs.VictoryScreen_P1.gameObject.activeSelf);
         Assert.False(vs.VictoryScreen_P2.gameObject.activeSelf);
-        Assert.Equal(3, vs.LivesP1);
+        Assert.Equal(4, vs.LivesP1);
 
         Engine.Seconds(5f);
         Assert.True(vs.SetUpMenu.gameObject.activeSelf);
@@ -147,6 +150,7 @@ public class ModeTests : GameTest
         startButton.Click();
         Engine.Frame();
         Assert.Equal(new[] { 2, 3 }, ZombiesOnStage().Select(z => z.Health).OrderBy(h => h));
+        Assert.Equal((4, 4), (vs.LivesP1, vs.LivesP2));
     }
 
     // ---- flight level ----

@@ -9,12 +9,6 @@ public class PlayerHealthTests : GameTest
 {
     PlayerRig rig;
 
-    class HeartEater : MonoBehaviour
-    {
-        public int eaten;
-        void ApplyKrankesHerz() { eaten++; }
-    }
-
     void Level()
     {
         rig = Build();
@@ -100,8 +94,12 @@ public class PlayerHealthTests : GameTest
         heart.GetComponent<CircleCollider2D>().isTrigger = true;
         heart.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         rig.Health.KrankesHerzObj = Engine.Prefab(heart);
-        GameObject eater = new GameObject("HeartEater", typeof(BoxCollider2D), typeof(HeartEater)) { tag = "Enemy_HeartEater" };
+        GameObject eater = new GameObject("Keeper", typeof(BoxCollider2D), typeof(Animator), typeof(SensorBox)) { tag = "Enemy_HeartEater" };
         eater.transform.position = new Vector3(0f, 4f, 0f);
+        Enemy_Keeper keeper = eater.AddComponent<Enemy_Keeper>();
+        (keeper.Hindernis, keeper.animator, keeper.sensorBox) = (eater.GetComponent<BoxCollider2D>(), eater.GetComponent<Animator>(), eater.GetComponent<SensorBox>());
+        (keeper.KrankesHerzAufSpieß, keeper.HitBoxOfLance) = (new GameObject("HeartOnLance"), new GameObject("Lance").AddComponent<BoxCollider2D>());
+        keeper.HitBoxOfLance.isTrigger = true;
 
         GameObject shot = new GameObject("BlightShot", typeof(CircleCollider2D), typeof(HealthBullet));
         shot.GetComponent<CircleCollider2D>().isTrigger = true;
@@ -115,7 +113,7 @@ public class PlayerHealthTests : GameTest
         Hit(2f);
         Assert.Equal((2, 0), (rig.Health.Health, rig.Health.KrankesHerz));
         Engine.Seconds(0.5f);
-        Assert.Equal(1, eater.GetComponent<HeartEater>().eaten);
+        Assert.True(keeper.KrankesHerzAufSpieß.activeSelf && keeper.animator.GetBool("LetThemPass"));
         Assert.Empty(Object.FindObjectsOfType<KrankesHerz>());
 
         Engine.Seconds(1f);
