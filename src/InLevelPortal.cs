@@ -54,13 +54,17 @@ public class InLevelPortal : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D _other)
     {
-        if(_other.gameObject.tag == "Player" && IsDoor == true)
+        if(_other.gameObject.tag == "Player")
         {
-            isTriggered = true;
-        }
-        else if(_other.gameObject.tag == "Player")
-        {
-            SetToNewPos();
+            // A door waits for up input in Update.
+            if(IsDoor == true)
+            {
+                isTriggered = true;
+            }
+            else
+            {
+                SetToNewPos();
+            }
         }
     }
 
