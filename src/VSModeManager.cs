@@ -244,6 +244,11 @@ public class VSModeManager : MonoBehaviour
     public void ReturnToSetup()
     {
         InitGame();
+        // Zombies still on stage go back to the pool.
+        for (int i = 0; i < Zombies_NR; i++)
+        {
+            zombies[i].gameObject.SetActive(false);
+        }
         State = 0;
     }
 

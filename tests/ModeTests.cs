@@ -147,9 +147,10 @@ public class ModeTests : GameTest
         Engine.Seconds(5f);
         Assert.True(vs.SetUpMenu.gameObject.activeSelf);
         Assert.False(vs.VictoryScreen_P1.gameObject.activeSelf || rig.Character.activeSelf);
+        Assert.Empty(ZombiesOnStage());
         startButton.Click();
         Engine.Frame();
-        Assert.Equal(new[] { 2, 3 }, ZombiesOnStage().Select(z => z.Health).OrderBy(h => h));
+        Assert.Equal(3, Assert.Single(ZombiesOnStage()).Health);
         Assert.Equal((4, 4), (vs.LivesP1, vs.LivesP2));
     }
 
