@@ -172,7 +172,7 @@ public class CheckSystem : MonoBehaviour
     /// </summary>
     bool CheckDataPath(string _dataName)
     {
-        if (File.Exists(Application.persistentDataPath + _dataName))
+        if (File.Exists(Application.persistentDataPath + "/" + _dataName))
         {
             return true;
         }
@@ -204,7 +204,7 @@ public class CheckSystem : MonoBehaviour
     public void InitHighscoreSaveGame()
     {
         AllHighScoreEntries = new HighScoreEntry[10];
-        using (StreamWriter _streamWriter = new StreamWriter(Application.persistentDataPath + "Highscore.txt"))
+        using (StreamWriter _streamWriter = new StreamWriter(Application.persistentDataPath + "/Highscore.txt"))
         {
             string _writeLine = string.Empty;
 
@@ -224,7 +224,7 @@ public class CheckSystem : MonoBehaviour
     public void ResetLevelUnlock()
     {
         string unlockLevel = string.Empty;
-        using (StreamWriter _streamWriter = new StreamWriter(Application.persistentDataPath + "LevelUnlocked.txt"))
+        using (StreamWriter _streamWriter = new StreamWriter(Application.persistentDataPath + "/LevelUnlocked.txt"))
         {
              unlockLevel = string.Empty;
             _streamWriter.WriteLine(unlockLevel);
@@ -238,7 +238,7 @@ public class CheckSystem : MonoBehaviour
     public void InitLevelUnlocked()
     {
         string unlockLevel = string.Empty;
-        using (StreamWriter _streamWriter = new StreamWriter(Application.persistentDataPath + "LevelUnlocked.txt"))
+        using (StreamWriter _streamWriter = new StreamWriter(Application.persistentDataPath + "/LevelUnlocked.txt"))
         {
              unlockLevel = unlockLevel  + Application.loadedLevelName + "!";
              

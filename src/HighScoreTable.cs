@@ -69,9 +69,9 @@ public class HighScoreTable : MonoBehaviour
         this.lastName = PlayerPrefs.GetString("LastName", this.lastName);
         TextUpdate_LastName();
 
-        // The file name is appended to persistentDataPath with no separator. Format: "NAME,SCORE!"
+        // The file lies inside persistentDataPath. Format: "NAME,SCORE!"
         // repeated, one line.
-        using (StreamReader reader = new StreamReader(Application.persistentDataPath + "Highscore.txt"))
+        using (StreamReader reader = new StreamReader(Application.persistentDataPath + "/Highscore.txt"))
         {
             string _temp_highscoreString = reader.ReadLine();
             char[] charToSplit = new char[] { '!' };
@@ -136,7 +136,7 @@ public class HighScoreTable : MonoBehaviour
     /// </summary>
     public void InitHighscoreSaveGame()
     {
-        using (StreamWriter writer = new StreamWriter(Application.persistentDataPath + "Highscore.txt"))
+        using (StreamWriter writer = new StreamWriter(Application.persistentDataPath + "/Highscore.txt"))
         {
             string _temp_highscoreString = string.Empty;
             for(int i = 0; i < AllHighScoreEntries.Length; i++)
@@ -151,7 +151,7 @@ public class HighScoreTable : MonoBehaviour
 
     private void SaveHighscore()
     {
-        using (StreamWriter writer = new StreamWriter(Application.persistentDataPath + "Highscore.txt"))
+        using (StreamWriter writer = new StreamWriter(Application.persistentDataPath + "/Highscore.txt"))
         {
             string _temp_highscoreString = string.Empty;
             for (int i = 0; i < AllHighScoreEntries.Length; i++)

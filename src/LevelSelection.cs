@@ -75,9 +75,8 @@ public class LevelSelection : MonoBehaviour
         Debug.Log(Application.persistentDataPath);
         localizationManager = FindObjectOfType<LocalizationManager>();
         string data = string.Empty;
-        // The path has no separator, so the file sits beside persistentDataPath rather than inside
-        // it. It must exist, or the StreamReader throws.
-        using (StreamReader sr = new StreamReader(Application.persistentDataPath + "LevelUnlocked.txt"))
+        // The file lies inside persistentDataPath. It must exist, or the StreamReader throws.
+        using (StreamReader sr = new StreamReader(Application.persistentDataPath + "/LevelUnlocked.txt"))
         {
             string line = sr.ReadLine();
             char[] seperator = { '!' };

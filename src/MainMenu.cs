@@ -43,7 +43,7 @@ public class MainMenu : MonoBehaviour
     {
         string dataToWrite = string.Empty;
         // A StreamWriter opened on a path replaces any existing file content.
-        using (StreamWriter writer = new StreamWriter(Application.persistentDataPath + "LevelUnlocked.txt"))
+        using (StreamWriter writer = new StreamWriter(Application.persistentDataPath + "/LevelUnlocked.txt"))
         {
             dataToWrite = string.Empty;
             writer.WriteLine(dataToWrite);
@@ -54,7 +54,7 @@ public class MainMenu : MonoBehaviour
     {
 
         string dataToWrite = string.Empty;
-        using (StreamWriter writer = new StreamWriter(Application.persistentDataPath + "LevelUnlocked.txt"))
+        using (StreamWriter writer = new StreamWriter(Application.persistentDataPath + "/LevelUnlocked.txt"))
         {
 
             // File format: scene names, each followed by '!'.

@@ -10,16 +10,16 @@ public class SaveLevelNameToTXT : MonoBehaviour {
 		string Value = string.Empty;
 		string NameRead = string.Empty;
 
-		// Application.persistentDataPath has no trailing separator, so the file name is joined
-		// directly onto the folder name. A missing file throws here.
-		using(StreamReader Reader = new StreamReader(Application.persistentDataPath + "LevelUnlocked.txt"))
+		// Application.persistentDataPath has no trailing separator, so one is added before the file
+		// name. A missing file throws here.
+		using(StreamReader Reader = new StreamReader(Application.persistentDataPath + "/LevelUnlocked.txt"))
 		{
 			NameRead = Reader.ReadLine();
 		}
 
 		Value = NameRead;
 
-		using (StreamWriter writer = new StreamWriter(Application.persistentDataPath + "LevelUnlocked.txt")) {
+		using (StreamWriter writer = new StreamWriter(Application.persistentDataPath + "/LevelUnlocked.txt")) {
 			// Scene names are stored as one line separated by '!'. Appending and then removing
 			// duplicates keeps each name once.
 			Value += Application.loadedLevelName + "!";

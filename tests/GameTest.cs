@@ -28,8 +28,8 @@ public abstract class GameTest : IDisposable
         Directory.Delete(folder, true);
     }
 
-    /// <summary>A file the game wrote as persistentDataPath + name, without a separator.</summary>
-    protected string SaveFile(string name) => Application.persistentDataPath + name;
+    /// <summary>A file the game wrote inside persistentDataPath.</summary>
+    protected static string SaveFile(string name) => Path.Combine(Application.persistentDataPath, name);
 
     protected static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
 }

@@ -223,7 +223,7 @@ public class SaveTests : GameTest
         Assert.True(rig.Control.enabled);
     }
 
-    static string Unlocked() => File.ReadAllText(Application.persistentDataPath + "LevelUnlocked.txt").Trim();
+    static string Unlocked() => File.ReadAllText(SaveFile("LevelUnlocked.txt")).Trim();
 
     [Fact]
     public void EnteringALevelUnlocksItOnceAndShowsItsTitle()
@@ -242,7 +242,7 @@ public class SaveTests : GameTest
         Level("Level_Kloster", "STAGE_3", true);
         Level("Level_Eiterbach", "STAGE_2", true);
         Level("Intro_Heidenloch", "INTRO_5", false);
-        File.WriteAllText(Application.persistentDataPath + "LevelUnlocked.txt", "InitAndChecksAndLogo!\n");
+        File.WriteAllText(SaveFile("LevelUnlocked.txt"), "InitAndChecksAndLogo!\n");
         SceneManager.LoadScene("Level_Kloster");
         Engine.Frames(2);
         Assert.Equal("The Monastery", title.text);
@@ -274,7 +274,7 @@ public class SaveTests : GameTest
     [Fact]
     public void LevelSelectShowsAButtonPerUnlockedSceneAndAClickLoadsIt()
     {
-        File.WriteAllText(Application.persistentDataPath + "LevelUnlocked.txt", "InitAndChecksAndLogo!Level_Kloster!Unknown_Level!!Level_Eiterbach!\n");
+        File.WriteAllText(SaveFile("LevelUnlocked.txt"), "InitAndChecksAndLogo!Level_Kloster!Unknown_Level!!Level_Eiterbach!\n");
         Transform grid = null;
         GameObject template = null;
         Engine.AddScene("LevelSelect", () =>
@@ -352,14 +352,14 @@ public class SaveTests : GameTest
         }
     }
 
-    static string Table() => File.ReadAllText(Application.persistentDataPath + "Highscore.txt").Trim();
+    static string Table() => File.ReadAllText(SaveFile("Highscore.txt")).Trim();
 
     const string DefaultTable = "XXX,1000!XXX,900!XXX,800!XXX,700!XXX,600!XXX,500!XXX,400!XXX,300!XXX,200!XXX,100!";
 
     [Fact]
     public void AScoreThatBeatsARowIsNamedWithTheStickSavedAndShownThenTheMenuLoads()
     {
-        File.WriteAllText(Application.persistentDataPath + "Highscore.txt", DefaultTable + "\n");
+        File.WriteAllText(SaveFile("Highscore.txt"), DefaultTable + "\n");
         Engine.AddScene("MainMenu");
         HighScoreScene();
         Run.Score = 750;
@@ -401,7 +401,7 @@ public class SaveTests : GameTest
     [Fact]
     public void TheLastNameIsReusedAndALowScoreOnlyShowsTheTable()
     {
-        File.WriteAllText(Application.persistentDataPath + "Highscore.txt", DefaultTable + "\n");
+        File.WriteAllText(SaveFile("Highscore.txt"), DefaultTable + "\n");
         PlayerPrefs.SetString("LastName", "ZED");
         Engine.AddScene("MainMenu");
         HighScoreScene();
@@ -428,7 +428,7 @@ public class SaveTests : GameTest
     [Fact]
     public void TheSilentMovieShowsScoreHighScoreAndComboAndUnlocksItsScene()
     {
-        File.WriteAllText(Application.persistentDataPath + "LevelUnlocked.txt", "MainMenu!\n");
+        File.WriteAllText(SaveFile("LevelUnlocked.txt"), "MainMenu!\n");
         TextMeshPro score = null, hi = null, multi = null;
         Engine.AddScene("Intro_Tilly", () =>
         {
