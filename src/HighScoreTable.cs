@@ -115,7 +115,7 @@ public class HighScoreTable : MonoBehaviour
                 indexOfEntrieHighscore = i;
                 Comment.text = "Highscoretable is open";
                 inHighscore = true;
-                // The new score replaces that row rather than shifting lower rows down.
+                // The new score goes into that row and the lower rows shift down one.
                 NameEintragen.SetActive(true);
                 
                 break;
@@ -165,10 +165,15 @@ public class HighScoreTable : MonoBehaviour
     }
 
     /// <summary>
-    /// Overwrites the row at _index and starts the table display, which then loads MainMenu.
+    /// Shifts the rows from _index down one, dropping the last, writes the new row at _index and
+    /// starts the table display, which then loads MainMenu.
     /// </summary>
     private void TrageNeuenWertEin(int _index)
     {
+        for (int i = AllHighScoreEntries.Length - 1; i > _index; i--)
+        {
+            AllHighScoreEntries[i] = AllHighScoreEntries[i - 1];
+        }
         AllHighScoreEntries[_index]= FillHighScoreEntrie(enteredName.ArrayToString(), _index, _index, newScore, false);
         StartCoroutine(DisplayHighScoreTable());
     }

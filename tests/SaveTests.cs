@@ -387,7 +387,7 @@ public class SaveTests : GameTest
 
         Assert.Equal("Final", comment.text);
         Assert.Equal("CA9", PlayerPrefs.GetString("LastName"));
-        Assert.Equal("XXX,1000!XXX,900!XXX,800!CA9,750!XXX,600!XXX,500!XXX,400!XXX,300!XXX,200!XXX,100!", Table());
+        Assert.Equal("XXX,1000!XXX,900!XXX,800!CA9,750!XXX,700!XXX,600!XXX,500!XXX,400!XXX,300!XXX,200!", Table());
         Assert.Equal((false, true), (nameEntry.activeSelf, tableView.activeSelf));
         Engine.Seconds(2f);
         HighScoreEntrie_UIHandle fourth = rows.GetChild(3).GetComponent<HighScoreEntrie_UIHandle>();
@@ -411,7 +411,7 @@ public class SaveTests : GameTest
         Press(PlayerRig.SecondaryAttack);
         Assert.Equal(("ZED", "Okay?"), (entered.text, comment.text));
         Press(PlayerRig.Jump);
-        Assert.Equal("XXX,1000!ZED,950!XXX,800!XXX,700!XXX,600!XXX,500!XXX,400!XXX,300!XXX,200!XXX,100!", Table());
+        Assert.Equal("XXX,1000!ZED,950!XXX,900!XXX,800!XXX,700!XXX,600!XXX,500!XXX,400!XXX,300!XXX,200!", Table());
 
         Run.Score = 100;
         SceneManager.LoadScene("Highscore");
