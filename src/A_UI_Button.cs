@@ -9,8 +9,8 @@ public class A_UI_Button : MonoBehaviour
 
 	private SpriteRenderer spriteRenderer;
 
-	private Sprite selectedButton;
-	private Sprite unSelectedButton;
+	public Sprite selectedButton;
+	public Sprite unSelectedButton;
 	public bool isSelected;
 
 	// Use this for initialization
