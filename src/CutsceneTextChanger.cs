@@ -34,7 +34,7 @@ public class CutsceneTextChanger : MonoBehaviour
 
             if (animator != null)
             {
-                animator.StopPlayback();
+                animator.enabled = false;
             }
         }
         else
