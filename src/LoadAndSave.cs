@@ -118,12 +118,18 @@ public class LoadAndSave : MonoBehaviour
         BinaryFormatter bf = new BinaryFormatter();
         // The binder restricts deserialization to GameData only.
         bf.Binder = new GameDataBinder();
-        GameData gameData = (GameData)bf.Deserialize(file);
+        GameData gameData;
+        try
+        {
+            gameData = (GameData)bf.Deserialize(file);
+        }
+        finally
+        {
+            file.Close();
+        }
 
         Debug.Log("LoadLevel: " + gameData.levelNumber);
         Debug.Log("Score: " + gameData.score);
-
-        file.Close();
 
         return gameData;
     }
