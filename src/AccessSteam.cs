@@ -214,8 +214,7 @@ public class AccessSteam : MonoBehaviour {
 
 		// Fires only in the frame P goes down while F1 is held. Holding both does not repeat it.
 		if (Input.GetKeyDown (KeyCode.P)&& Input.GetKey (KeyCode.F1)) {
-			// Zeroes the level and ending flags. It leaves CurrentScore, FleshKills,
-			// HardModeBeaten, AlternateEndingWolf and HeartContainers untouched.
+			// Zeroes every value the unlock checks read, so nothing is sent again after a restart.
 			PlayerPrefs.SetInt ("Odenwald_0", 0);
 			PlayerPrefs.SetInt ("Eiterbach_1", 0);
 			PlayerPrefs.SetInt ("Schönau_2", 0);
@@ -244,6 +243,11 @@ public class AccessSteam : MonoBehaviour {
 			PlayerPrefs.SetInt ("AlternateEnding", 0);
 			PlayerPrefs.SetInt ("AlternateEnding500", 0);
 			PlayerPrefs.SetInt ("BlightedHeartTaken", 0);
+			PlayerPrefs.SetInt ("CurrentScore", 0);
+			PlayerPrefs.SetInt ("FleshKills", 0);
+			PlayerPrefs.SetInt ("HardModeBeaten", 0);
+			PlayerPrefs.SetInt ("AlternateEndingWolf", 0);
+			PlayerPrefs.SetInt ("HeartContainers", 0);
 			// Passing true clears achievements on Steam as well as stats. The in-memory
 			// m_bAchieved flags stay true, so cleared achievements are not set again until this
 			// component is recreated.

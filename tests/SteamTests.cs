@@ -74,7 +74,7 @@ public class SteamTests : GameTest
     }
 
     [Fact]
-    public void TheResetHotkeyClearsSteamAndTheStagePrefsButKeepsScoreAndKills()
+    public void TheResetHotkeyClearsSteamAndThePrefsTheAchievementsAreUnlockedFrom()
     {
         PlayerPrefs.SetInt("Untere_8", 1);
         PlayerPrefs.SetInt("CurrentScore", 1000);
@@ -91,6 +91,6 @@ public class SteamTests : GameTest
         Assert.Equal(3, SteamUserStats.SetAchievementCalls.Count);
         Assert.Equal(0, PlayerPrefs.GetInt("Untere_8"));
         Assert.Equal(0, PlayerPrefs.GetInt("AlternateEnding"));
-        Assert.Equal(1000, PlayerPrefs.GetInt("CurrentScore"));
+        Assert.Equal(0, PlayerPrefs.GetInt("CurrentScore"));
     }
 }
