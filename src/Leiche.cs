@@ -23,9 +23,12 @@ public class Leiche : MonoBehaviour
     void Start()
     {
         rb2D = GetComponent<Rigidbody2D>();
-        // Starts inactive, and StartFly reactivates it. Start runs once before that happens, so
-        // rb2D is set by the first throw only if the object was active at load.
-        gameObject.SetActive(false);
+        // Starts inactive, and StartFly reactivates it. A corpse first thrown while inactive at
+        // load runs Start only after the throw, and then stays active.
+        if (States == 0)
+        {
+            gameObject.SetActive(false);
+        }
     }
 
     // Update is called once per frame
@@ -62,6 +65,7 @@ public class Leiche : MonoBehaviour
     public void StartFly(Vector3 _startPos, bool _isRight)
     {
         this.gameObject.SetActive(true);
+        rb2D = GetComponent<Rigidbody2D>();
         this.transform.position = _startPos;
         // Example: a horizontal impulse of 4 to 6 and a vertical impulse of 8 to 10, mirrored left
         // when _isRight is false.

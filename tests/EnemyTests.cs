@@ -327,6 +327,7 @@ public class EnemyTests : GameTest
         corpse.GroundCheck = Child(corpse, "Feet", 0, -0.5f).transform;
         corpse.GroundcheckRadius = 0.2f;
         Set(corpse, "m_WhatIsGround", Ground);
+        corpse.gameObject.SetActive(false);
         Until(() => Anim(cart).IsTriggered("Attack"), 2);
         float stop = cart.transform.position.x;
         Engine.Frames(10);
