@@ -34,7 +34,7 @@ public class WormDestroyer : MonoBehaviour {
         for(int i = 0; i<WurmElemente.Length;i++)
         {
              float position = RandomLenght * i;
-             WurmElemente[i].transform.localPosition = new Vector3(position, WurmElemente[i].transform.position.y, 0);
+             WurmElemente[i].transform.localPosition = new Vector3(position, WurmElemente[i].transform.localPosition.y, 0);
         }
     }
 

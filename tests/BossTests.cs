@@ -531,6 +531,8 @@ public class BossTests : GameTest
         Assert.True(rig.MainCamera.GetComponent<CameraShake>().shakeDuration > 0.4f);
         Assert.Equal(new[] { sounds.Clips[1], shake.HitSound }, voice.played);
 
+        destroyer.RandomShaking();
+        Assert.Equal(new[] { 1f, 1f, 1f }, destroyer.WurmElemente.Select(e => e.transform.position.y));
         Fire(6, 1, 20);
         Engine.Seconds(3f);
         Assert.True(worm == null && body == null);
