@@ -9,6 +9,7 @@ public class WormDestroyer : MonoBehaviour {
     public SpriteRenderer[] WurmElemente;
 
     float RandomLenght = 0.5f;
+    bool isDestroying;
 
     private CentralSoundEffects centralSoundEffects;
 
@@ -40,7 +41,12 @@ public class WormDestroyer : MonoBehaviour {
 
     public void KillWormElements()
     {
-        StartCoroutine("DestructionOfWorm");
+        // A destruction already running is not started a second time.
+        if (!isDestroying)
+        {
+            isDestroying = true;
+            StartCoroutine("DestructionOfWorm");
+        }
     }
 
     IEnumerator DestructionOfWorm()
