@@ -115,7 +115,8 @@ public class AttackPlayerByContact : MonoBehaviour
     }
 
     /// <summary>
-    /// Only sends the message: no effects, no cooldown update, and a missing receiver is ignored.
+    /// Sends the message and starts the one-second cooldown, with no effects; a missing receiver is
+    /// ignored.
     /// </summary>
     private void OnTriggerStay2D(Collider2D _other)
     {
@@ -125,6 +126,8 @@ public class AttackPlayerByContact : MonoBehaviour
             {
                 Vector3 damagePosition = new Vector3(transform.position.x, transform.position.y, (float)Damage);
                 _other.SendMessage("ApplyDamage", damagePosition, SendMessageOptions.DontRequireReceiver);
+                nextAttack = Time.time + 1;
+                DamageAtWill = false;
 
             }
         }

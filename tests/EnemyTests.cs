@@ -747,6 +747,17 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
+    public void APlayerStayingInAContactZoneIsHurtOnceASecond()
+    {
+        var rig = Rig();
+        rig.Health.InvincibleSecond = 0;
+        var fumes = Trigger<AttackPlayerByContact>(Go("Fumes"), 60, 200);
+        fumes.Damage = 1; fumes._AttackPlayer = true;
+        Engine.Seconds(1.5f);
+        Assert.Equal(1, rig.Health.Health);
+    }
+
+    [Fact]
     public void AKillZoneHurtsThePlayerAndEnemies()
     {
         var rig = Rig();
