@@ -61,6 +61,10 @@ public class BreathAndDie : MonoBehaviour
         {
             audioSource.enabled = true;
         } 
+        if (enemy_ShootAtPlayer != null)
+        {
+            enemy_ShootAtPlayer.enabled = true;
+        }
 
         Health = HealthAfterAwaken;
         SpriteR.color = Color.white;

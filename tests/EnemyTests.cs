@@ -138,17 +138,17 @@ public class EnemyTests : GameTest
     public void ADeadCreatureShutsDownAndAwakesTenSecondsLater()
     {
         Rig();
-        var e = Still<BreathAndDie>("Bat", 3, 2, typeof(BulletMaker), typeof(BulletPattern));
+        var e = Still<BreathAndDie>("Bat", 3, 2, typeof(BulletMaker), typeof(BulletPattern), typeof(Enemy_ShootAtPlayer));
         e.scream.audioSource = e.audioSource;
         Go("Minion").AddComponent<HaveMaster>().breathAndDie = e;
-        e.Health = 2; e.HealthAfterAwaken = 5; e.AutoAwaken = true;
+        e.Health = 2; e.HealthAfterAwaken = 5; e.AutoAwaken = e.enemy_ShootAtPlayer.NoAutoFire = true;
         e.toCreateWhenDead = new[] { Shot("Soul").gameObject };
         e.toDestroyWhenDead = new[] { Go("Wing") };
         Engine.Frame(); Hit(e, 3); Hit(e, 3); Engine.Frame();
         Assert.True(e.Health == -1 && e.GetIsDead() && e.audioSource.played.Count == 1 && Clones("Soul").Length == 1);
-        Assert.False(e.attackPlayerOnContact.activeSelf || e.audioSource.enabled || e.GetComponent<BulletPattern>() || GameObject.Find("Wing") || GameObject.Find("Minion"));
+        Assert.False(e.attackPlayerOnContact.activeSelf || e.audioSource.enabled || e.enemy_ShootAtPlayer.enabled || e.GetComponent<BulletPattern>() || GameObject.Find("Wing") || GameObject.Find("Minion"));
         Engine.Seconds(10);
-        Assert.True(e.Health == 5 && !e.GetIsDead() && e.attackPlayerOnContact.activeSelf && e.audioSource.enabled);
+        Assert.True(e.Health == 5 && !e.GetIsDead() && e.attackPlayerOnContact.activeSelf && e.audioSource.enabled && e.enemy_ShootAtPlayer.enabled);
     }
 
     [Fact]
