@@ -2,7 +2,8 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
-/// Enemy that dies at zero health and can come back to life after 10 s with HealthAfterAwaken.
+/// Enemy that dies at zero health and can come back to life after TimeTillAwaken seconds with
+/// HealthAfterAwaken.
 /// </summary>
 public class BreathAndDie : MonoBehaviour
 {
@@ -171,10 +172,10 @@ public class BreathAndDie : MonoBehaviour
         }
    
            
-        // Revives after a fixed 10 s; TimeTillAwaken is not used here.
+        // Revives after TimeTillAwaken seconds.
         if (AutoAwaken)
         {
-            Invoke("AwakeFromTheDead", 10);
+            Invoke("AwakeFromTheDead", TimeTillAwaken);
         }
     }
 }

@@ -141,7 +141,7 @@ public class EnemyTests : GameTest
         var e = Still<BreathAndDie>("Bat", 3, 2, typeof(BulletMaker), typeof(BulletPattern), typeof(Enemy_ShootAtPlayer));
         e.scream.audioSource = e.audioSource;
         Go("Minion").AddComponent<HaveMaster>().breathAndDie = e;
-        e.Health = 2; e.HealthAfterAwaken = 5; e.AutoAwaken = e.enemy_ShootAtPlayer.NoAutoFire = true;
+        e.Health = 2; e.HealthAfterAwaken = 5; e.TimeTillAwaken = 10; e.AutoAwaken = e.enemy_ShootAtPlayer.NoAutoFire = true;
         e.toCreateWhenDead = new[] { Shot("Soul").gameObject };
         e.toDestroyWhenDead = new[] { Go("Wing") };
         Engine.Frame(); Hit(e, 3); Hit(e, 3); Engine.Frame();
