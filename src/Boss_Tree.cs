@@ -42,7 +42,7 @@ public class Boss_Tree : MonoBehaviour
     void Update()
     {
         //STATUS UpdatBereiche
-        if (SpriteRenderer.isVisible)
+        if (SpriteRenderer.isVisible && isDead == false)
         {
 
             // The first coroutine sets CoroutineStarted, so only one state starts per frame.
@@ -88,8 +88,8 @@ public class Boss_Tree : MonoBehaviour
         // The isDead check keeps a second death sequence from starting on later hits.
         if (Health <= 0 && isDead == false)
         {
-            // Stopping here cancels the running state coroutine; the flag is cleared so Update may
-            // start states again.
+            // Stopping here cancels the running state coroutine; once dead, Update starts no state
+            // again.
             StopParallelFunctions();
             StartCoroutine("DeathAnimation");
         }
