@@ -77,12 +77,8 @@ public class AttackBox : MonoBehaviour
             {
                 if (!hasAttacked)
                 {
-                    // The Player_Movement of the first player touched is cached and reused for all
-                    // later hits.
-                    if (playerMovement == null)
-                    {
-                        playerMovement = _other.GetComponentInParent<Player_Movement>();
-                    }
+                    // The hit goes to the Player_Movement of the player touched.
+                    playerMovement = _other.GetComponentInParent<Player_Movement>();
 
                     // Knockback direction is the opposite of isRight.
                     playerMovement.SetDamageDirection(!isRight);
