@@ -26,7 +26,7 @@ public class Boss_SpawnEnemies : MonoBehaviour
     public Boss_RootManger boss_RootManager;
 
     /// <summary>
-    /// Every spawner whose threshold is at or above the current health percentage spawns; a
+    /// Every active spawner whose threshold is at or above the current health percentage spawns; a
     /// threshold of 100 spawns at any health.
     /// </summary>
     public void CreateEnemySoldier()
@@ -36,7 +36,7 @@ public class Boss_SpawnEnemies : MonoBehaviour
         Debug.Log("lifebar: " + currentHealth);
         for (int i = 0; i < spawner.Length; i++)
         {
-            if (currentHealth <= spawner[i].PercentageOfBossHealth)
+            if (currentHealth <= spawner[i].PercentageOfBossHealth && spawner[i].SpawnIsActive)
             {
                 spawner[i].enemySpawn.CreateEnemy();
             }
