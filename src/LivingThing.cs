@@ -80,7 +80,7 @@ public class LivingThing : MonoBehaviour
         // The explosion lands at a random offset of up to ExplosionRadius on each axis.
         float RndX = Random.Range(-ExplosionRadius, ExplosionRadius);
         float RndY = Random.Range(-ExplosionRadius, ExplosionRadius);
-        Vector3 Disposition = new Vector3(RndX, RndY, transform.position.z);
+        Vector3 Disposition = new Vector3(RndX, RndY, 0);
         Instantiate(Explosion, transform.position + Disposition, transform.rotation);
         yield return new WaitForSeconds(0);
         Destroy(gameObject);
