@@ -9,6 +9,7 @@ public class WormDestroyer : MonoBehaviour {
     public SpriteRenderer[] WurmElemente;
 
     float RandomLenght = 0.5f;
+    bool isDestroying;
 
     private CentralSoundEffects centralSoundEffects;
 
@@ -34,13 +35,18 @@ public class WormDestroyer : MonoBehaviour {
         for(int i = 0; i<WurmElemente.Length;i++)
         {
              float position = RandomLenght * i;
-             WurmElemente[i].transform.localPosition = new Vector3(position, WurmElemente[i].transform.position.y, 0);
+             WurmElemente[i].transform.localPosition = new Vector3(position, WurmElemente[i].transform.localPosition.y, 0);
         }
     }
 
     public void KillWormElements()
     {
-        StartCoroutine("DestructionOfWorm");
+        // A destruction already running is not started a second time.
+        if (!isDestroying)
+        {
+            isDestroying = true;
+            StartCoroutine("DestructionOfWorm");
+        }
     }
 
     IEnumerator DestructionOfWorm()

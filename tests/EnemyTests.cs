@@ -138,17 +138,17 @@ public class EnemyTests : GameTest
     public void ADeadCreatureShutsDownAndAwakesTenSecondsLater()
     {
         Rig();
-        var e = Still<BreathAndDie>("Bat", 3, 2, typeof(BulletMaker), typeof(BulletPattern));
+        var e = Still<BreathAndDie>("Bat", 3, 2, typeof(BulletMaker), typeof(BulletPattern), typeof(Enemy_ShootAtPlayer));
         e.scream.audioSource = e.audioSource;
         Go("Minion").AddComponent<HaveMaster>().breathAndDie = e;
-        e.Health = 2; e.HealthAfterAwaken = 5; e.AutoAwaken = true;
+        e.Health = 2; e.HealthAfterAwaken = 5; e.TimeTillAwaken = 10; e.AutoAwaken = e.enemy_ShootAtPlayer.NoAutoFire = true;
         e.toCreateWhenDead = new[] { Shot("Soul").gameObject };
         e.toDestroyWhenDead = new[] { Go("Wing") };
         Engine.Frame(); Hit(e, 3); Hit(e, 3); Engine.Frame();
         Assert.True(e.Health == -1 && e.GetIsDead() && e.audioSource.played.Count == 1 && Clones("Soul").Length == 1);
-        Assert.False(e.attackPlayerOnContact.activeSelf || e.audioSource.enabled || e.GetComponent<BulletPattern>() || GameObject.Find("Wing") || GameObject.Find("Minion"));
+        Assert.False(e.attackPlayerOnContact.activeSelf || e.audioSource.enabled || e.enemy_ShootAtPlayer.enabled || e.GetComponent<BulletPattern>() || GameObject.Find("Wing") || GameObject.Find("Minion"));
         Engine.Seconds(10);
-        Assert.True(e.Health == 5 && !e.GetIsDead() && e.attackPlayerOnContact.activeSelf && e.audioSource.enabled);
+        Assert.True(e.Health == 5 && !e.GetIsDead() && e.attackPlayerOnContact.activeSelf && e.audioSource.enabled && e.enemy_ShootAtPlayer.enabled);
     }
 
     [Fact]
@@ -327,6 +327,7 @@ public class EnemyTests : GameTest
         corpse.GroundCheck = Child(corpse, "Feet", 0, -0.5f).transform;
         corpse.GroundcheckRadius = 0.2f;
         Set(corpse, "m_WhatIsGround", Ground);
+        corpse.gameObject.SetActive(false);
         Until(() => Anim(cart).IsTriggered("Attack"), 2);
         float stop = cart.transform.position.x;
         Engine.Frames(10);
@@ -743,6 +744,17 @@ public class EnemyTests : GameTest
         rock.EffectForDamage = Shot("Dust"); rock.EffectForDestruction = Shot("Shards");
         Until(() => rock == null, 1);
         Assert.True(foe.Health == 1 && Clones("Dust").Length == 1 && Clones("Shards").Length == 1);
+    }
+
+    [Fact]
+    public void APlayerStayingInAContactZoneIsHurtOnceASecond()
+    {
+        var rig = Rig();
+        rig.Health.InvincibleSecond = 0;
+        var fumes = Trigger<AttackPlayerByContact>(Go("Fumes"), 60, 200);
+        fumes.Damage = 1; fumes._AttackPlayer = true;
+        Engine.Seconds(1.5f);
+        Assert.Equal(1, rig.Health.Health);
     }
 
     [Fact]
