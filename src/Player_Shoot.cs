@@ -272,13 +272,16 @@ public class Player_Shoot : MonoBehaviour
     }
 
     /// <summary>
-    /// Called by message; if a delayed shot is pending, it is fired at once before aim is dropped.
+    /// Called by message; if a delayed shot is pending, it is fired at once in its place before aim
+    /// is dropped.
     /// </summary>
     void ApplyDamage()
     {
         if (freezeCrossHair == true)
         {             
+            CancelInvoke("ShootTheWeapon");
             shootBullet.Shoot();
+            ForbidAttack = false;
             ResetFromShoot();
         }
 

@@ -81,6 +81,22 @@ public class PlayerMusketTests : GameTest
     }
 
     [Fact]
+    public void AHitWhileInvincibleDuringThePowderDelayFiresOneShotAndFreesTheAttack()
+    {
+        rig = Build();
+        Engine.Frames(10);
+        rig.Character.SendMessage("ApplyDamage", new Vector3(rig.Position.x + 1f, 1f, 1f));
+        Engine.Seconds(0.5f);
+        Input.SetButton(Aim, true);
+        Engine.Frames(2);
+        Press(Attack);
+        rig.Character.SendMessage("ApplyDamage", new Vector3(rig.Position.x + 1f, 1f, 1f));
+        Engine.Seconds(0.3f);
+        Assert.Equal((2, 2, false), (rig.Health.Health, rig.Bullets.normalBullets, rig.Shoot.ForbidAttack));
+        Assert.Single(Flying());
+    }
+
+    [Fact]
     public void TheGunFollowsTheStickOrTheMouseWithinFortyDegrees()
     {
         rig = Build();
