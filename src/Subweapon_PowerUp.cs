@@ -49,17 +49,18 @@ public class Subweapon_PowerUp : MonoBehaviour
             Subweapon storeSub = subweaponType;
             int storeAmmo = localAmmo;
             bool allowDestroy = false;
-            if (subweaponManager_Player.GetCurrentAmmo() > 0)
+            if (subweaponManager_Player.GetCurrentAmmo() > 0 && subweaponManager_Player.GetCurrentSubWeapon() != null)
             {
                 subweaponType = subweaponManager_Player.GetCurrentSubWeapon();
                 localAmmo = subweaponManager_Player.GetCurrentAmmo();
                 text.text = localAmmo.ToString();
+                spriteRenderer.sprite = subweaponType.SubWeaponSymbol;
                 checkforPlayer = false;
                 // Re-enables pickup checks after one second to stop the swapped weapon being
                 // picked straight back up.
                 Invoke("CheckForPlayerInSeconds", 1);
 
-                allowDestroy = true;
+                allowDestroy = false;
             }
             else
             {
@@ -69,7 +70,7 @@ public class Subweapon_PowerUp : MonoBehaviour
             // The player always receives the stored weapon and ammo, whichever branch ran.
             subweaponManager_Player.SetAmmo(storeAmmo);
             subweaponManager_Player.SetSubweapon(storeSub);
-            // allowDestroy is true on both branches, so the pickup is always destroyed.
+            // The pickup stays only while it holds the player's old weapon.
             if (allowDestroy)
             {
                 Destroy(gameObject);

@@ -83,4 +83,24 @@ public class PlayerSubweaponTests : GameTest
         Assert.Equal("0", count.text);
         Assert.Single(Object.FindObjectsOfType<Granate>());
     }
+    [Fact]
+    public void ASecondPickupExchangesItsSubweaponForThePlayersAndStays()
+    {
+        PlayerRig rig = Build();
+        Subweapon first = Grenades(2), second = Grenades(3);
+        Subweapon_PowerUp[] pickups = { Pickup<Subweapon_PowerUp>(2f), Pickup<Subweapon_PowerUp>(5f) };
+        (pickups[0].subweaponType, pickups[1].subweaponType) = (first, second);
+        foreach (Subweapon_PowerUp p in pickups) p.text = new GameObject("AmmoText").AddComponent<TextMeshPro>();
+        Engine.Frames(10);
+
+        Hold(1f);
+        for (int i = 0; i < 200 && rig.Position.x < 6f; i++) Engine.Frame();
+        Hold(0f);
+        Engine.Frames(10);
+        Assert.False(pickups[0]);
+        Assert.Equal((second, 3), (rig.Subweapons.GetCurrentSubWeapon(), rig.Subweapons.GetCurrentAmmo()));
+        Assert.True(pickups[1]);
+        Assert.Equal((first, "2"), (pickups[1].subweaponType, pickups[1].text.text));
+        Assert.Same(first.SubWeaponSymbol, pickups[1].GetComponent<SpriteRenderer>().sprite);
+    }
 }
