@@ -60,6 +60,23 @@ public class PlayerMovementTests : GameTest
     }
 
     [Fact]
+    public void AJumpOpensNoCoyoteWindowWhenTwoPhysicsStepsRunInAFrame()
+    {
+        Level();
+        Engine.frameTime = 0.04f;
+        try
+        {
+            Press(Jump);
+            for (int i = 0; i < 5; i++)
+            {
+                Engine.Frame();
+                Assert.Equal((true, false), (rig.Rb.velocity.y > 0f, rig.Body.ghostJump));
+            }
+        }
+        finally { Engine.frameTime = 0.02f; }
+    }
+
+    [Fact]
     public void CrouchStopsTheRunAndStaysDownUnderALowCeiling()
     {
         Level();

@@ -238,8 +238,9 @@ namespace UnityStandardAssets._2D
 
 
             // Clearing grounded and vertical velocity makes jump height independent of falling
-            // speed. Cancelling the ghost jump prevents a second coyote jump.
+            // speed. Clearing lastFrame and cancelling the ghost jump prevent a second coyote jump.
             m_Grounded = false;
+            lastFrame = false;
             m_Anim.SetBool("Ground", false);
 
             // Add a vertical force to the player.
