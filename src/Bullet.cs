@@ -69,7 +69,7 @@ public class Bullet : MonoBehaviour
     {
         float randomX = Random.Range(-1f, 1f);
         float randomY = Random.Range(-1f, 1f);
-        Vector2 normal = new Vector2(randomX, randomY);
+        Vector2 normal = new Vector2(randomX, randomY).normalized;
         // Each bounce keeps 80% of the speed, and gravity is switched on so deflected bullets
         // drop.
         rb2D.velocity = Vector2.Reflect(rb2D.velocity, normal) * 0.8f;

@@ -97,6 +97,21 @@ public class PlayerMusketTests : GameTest
     }
 
     [Fact]
+    public void ABulletDeflectedByArmorKeepsEightyPercentOfItsSpeed()
+    {
+        rig = Build();
+        GameObject armor = new GameObject("Armor", typeof(BoxCollider2D)) { tag = "Enemy_Armor" };
+        armor.transform.position = new Vector3(6f, 1.5f, 0f);
+        Engine.Frames(10);
+        AimAndFire();
+        Rigidbody2D shot = Assert.Single(Flying()).GetComponent<Rigidbody2D>();
+        float speed = shot.velocity.magnitude;
+        for (int i = 0; i < 50 && shot.gravityScale == 0f; i++) Engine.Frame();
+        Assert.Equal(1f, shot.gravityScale);
+        Assert.Equal(0.8f * speed, shot.velocity.magnitude, 2);
+    }
+
+    [Fact]
     public void TheGunFollowsTheStickOrTheMouseWithinFortyDegrees()
     {
         rig = Build();
