@@ -17,9 +17,9 @@ public class StaminaManager : MonoBehaviour
         {
             if (Time.time > nextRegenration)
             {
-                // No clamp: stamina can go past FullStamina, e.g. 95 + 10 gives 105 with a maximum
+                // Clamped: stamina never goes past FullStamina, e.g. 95 + 10 gives 100 with a maximum
                 // of 100.
-                CurrentStamina += RegenerationValue;
+                CurrentStamina = Mathf.Min(CurrentStamina + RegenerationValue, FullStamina);
                 nextRegenration = Time.time + RegenerationRate;
             }
         }

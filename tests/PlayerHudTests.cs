@@ -12,7 +12,7 @@ public class PlayerHudTests : GameTest
         Enumerable.Range(0, count).Select(i => new GameObject(name + i).AddComponent<SpriteRenderer>()).ToArray();
 
     [Fact]
-    public void StaminaRegeneratesEachRateUpToFullWithoutAClampAndTheBarShowsIt()
+    public void StaminaRegeneratesEachRateUpToFullNeverPastItAndTheBarShowsIt()
     {
         rig = Build();
         (rig.Stamina.FullStamina, rig.Stamina.CurrentStamina, rig.Stamina.RegenerationValue, rig.Stamina.RegenerationRate) = (100, 80, 10, 0.5f);
@@ -29,7 +29,7 @@ public class PlayerHudTests : GameTest
 
         rig.Stamina.CurrentStamina = 95;
         Engine.Seconds(1f);
-        Assert.Equal(105, rig.Stamina.CurrentStamina);
+        Assert.Equal(100, rig.Stamina.CurrentStamina);
     }
 
     [Fact]
