@@ -49,7 +49,10 @@ public class BulletManager : MonoBehaviour
         {
             LimitBullets();
             // This message is shown after the pickup text, so the maximum notice comes second.
-            messageOnScreen.DisplayText(localizationManager.GetText("MAX_AMMO"));
+            if (messageOnScreen != null)
+            {
+                messageOnScreen.DisplayText(localizationManager.GetText("MAX_AMMO"));
+            }
         }
     }
 
