@@ -67,7 +67,8 @@ public class RotateToPosition : MonoBehaviour {
         {
             // Update and LateUpdate both aim; the LateUpdate result is the one that remains for
             // rendering.
-            Vector3 difference = target.position - transform.position;
+            // With no target the difference is zero, as in LateUpdate.
+            Vector3 difference = target != null ? target.position - transform.position : Vector3.zero;
             float rotZ = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg;
             if (!StopRotate)
             {
