@@ -468,8 +468,9 @@ using UnityStandardAssets._2D;
         
 
         // Any hang or climb is cancelled, so transform moves in ClimbWall cannot override the
-        // knockback.
+        // knockback and no forced small-ledge climb is left pending.
         movetoPosition = false;
+        ForcedClimbSmallEdge = false;
         isAtHighEdge = false;
         rb2D.gravityScale = gravityScaleNormal;
         rb2D.constraints = RigidbodyConstraints2D.None;
@@ -674,12 +675,12 @@ using UnityStandardAssets._2D;
 
 
         /// <summary>
-        /// Only the animation and effect are started here. The jump force itself is applied by Move
-        /// in the next FixedUpdate.
+        /// Only the animation and effect are started here, once per press while the latch waits for
+        /// the next FixedUpdate. The jump force itself is applied by Move in that FixedUpdate.
         /// </summary>
         private void Jumping()
         {
-            if (m_Jump)
+            if (m_Jump && JumpNumber == 0)
             {
             rb2D.gravityScale = gravityScaleNormal;    
             animator.SetTrigger("Jump");
