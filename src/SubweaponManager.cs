@@ -42,14 +42,13 @@ public class SubweaponManager : MonoBehaviour
 
     private void Update()
     {
-        // Runs every frame, so it overwrites the blanked icon and text that SubAttack sets at 0
-        // ammo.
+        // Runs every frame; at 0 ammo it keeps the icon and text hidden, as SubAttack blanks them.
         SetAmmoAndGfx();
     }
 
     public void SetAmmoAndGfx()
     {
-        if (subWeapons[0] != null)
+        if (subWeapons[0] != null && currentAmmo > 0)
         {
             subWeaponOnUI.enabled = true;
             ammoText.enabled = true;

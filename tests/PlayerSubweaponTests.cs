@@ -80,7 +80,7 @@ public class PlayerSubweaponTests : GameTest
             Engine.Seconds(0.2f);
         }
         Assert.Equal(0, rig.Subweapons.GetCurrentAmmo());
-        Assert.Equal("0", count.text);
+        Assert.Equal(("", false), (count.text, icon.enabled));
         Assert.Single(Object.FindObjectsOfType<Granate>());
     }
     [Fact]
