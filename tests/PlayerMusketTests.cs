@@ -81,6 +81,37 @@ public class PlayerMusketTests : GameTest
     }
 
     [Fact]
+    public void AHitWhileInvincibleDuringThePowderDelayFiresOneShotAndFreesTheAttack()
+    {
+        rig = Build();
+        Engine.Frames(10);
+        rig.Character.SendMessage("ApplyDamage", new Vector3(rig.Position.x + 1f, 1f, 1f));
+        Engine.Seconds(0.5f);
+        Input.SetButton(Aim, true);
+        Engine.Frames(2);
+        Press(Attack);
+        rig.Character.SendMessage("ApplyDamage", new Vector3(rig.Position.x + 1f, 1f, 1f));
+        Engine.Seconds(0.3f);
+        Assert.Equal((2, 2, false), (rig.Health.Health, rig.Bullets.normalBullets, rig.Shoot.ForbidAttack));
+        Assert.Single(Flying());
+    }
+
+    [Fact]
+    public void ABulletDeflectedByArmorKeepsEightyPercentOfItsSpeed()
+    {
+        rig = Build();
+        GameObject armor = new GameObject("Armor", typeof(BoxCollider2D)) { tag = "Enemy_Armor" };
+        armor.transform.position = new Vector3(6f, 1.5f, 0f);
+        Engine.Frames(10);
+        AimAndFire();
+        Rigidbody2D shot = Assert.Single(Flying()).GetComponent<Rigidbody2D>();
+        float speed = shot.velocity.magnitude;
+        for (int i = 0; i < 50 && shot.gravityScale == 0f; i++) Engine.Frame();
+        Assert.Equal(1f, shot.gravityScale);
+        Assert.Equal(0.8f * speed, shot.velocity.magnitude, 2);
+    }
+
+    [Fact]
     public void TheGunFollowsTheStickOrTheMouseWithinFortyDegrees()
     {
         rig = Build();
