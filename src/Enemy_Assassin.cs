@@ -147,9 +147,11 @@ public class Enemy_Assassin : MonoBehaviour
                         rndWalk = Random.Range(0, 2);
                         // rndWalk 0 walks right and 1 walks left.
                         States = 88;
+                        CancelInvoke("BackToNormalState");
                     }
                     else
                     {
+                        readytoJump = false;
                         StartCoroutine(StartJumping(5, true));
                     }
 

@@ -247,6 +247,27 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
+    public void AnAssassinJumpsOnceAndWalksTwiceInARow()
+    {
+        Rig();
+        Enemy_Assassin Assassin()
+        {
+            var a = Foe<Enemy_Assassin>("Assassin", 5);
+            a.GetComponent<Rigidbody2D>().mass = 5;
+            Set(a.GetComponent<PlatformerCharacter2D>(), "m_MaxSpeed", 2f);
+            return a;
+        }
+        var a = Assassin();
+        Engine.Frames(3);
+        Assert.Single(a.audioSource.played);
+        Destroy(a.gameObject);
+        a = Assassin();
+        UnityEngine.Random.InitState(5); // the first walk is followed by a second
+        Engine.Seconds(1.5f);
+        Assert.Equal("Walk", a.textMesh.text);
+    }
+
+    [Fact]
     public void APikemanMarchesOnThePlayerAndLowersHisPike()
     {
         Rig();
