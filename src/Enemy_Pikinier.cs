@@ -128,11 +128,13 @@ public class Enemy_Pikinier : MonoBehaviour
             {
                 // State 666 is handled by no Update branch, so the AI stops.
                 States = 666;
+                moveToPosition = false;
                 animator.SetTrigger("Die");
                 scream.PlayScream();
                 findPlayer.FlipTowardsPlayer = false;
                 attackPlayerOnContact.SetActive(false);
                 flesh.DestroyBody();
+                isDead = true;
             }
             else
             {

@@ -281,6 +281,20 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
+    public void APikemanKilledOnTheMarchStopsAndDiesOnce()
+    {
+        Rig();
+        var p = Foe<Enemy_Pikinier>("Pikeman", 5);
+        p.AI = "Aggro"; p.Health = 1; p.PikeDownTime = 1; p.findPlayer.FlipTowardsPlayer = true;
+        p.GetComponent<Scream>().audioSource = p.GetComponent<AudioSource>();
+        Gore(p).AmountOfExplosionTillFinal = 3;
+        Engine.Frames(3);
+        Hit(p, 5); Engine.Frames(30); Hit(p, 5);
+        Assert.True(p.Health == 0 && !p.animator.GetBool("PikeDown"));
+        Assert.Single(p.GetComponent<AudioSource>().played);
+    }
+
+    [Fact]
     public void AHammerSmashSendsAChainOfExplosionsAtThePlayer()
     {
         var rig = Rig();
