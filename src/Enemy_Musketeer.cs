@@ -230,7 +230,7 @@ public class Enemy_Musketeer : MonoBehaviour
                 moveToPosition = false;
                 if (!platformerCharacter2D.M_FacingRight())
                 {
-                    Gun.transform.localScale = new Vector3(1, 1, 1);
+                    Gun.transform.localScale = new Vector3(-1, -1, 1);
                 }
             }
             if (States == 3)
@@ -407,9 +407,9 @@ public class Enemy_Musketeer : MonoBehaviour
         animator.SetTrigger("Reload");
         if (!platformerCharacter2D.M_FacingRight())
         {
-            // Flips the gun for the reload pose when facing left; state 2 in Update resets the
-            // scale to 1 each frame.
-            Gun.transform.localRotation = new Quaternion(0, 0, -45, 0);
+            // Tilts and flips the gun for the reload pose when facing left; state 2 in Update keeps
+            // the flipped scale each frame.
+            Gun.transform.localRotation = Quaternion.Euler(0, 0, -45);
             Gun.transform.localScale = new Vector3(-1, -1, 1);
         }
         if (ReloadSound != null)
