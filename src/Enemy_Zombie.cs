@@ -111,8 +111,9 @@ public class Enemy_Zombie : MonoBehaviour
                 attackPlayerOnContact.SetActive(true);
 
                 // The timer is reset as soon as the throw is taken, so the next throw comes 2 to
-                // 10 seconds later.
-                if(Throw_The_Projectile && AttackWithProjectile)
+                // 10 seconds later. It is taken only with no player or enemy ahead, whose checks
+                // below would overwrite it.
+                if(Throw_The_Projectile && AttackWithProjectile && !sensorBox.PlayerDetected && !sensorBox.EnemyDetected)
                 {
                     TimerForProjectileAttack = Time.time + Random.Range(2f, 10f);
                     AttackWithProjectile = false;
@@ -294,7 +295,7 @@ public class Enemy_Zombie : MonoBehaviour
         isDead = false;
         
         gameObject.tag = "Enemy";
-        gameObject.layer = 21;
+        gameObject.layer = 9;
         States = 5;
     }
 
