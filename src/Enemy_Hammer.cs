@@ -191,7 +191,7 @@ public class Enemy_Hammer : MonoBehaviour
 
     IEnumerator Aim(float _timer)
     {
-        audioSource.PlayOneShot(AttackSound);
+        audioSource.PlayOneShot(AimWeaponSound);
         CoroutineStarted = true;
         animator.SetTrigger("Aim");
 
