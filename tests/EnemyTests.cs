@@ -247,6 +247,27 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
+    public void AnAssassinJumpsOnceAndWalksTwiceInARow()
+    {
+        Rig();
+        Enemy_Assassin Assassin()
+        {
+            var a = Foe<Enemy_Assassin>("Assassin", 5);
+            a.GetComponent<Rigidbody2D>().mass = 5;
+            Set(a.GetComponent<PlatformerCharacter2D>(), "m_MaxSpeed", 2f);
+            return a;
+        }
+        var a = Assassin();
+        Engine.Frames(3);
+        Assert.Single(a.audioSource.played);
+        Destroy(a.gameObject);
+        a = Assassin();
+        UnityEngine.Random.InitState(5); // the first walk is followed by a second
+        Engine.Seconds(1.5f);
+        Assert.Equal("Walk", a.textMesh.text);
+    }
+
+    [Fact]
     public void APikemanMarchesOnThePlayerAndLowersHisPike()
     {
         Rig();
@@ -257,6 +278,20 @@ public class EnemyTests : GameTest
         Assert.True(p.transform.position.x < 2);
         Hit(p, 5); Until(() => p == null, 3);
         Assert.True(p == null);
+    }
+
+    [Fact]
+    public void APikemanKilledOnTheMarchStopsAndDiesOnce()
+    {
+        Rig();
+        var p = Foe<Enemy_Pikinier>("Pikeman", 5);
+        p.AI = "Aggro"; p.Health = 1; p.PikeDownTime = 1; p.findPlayer.FlipTowardsPlayer = true;
+        p.GetComponent<Scream>().audioSource = p.GetComponent<AudioSource>();
+        Gore(p).AmountOfExplosionTillFinal = 3;
+        Engine.Frames(3);
+        Hit(p, 5); Engine.Frames(30); Hit(p, 5);
+        Assert.True(p.Health == 0 && !p.animator.GetBool("PikeDown"));
+        Assert.Single(p.GetComponent<AudioSource>().played);
     }
 
     [Fact]
