@@ -57,7 +57,6 @@ namespace UnityEngine
         public bool IsTriggered(string name) => parameters.TryGetValue(name, out object v) && (v as string) == "trigger";
         public void Play(string stateName) { state = stateName; }
         public void Play(int stateNameHash) { state = stateNameHash.ToString(); }
-        public void StopPlayback() { }
         public void Play(string stateName, int layer) { state = stateName; }
         public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state };
