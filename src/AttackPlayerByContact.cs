@@ -70,7 +70,7 @@ public class AttackPlayerByContact : MonoBehaviour
         {
             if (_AttackPlayer && DamageAtWill)
             {
-                Vector3 damagePosition = new Vector3(transform.position.x,transform.position.y, (float)Damage);
+                Vector3 damagePosition = new Vector3(transform.position.x,transform.position.y, Damage);
                 // Without DontRequireReceiver, Unity logs an error if nothing on the player has
                 // ApplyDamage.
                 _other.SendMessage("ApplyDamage", damagePosition);
@@ -85,7 +85,7 @@ public class AttackPlayerByContact : MonoBehaviour
         {
             if (_AttackCover)
             {
-                Vector3 damagePosition = new Vector3(transform.position.x, transform.position.y, (float)Damage);
+                Vector3 damagePosition = new Vector3(transform.position.x, transform.position.y, Damage);
                 _other.SendMessage("ApplyDamage", damagePosition);
                 EffectHandling();
 
@@ -95,7 +95,7 @@ public class AttackPlayerByContact : MonoBehaviour
         {
             if (_AttackEnemy)
             {
-                Vector3 damagePosition = new Vector3(transform.position.x, transform.position.y, (float)Damage);
+                Vector3 damagePosition = new Vector3(transform.position.x, transform.position.y, Damage);
                 _other.SendMessage("ApplyDamage", damagePosition);
                 EffectHandling();
 
@@ -105,7 +105,7 @@ public class AttackPlayerByContact : MonoBehaviour
         {
             if (_AttackEnemyGhost)
             {
-                Vector3 damagePosition = new Vector3(transform.position.x, transform.position.y, (float)Damage);
+                Vector3 damagePosition = new Vector3(transform.position.x, transform.position.y, Damage);
                 _other.SendMessage("ApplyDamage", damagePosition);
                 EffectHandling();
 
@@ -124,7 +124,7 @@ public class AttackPlayerByContact : MonoBehaviour
         {
             if (_AttackPlayer && DamageAtWill)
             {
-                Vector3 damagePosition = new Vector3(transform.position.x, transform.position.y, (float)Damage);
+                Vector3 damagePosition = new Vector3(transform.position.x, transform.position.y, Damage);
                 _other.SendMessage("ApplyDamage", damagePosition, SendMessageOptions.DontRequireReceiver);
                 nextAttack = Time.time + 1;
                 DamageAtWill = false;
