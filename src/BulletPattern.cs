@@ -31,7 +31,7 @@ public class BulletPattern : MonoBehaviour
     private float Nextattack;
     private Renderer renderer;
     private bool coRoutinePlaying;
-    private bool isDead;
+    private bool isAlive;
     private bool isOnScreen;
     private float screenTime;
     public float delayForShootingBulletWhenOnScreen;
@@ -76,9 +76,9 @@ public class BulletPattern : MonoBehaviour
 
         if (breathAndDie != null)
         {
-            // Despite its name, isDead is true while GetIsDead() reports false, and firing
+            // isAlive is true while GetIsDead() reports false, and firing
             // requires it unless IgnoreBreathAndDie is set.
-            isDead = !breathAndDie.GetIsDead();
+            isAlive = !breathAndDie.GetIsDead();
         }
 
         if (isOnScreen)
@@ -93,7 +93,7 @@ public class BulletPattern : MonoBehaviour
             {
                 if (AutoAttack)
                 {
-                    if (isDead || IgnoreBreathAndDie)
+                    if (isAlive || IgnoreBreathAndDie)
                     {
                         if (randomAttacks)
                         {
