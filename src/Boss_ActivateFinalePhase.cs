@@ -168,13 +168,13 @@ public class Boss_ActivateFinalePhase : MonoBehaviour
 		// Stops firing once health is at 1 or below, even while the cycle is still running.
 		if (rootManager.Health > 1)
 		{
-			Rigidbody2D tmp = Instantiate(Bullet, bulletSpawn.position, Quaternion.Euler(new Vector3(0, 0, _degree * -1)));
+			Rigidbody2D bullet = Instantiate(Bullet, bulletSpawn.position, Quaternion.Euler(new Vector3(0, 0, _degree * -1)));
 
 			// Passes this object's name to the bullet, to be used by a SetFatherName handler if
 			// the bullet has one.
-			tmp.SendMessage("SetFatherName", this.transform.gameObject.name);
+			bullet.SendMessage("SetFatherName", this.transform.gameObject.name);
 
-			tmp.AddForce(tmp.transform.up * _speed, ForceMode2D.Impulse);
+			bullet.AddForce(bullet.transform.up * _speed, ForceMode2D.Impulse);
 		}
 
 	}
