@@ -319,9 +319,9 @@ public class Enemy_Assassin : MonoBehaviour
 
         }
         // The jump leans left or right by a random amount, with a random force in the given range.
-        float randomFloat = Random.Range(-1f, 1f);
-        float rndFloat = Random.Range(80000f, 100000f);
-        plattformerCharacter2D.Jump2(new Vector2(randomFloat, 1), rndFloat);
+        float lean = Random.Range(-1f, 1f);
+        float force = Random.Range(80000f, 100000f);
+        plattformerCharacter2D.Jump2(new Vector2(lean, 1), force);
     }
 
     IEnumerator Stand(float _timer)
