@@ -235,14 +235,14 @@ public class Enemy_Hammer : MonoBehaviour
         // The object is activated first, then its direction, position and count are set before
         // PlayExplosion.
         chainExplosion.gameObject.SetActive(true);
-        float rndmNumber = 1;
+        float xOffset = 1;
         if (plattformerCharacter2D.M_FacingRight())
         {
-            chainExplosion.XPos = rndmNumber;
+            chainExplosion.XPos = xOffset;
         }
         else
         {
-            chainExplosion.XPos = -rndmNumber;
+            chainExplosion.XPos = -xOffset;
         }
         chainExplosion.SetPosition(spawnExplosion.position);
         chainExplosion.Explosions = Explosion;
