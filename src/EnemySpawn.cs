@@ -151,7 +151,6 @@ public class EnemySpawn : MonoBehaviour
             return;
         }
 
-        Transform This = this.transform;
         Vector3 SpawnEnemiPos = Vector3.zero;
         if (myOptions == Options.Spawnpoints)
         {
