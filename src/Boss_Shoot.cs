@@ -83,9 +83,8 @@ public class Boss_Shoot : MonoBehaviour
         }
 
         Rigidbody2D bullet = Instantiate(projectile, Pos, Quaternion.Euler(new Vector3(0, 0, (_degree) * -1)));
-        Vector2 shootDirection = ShootDir;
         bullet.SendMessage("SetFatherName", gameObject.transform.gameObject.name);
         //für ai
-        bullet.AddForce(shootDirection * _speed, ForceMode2D.Impulse);
+        bullet.AddForce(ShootDir * _speed, ForceMode2D.Impulse);
     }
 }
