@@ -172,7 +172,7 @@ public class Boss_RootManger : MonoBehaviour
     /// </summary>
     public float GetHealthPercentage()
     {
-        float currentPercentage = (float)Health / (float)MaxHealth; //impl class cast
+        float currentPercentage = (float)Health / MaxHealth; //impl class cast
         return currentPercentage * 100;
     }
 
