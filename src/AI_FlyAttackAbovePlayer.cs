@@ -48,12 +48,11 @@ public class AI_FlyAttackAbovePlayer : MonoBehaviour {
 
         if (isActive && !doWaiting)
 		{
-			float NewTargetPosX = Target.position.x;
 			// The direction is purely horizontal toward the target's x, plus a vertical bob added
 			// below.
-			Vector2 targetVector = new Vector2(base.transform.position.x, base.transform.position.y);
-			Vector2 moveVector = new Vector2(Target.position.x, base.transform.position.y);
-			newVelocity = moveVector - targetVector;
+			Vector2 ownPosition = new Vector2(base.transform.position.x, base.transform.position.y);
+			Vector2 targetPoint = new Vector2(Target.position.x, base.transform.position.y);
+			newVelocity = targetPoint - ownPosition;
 
 			float sqrMagnit = newVelocity.sqrMagnitude;
 			// Within 1 unit horizontally (squared distance below 1) it hovers in place for one
