@@ -147,7 +147,7 @@ public class Enemy_Scholar : MonoBehaviour {
 
     public void CreateBulletDirection(Vector3 Pos, int _damage, float _speed, Vector3 _direction, Rigidbody2D _projectile)
     {
-        Rigidbody2D b = Instantiate(_projectile, Pos, Quaternion.identity) as Rigidbody2D;
+        Rigidbody2D b = Instantiate(_projectile, Pos, Quaternion.identity);
         b.AddForce(_direction * _speed, ForceMode2D.Impulse);
     }
 

@@ -458,7 +458,7 @@ public class Enemy_Zombie : MonoBehaviour
 
     public void CreateBulletDirection(Vector3 Pos, int _damage, float _speed, Vector3 _direction, Rigidbody2D _projectile)
     {
-        Rigidbody2D rbproj = Instantiate(_projectile, Pos, transform.rotation) as Rigidbody2D;
+        Rigidbody2D rbproj = Instantiate(_projectile, Pos, transform.rotation);
         rbproj.AddForce(_direction * _speed, ForceMode2D.Impulse);
     }
 

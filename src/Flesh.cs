@@ -156,14 +156,14 @@ public class Flesh : MonoBehaviour
 
         for (int j = 0; j < ObjectsAfterDeath.Length; j++)
         {
-            Rigidbody2D rb = Instantiate(ObjectsAfterDeath[j], transform.position, transform.rotation) as Rigidbody2D;
+            Rigidbody2D rb = Instantiate(ObjectsAfterDeath[j], transform.position, transform.rotation);
             rb.AddForce(Vector2.up * 10, ForceMode2D.Impulse);
         }
 
 
         if (CentralExplosion != null)
         {
-            Rigidbody2D expl = Instantiate(CentralExplosion, transform.position, transform.rotation) as Rigidbody2D;
+            Rigidbody2D expl = Instantiate(CentralExplosion, transform.position, transform.rotation);
         }
 
         centralSoundEffects.PlayExplosionSound();
@@ -187,7 +187,7 @@ public class Flesh : MonoBehaviour
 
         if (BulletAfterDeath != null)
         {
-            Rigidbody2D rb = Instantiate(BulletAfterDeath, spawnPos.position, spawnPos.rotation) as Rigidbody2D;
+            Rigidbody2D rb = Instantiate(BulletAfterDeath, spawnPos.position, spawnPos.rotation);
             rb.AddForce(Direction * speed, ForceMode2D.Impulse);
         }
 
@@ -218,7 +218,7 @@ public class Flesh : MonoBehaviour
     {
         if (ScoreElement != null)
         {
-            Rigidbody2D scrEl = Instantiate(ScoreElement, transform.position, Quaternion.identity) as Rigidbody2D;
+            Rigidbody2D scrEl = Instantiate(ScoreElement, transform.position, Quaternion.identity);
             scrEl.AddForce(Vector2.up * 3, ForceMode2D.Impulse);
 
             // The number shown is the combo times the score. It is read before ApplyCombo, so it
@@ -232,7 +232,7 @@ public class Flesh : MonoBehaviour
     {
         // The angle is negated, so rising degrees turn clockwise, and each piece is pushed along
         // its own up axis.
-        Rigidbody2D rbproj = Instantiate(_projectile, Pos, Quaternion.Euler(new Vector3(0, 0, -_degree))) as Rigidbody2D;
+        Rigidbody2D rbproj = Instantiate(_projectile, Pos, Quaternion.Euler(new Vector3(0, 0, -_degree)));
         rbproj.AddForce(rbproj.transform.up * _speed, ForceMode2D.Impulse);
     }
 }

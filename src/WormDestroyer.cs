@@ -59,14 +59,14 @@ public class WormDestroyer : MonoBehaviour {
             // the final 0.5.
             yield return new WaitForSeconds(Random.Range(0.4f,0.8f));
             centralSoundEffects.PlayExplosionSound();
-            Rigidbody2D clone = (Rigidbody2D)Instantiate(ThrowAwayFlesh, WurmElemente[i].transform.position, Quaternion.identity);
+            Rigidbody2D clone = Instantiate(ThrowAwayFlesh, WurmElemente[i].transform.position, Quaternion.identity);
 
             // The thrown piece copies the element's sprite, so ThrowAwayFlesh must have a
             // SpriteRenderer.
             clone.GetComponent<SpriteRenderer>().sprite = WurmElemente[i].sprite;
             // insideUnitCircle gives a direction of length up to 1, scaled by an integer from 10
             // to 29; the int Range excludes 30.
-            clone.AddForce(Random.insideUnitCircle * (float) Random.Range(10,30), ForceMode2D.Impulse);
+            clone.AddForce(Random.insideUnitCircle * Random.Range(10,30), ForceMode2D.Impulse);
 
             Instantiate(BloodExplosion, WurmElemente[i].transform.position, Quaternion.identity);
             // Only the renderer is turned off. The whole object is destroyed after the last
