@@ -163,7 +163,7 @@ public class Flesh : MonoBehaviour
 
         if (CentralExplosion != null)
         {
-            Rigidbody2D expl = Instantiate(CentralExplosion, transform.position, transform.rotation);
+            Instantiate(CentralExplosion, transform.position, transform.rotation);
         }
 
         centralSoundEffects.PlayExplosionSound();
