@@ -119,9 +119,8 @@ public class Enemy_Musketeer : MonoBehaviour
         }
 
 
-        Vector3 FinalPos = transform.position;
         // Only the x distance counts, so height differences never keep the march going.
-        _destination.y = FinalPos.y;
+        _destination.y = transform.position.y;
         float speed = 5f;
         float maxDelta = speed * Time.deltaTime;
         Vector2 direction = _destination - transform.position;
@@ -164,11 +163,10 @@ public class Enemy_Musketeer : MonoBehaviour
         }
         animator.SetBool("Move", moveToPosition);
         Vector3 PlayerPos = findPlayer.GetPlayerPos();
-        Vector3 Playerpos1 = PlayerPos;
         // The player is projected onto this enemy's x at the player's height, so dist is in effect
         // the horizontal gap.
-        Vector3 posMovedTowardsLerpPos1 = new Vector3(transform.position.x, Playerpos1.y, transform.position.z);
-        float dist = Vector3.Distance(posMovedTowardsLerpPos1, PlayerPos);
+        Vector3 projectedPlayerPos = new Vector3(transform.position.x, PlayerPos.y, transform.position.z);
+        float dist = Vector3.Distance(projectedPlayerPos, PlayerPos);
         if (dist < DistanceToPlayerForActivation)
         {
             CloseToPlayer = true;
