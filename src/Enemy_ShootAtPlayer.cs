@@ -176,22 +176,21 @@ public class Enemy_ShootAtPlayer : MonoBehaviour
 
     private void GetShootDir(Vector3 _Target)
     {
-        Vector3 v_diff = (_Target);
-        Vector3 v_diff2;
+        Vector3 toTarget;
 
         if (SpawnPoint != null)
         {
-            v_diff2 = v_diff - SpawnPoint.position;
+            toTarget = _Target - SpawnPoint.position;
         }
         else
         {
-            v_diff2 = v_diff - transform.position;
+            toTarget = _Target - transform.position;
         }
 
         // Vector3.Angle is unsigned (0 to 180), so the limits are clamped here before the sign is
         // added below. With MinAngel 30 and MaxAngel 90, a target straight up (0) is clamped to
         // 30.
-        angle = Vector3.Angle(transform.up, v_diff2);
+        angle = Vector3.Angle(transform.up, toTarget);
 
         if (useLimit)
         {
@@ -206,7 +205,7 @@ public class Enemy_ShootAtPlayer : MonoBehaviour
         }
 
         // A target to the left gets a negative angle, giving a full -180 to 180 range.
-        if (v_diff2.x < 0.0f)
+        if (toTarget.x < 0.0f)
         {
             angle *= -1;
         }
