@@ -101,7 +101,7 @@ public class Enemy_Plant_Spray : MonoBehaviour
         // (straight up, x = 0) is skipped, leaving a gap in the middle of the fan.
         for (int i = 0; i < 11; i++)
         {
-            UnityEngine.Vector3 Direction = new UnityEngine.Vector3(-1 + (i * 0.2f), 1, 0);
+            Vector3 Direction = new Vector3(-1 + (i * 0.2f), 1, 0);
             if(i != 5){CreateBulletDirection(ProjectilePosUp.position, 1, 5f, Direction.normalized, Projectile);}
             
             yield return new WaitForSeconds(0.1f);
@@ -133,9 +133,9 @@ public class Enemy_Plant_Spray : MonoBehaviour
     /// <summary>
     /// _damage is not used here; the projectile just gets one impulse of _direction times _speed.
     /// </summary>
-    public void CreateBulletDirection(UnityEngine.Vector3 Pos, int _damage, float _speed, UnityEngine.Vector3 _direction, Rigidbody2D _projectile)
+    public void CreateBulletDirection(Vector3 Pos, int _damage, float _speed, Vector3 _direction, Rigidbody2D _projectile)
     {
-        Rigidbody2D Projectile = GameObject.Instantiate(_projectile, Pos, UnityEngine.Quaternion.identity);
-        Projectile.AddForce(_direction * _speed, ForceMode2D.Impulse);
+        Rigidbody2D bullet = Instantiate(_projectile, Pos, Quaternion.identity);
+        bullet.AddForce(_direction * _speed, ForceMode2D.Impulse);
     }
 }
