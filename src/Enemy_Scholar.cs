@@ -147,8 +147,8 @@ public class Enemy_Scholar : MonoBehaviour {
 
     public void CreateBulletDirection(Vector3 Pos, int _damage, float _speed, Vector3 _direction, Rigidbody2D _projectile)
     {
-        Rigidbody2D b = Instantiate(_projectile, Pos, Quaternion.identity);
-        b.AddForce(_direction * _speed, ForceMode2D.Impulse);
+        Rigidbody2D bullet = Instantiate(_projectile, Pos, Quaternion.identity);
+        bullet.AddForce(_direction * _speed, ForceMode2D.Impulse);
     }
 
    

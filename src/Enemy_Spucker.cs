@@ -84,8 +84,8 @@ public class Enemy_Spucker : MonoBehaviour {
         
             // Rotation is negated, so _degree -80 yields +80 degrees about z, and the force
             // follows the spawned body's up.
-            Rigidbody2D b = Instantiate(Projectile, Pos, Quaternion.Euler(new Vector3(0, 0, -_degree)));
-            b.AddForce(b.transform.up * _speed, ForceMode2D.Impulse);
+            Rigidbody2D bullet = Instantiate(Projectile, Pos, Quaternion.Euler(new Vector3(0, 0, -_degree)));
+            bullet.AddForce(bullet.transform.up * _speed, ForceMode2D.Impulse);
         
 
     }
