@@ -69,17 +69,17 @@ public class Leiche : MonoBehaviour
         this.transform.position = _startPos;
         // Example: a horizontal impulse of 4 to 6 and a vertical impulse of 8 to 10, mirrored left
         // when _isRight is false.
-        float Randomz1 = Random.Range(4.0f, 6.0f);
-        float Randomz2 = Random.Range(8.0f, 10.0f);
+        float impulseX = Random.Range(4.0f, 6.0f);
+        float impulseY = Random.Range(8.0f, 10.0f);
         rb2D.velocity = Vector2.zero;
         rb2D.simulated = true;
         if(_isRight == true)
         {
-            rb2D.AddForce(new Vector2(Randomz1, Randomz2), ForceMode2D.Impulse);
+            rb2D.AddForce(new Vector2(impulseX, impulseY), ForceMode2D.Impulse);
         }
         else
         {
-            rb2D.AddForce(new Vector2(-Randomz1, Randomz2), ForceMode2D.Impulse);
+            rb2D.AddForce(new Vector2(-impulseX, impulseY), ForceMode2D.Impulse);
         }
 
         col2D.enabled = true;
