@@ -122,12 +122,12 @@ public class MoonKingGhost : MonoBehaviour
         particleSystemBlood.transform.position =  transform.position;
         particleSystemBlood.Play();
         breathAndCircle = false;
-        float Random2 = Random.Range(-5f, 5f);
+        float sideShift = Random.Range(-5f, 5f);
         // Jumps to 5 units above the player, shifted up to 5 units sideways.
-        Vector3 playerPos = findPlayer.GetPlayerPos() + new Vector3(Random2, 5f, 0f);
+        Vector3 jumpTarget = findPlayer.GetPlayerPos() + new Vector3(sideShift, 5f, 0f);
 
-        transform.position = playerPos;
-        moveToNewPosition(playerPos);
+        transform.position = jumpTarget;
+        moveToNewPosition(jumpTarget);
         shootBullet.ShootToDirection(transform.position + Vector3.up, 90f, 0);
         shootBullet.ShootToDirection(transform.position + Vector3.down, -90f, 0);
 
