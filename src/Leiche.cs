@@ -37,7 +37,7 @@ public class Leiche : MonoBehaviour
         if (States == 1)
         {
             Grounded = false;
-            Collider2D[] colliders = Physics2D.OverlapCircleAll((Vector2)GroundCheck.position, GroundcheckRadius, m_WhatIsGround);
+            Collider2D[] colliders = Physics2D.OverlapCircleAll(GroundCheck.position, GroundcheckRadius, m_WhatIsGround);
             for (int i = 0; i < colliders.Length; i++)
             {
                 // Its own collider is ignored so it does not count as ground.
