@@ -172,7 +172,7 @@ public class Enemy_Manager : MonoBehaviour
     {
 
         // flipX is set when facing left, so the sprite art must face right.
-        spriteRenderer.flipX = !LookRight; ;
+        spriteRenderer.flipX = !LookRight;
 
     }
 
