@@ -24,13 +24,13 @@ public class FadenkreuzUmSpieler : MonoBehaviour
 
         transform.position = AimAt.position;
 
-        Vector3 vector3D = transform.position;
+        Vector3 aimPosition = transform.position;
 
         float y = Mathf.Sin(Time.time * speedY); // math
         float x = Mathf.Sin(Time.time * speedX); // math
-        Vector3 vector3 = new Vector3(x * heightX, y * heightY, vector3D.z); // grafik variablen
+        Vector3 offset = new Vector3(x * heightX, y * heightY, aimPosition.z); // grafik variablen
         // Y does not follow AimAt, only x does.
-        transform.position = new Vector3(AimAt.position.x + vector3.x, vector3.y + startYValue, vector3D.z); // addieren von position + math
+        transform.position = new Vector3(AimAt.position.x + offset.x, offset.y + startYValue, aimPosition.z); // addieren von position + math
  
     }
 
