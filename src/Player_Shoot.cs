@@ -362,39 +362,39 @@ public class Player_Shoot : MonoBehaviour
                     platformerCharacter2D.Jump3(new Vector2(HorizontalInput, 0), jumpForce);
 
                     float time = 0.35f;
-                        bool HalfTime = true;
+                        bool movementAllowed = true;
 
                     if (StateOfSword == 0)
                     {
-                        inActiveTimer.SetTimer(time, HalfTime);
+                        inActiveTimer.SetTimer(time, movementAllowed);
                         animator.SetTrigger("SwordAtk");
                         swordSlash.StartAttack();
                     }
 
                     if (StateOfSword == 1)
                     {
-                        inActiveTimer.SetTimer(time, HalfTime);
+                        inActiveTimer.SetTimer(time, movementAllowed);
                         animator.SetTrigger("SwordAtk");
                         swordSlash.StartAttack();
                     }
 
                     if (StateOfSword == 2)
                     {
-                        inActiveTimer.SetTimer(time, HalfTime);
+                        inActiveTimer.SetTimer(time, movementAllowed);
                         animator.SetTrigger("SwordAtk");
                         swordSlash.StartAttack();
                     }
 
                     if (StateOfSword == 3)
                     {
-                        inActiveTimer.SetTimer(time, HalfTime);
+                        inActiveTimer.SetTimer(time, movementAllowed);
                         animator.SetTrigger("SwordAtk");
                         swordSlash.StartAttack();
                     }
 
                     if (StateOfSword == 4)
                     {
-                        inActiveTimer.SetTimer(time, HalfTime);
+                        inActiveTimer.SetTimer(time, movementAllowed);
                         animator.SetTrigger("SwordAtk");
                         swordSlash.StartAttack();
                     }
@@ -682,9 +682,9 @@ public class Player_Shoot : MonoBehaviour
     /// </summary>
     void CreateBullet(Vector3 Pos, int _damage, float _speed, float _degree)   // Create the bullet to spawn.
     {
-        Rigidbody2D Bullet3 = Instantiate(projectile, Pos, Quaternion.Euler(new Vector3(0, 0, _degree * -1)));
-        Bullet3.SendMessage("SetFatherName", transform.gameObject.name);
-        Bullet3.AddForce(Bullet3.transform.up * _speed, ForceMode2D.Impulse);
+        Rigidbody2D bulletClone = Instantiate(projectile, Pos, Quaternion.Euler(new Vector3(0, 0, _degree * -1)));
+        bulletClone.SendMessage("SetFatherName", transform.gameObject.name);
+        bulletClone.AddForce(bulletClone.transform.up * _speed, ForceMode2D.Impulse);
     }
 
     void GetAngleForRotationGraphic(Transform _From, Transform _To)
