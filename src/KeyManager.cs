@@ -46,14 +46,14 @@ public class KeyManager : MonoBehaviour
             Door tmp_Door = collision.gameObject.GetComponent<Door>();
             // Every matching key calls OpenDoor, but only the last match is kept in localKeyCopy
             // and removed.
-            foreach(Key keys in Keys)
+            foreach(Key key in Keys)
             {
-                if (keys.keyType == tmp_Door.OpenWith)
+                if (key.keyType == tmp_Door.OpenWith)
                 {
                     messageOnScreen.DisplayText(localizationManager.GetText("OPEN_DOOR"));
                     audioSource.PlayOneShot(sound_openDoor);
-                    tmp_Door.OpenDoor(keys.keyType);
-                    localKeyCopy = keys;
+                    tmp_Door.OpenDoor(key.keyType);
+                    localKeyCopy = key;
                     playerSoundContainer.VoiceSound_Entriegelt();
                     tmp_DoorOpened = true;
                 }
