@@ -157,9 +157,7 @@ public class Player_Ingame_UI : MonoBehaviour
 
     void DisplayLocalKeys()
     {
-        List<Key> newList = new List<Key>();
-        newList = keyManager.Keys;
-        Key[] OwnedKeys = newList.ToArray();
+        Key[] OwnedKeys = keyManager.Keys.ToArray();
         // All slots are cleared first so keys used up since last frame disappear.
         for (int i = 0; i < Keys.Length; i++)
         {
