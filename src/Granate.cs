@@ -17,7 +17,7 @@ public class Granate : MonoBehaviour {
         {
             // The explosion is spawned where the grenade is, with its rotation, just before the
             // grenade is removed.
-            GameObject bom = Instantiate(explosion, transform.position, transform.rotation);
+            Instantiate(explosion, transform.position, transform.rotation);
 
 
             Destroy(gameObject);

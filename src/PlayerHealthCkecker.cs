@@ -57,8 +57,7 @@ public class PlayerHealthCkecker : MonoBehaviour
         // than once.
         if (healthManager.Health < 0 && !isDead)
         {
-            Vector3 TempPos = healthManager.transform.position;
-            Rigidbody2D Corpse = Instantiate(SpawnElementAfterDeath, TempPos, transform.rotation);
+            Rigidbody2D Corpse = Instantiate(SpawnElementAfterDeath, healthManager.transform.position, transform.rotation);
             healthManager.gameObject.SetActive(false);
             isDead = true;
         }
