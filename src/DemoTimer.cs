@@ -17,9 +17,9 @@ public class DemoTimer : MonoBehaviour
     void Update()
     {
         // Both times are truncated. With nextTime 40.7 and time 31.2, this gives 40 - 31 = 9.
-        int temp = (int)nextTime - (int)Time.time;
-        if(temp < 10){
-            text.text = "Refresh in Seconds: " + temp;
+        int secondsLeft = (int)nextTime - (int)Time.time;
+        if(secondsLeft < 10){
+            text.text = "Refresh in Seconds: " + secondsLeft;
         }
         else{
             text.text = string.Empty;
