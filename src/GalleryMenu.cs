@@ -41,19 +41,19 @@ public class GalleryMenu : MonoBehaviour {
     void Update()
     {
         float inpValueRight = CrossPlatformInputManager.GetAxis("Player1_Horizontal");
-        var alphaValue = 0.4f;
+        var threshold = 0.4f;
         
         // The counter is shown one-based, so index 0 of 5 elements reads "1/5".
         textLinkCounter.text = (index+1).ToString() + "/" + galleryElement.Length.ToString();
 
         if (Time.time > nextBeat)
         {
-            if (inpValueRight > alphaValue)
+            if (inpValueRight > threshold)
             {
                 CLickRight();
                 nextBeat = Time.time + rate;
             }
-            else if (inpValueRight < -alphaValue)
+            else if (inpValueRight < -threshold)
             {
                 CLickLeft();
                 nextBeat = Time.time + rate;
@@ -74,7 +74,7 @@ public class GalleryMenu : MonoBehaviour {
     /// </summary>
     public void CLickRight()
     {
-        int helpValue = index;
+        int previousIndex = index;
         audioSource.PlayOneShot(clickSound);
 
         // index never reaches Length through these methods, so this reset only fires if index is
@@ -92,7 +92,7 @@ public class GalleryMenu : MonoBehaviour {
 
 
         // The image and text are refreshed only when the index actually changed.
-        if (index != helpValue)
+        if (index != previousIndex)
         {
             UpdateImageAndText();
 
@@ -102,7 +102,7 @@ public class GalleryMenu : MonoBehaviour {
 
     public void CLickLeft()
     {
-        int helpValue = index;
+        int previousIndex = index;
 
         audioSource.PlayOneShot(clickSound);
 
@@ -111,7 +111,7 @@ public class GalleryMenu : MonoBehaviour {
             index--;
         }
 
-        if (index != helpValue)
+        if (index != previousIndex)
         {
             UpdateImageAndText();
         }
