@@ -402,7 +402,7 @@ public class GameProgress : MonoBehaviour {
     /// </summary>
     IEnumerator LevelChangeMachine(LevelLink _levelLink)
     {
-        yield return new WaitForSeconds((0f));
+        yield return new WaitForSeconds(0f);
         // The entry point is stored before loading so the next scene's Awake can place the player
         // at it.
         tmp_Data.EntryPoint = (int)_levelLink.stageEnter;
@@ -411,7 +411,7 @@ public class GameProgress : MonoBehaviour {
 
     IEnumerator LevelChangeMachineLong(LevelLink _levelLink)
     {
-        yield return new WaitForSeconds((7f));
+        yield return new WaitForSeconds(7f);
         tmp_Data.EntryPoint = (int)_levelLink.stageEnter;
         SceneManager.LoadScene(_levelLink.NextLevelName);
     }
