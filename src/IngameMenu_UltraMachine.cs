@@ -31,7 +31,7 @@ public class IngameMenu_UltraMachine : MonoBehaviour
             int _temp_NrOfKills = PlayerPrefs.GetInt("FleshKills");
             int _temp_PlayerDead = PlayerPrefs.GetInt("PlayerDeaths");
             // No deaths count as one. The random 0.1-1 offset changes the value on every refresh.
-            float _temp_workOfHuman = (float)_temp_NrOfKills / (float)Mathf.Max(_temp_PlayerDead, 1) + UnityEngine.Random.Range(0.1f, 1f);
+            float _temp_workOfHuman = (float)_temp_NrOfKills / Mathf.Max(_temp_PlayerDead, 1) + UnityEngine.Random.Range(0.1f, 1f);
 
             this.Text_FleshKills.text = _temp_NrOfKills.ToString() + " " + localizationManager.GetText("FLESHKILLS");
             this.Text_Deaths.text = _temp_PlayerDead.ToString() + " " + localizationManager.GetText("DEATHS");

@@ -25,7 +25,7 @@ public class SaveLevelNameToTXT : MonoBehaviour {
 			Value += Application.loadedLevelName + "!";
 
 			char[] delimiters = new char[] {'!'};
-			string[] parts = (Value as string).Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
+			string[] parts = Value.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
 			for (int i=0; i<parts.Length; i++) {
 				for (int j=0; j<parts.Length; j++) {
 					// Only the earlier copy of a duplicate is nulled, so the last copy keeps its
