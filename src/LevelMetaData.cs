@@ -15,7 +15,7 @@ public class LevelMetaData : MonoBehaviour
         UnlockPlayerPref();
 
         // Adds SaveLevelNameToTXT at runtime, so scenes need no extra setup for it.
-        SaveLevelNameToTXT temp = this.gameObject.AddComponent(typeof(SaveLevelNameToTXT)) as SaveLevelNameToTXT;
+        this.gameObject.AddComponent(typeof(SaveLevelNameToTXT));
         if (localizationManager != null)
         {
             // The title stays for 3 seconds. It is skipped when no LocalizationManager exists in
