@@ -108,12 +108,12 @@ public class LevelSelection : MonoBehaviour
                     obj_text.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
                     obj_button.image.sprite = levelNames[l].SpriteOfLevel;
                     Debug.Log("LevelName: " + levelNames[l].DataName);
-                    int tmpint = 0;
+                    int levelIndex = 0;
                     
                     // The index is copied into a local so each closure loads its own level instead
                     // of the final loop value.
-                    tmpint = l;
-                    obj_button.onClick.AddListener(() => { this.loadLevel(levelNames[tmpint].DataName); });
+                    levelIndex = l;
+                    obj_button.onClick.AddListener(() => { this.loadLevel(levelNames[levelIndex].DataName); });
                     obj_temp.transform.SetParent(Parent);
                     obj_temp.transform.position = levelNames[l].positionOfButton;
                 }
