@@ -32,9 +32,9 @@ public class MoveUpAndDown : MonoBehaviour
             Vector3 location = transform.position;
             float yCoord = Mathf.Sin(Time.time * speedY + randomMax);
             float xCoord = Mathf.Sin(Time.time * speedX);
-            Vector3 test = new Vector3(xCoord, yCoord, location.z) * height;
+            Vector3 wave = new Vector3(xCoord, yCoord, location.z) * height;
             // Only y changes: with height 0.5, y swings from centre -0.5 to +0.5.
-            transform.position = new Vector3(location.x, test.y + startYValue , location.z);
+            transform.position = new Vector3(location.x, wave.y + startYValue , location.z);
         }
     }
 }
