@@ -27,7 +27,7 @@ public class PixelBoy : MonoBehaviour {
 
 private void Update() {
     // h keeps the screen aspect at w pixels wide, e.g. 1920x1080 with w=720 gives h=405.
-    float ratio = (float)cam.pixelHeight / (float)cam.pixelWidth;
+    float ratio = (float)cam.pixelHeight / cam.pixelWidth;
     h = Mathf.RoundToInt(w * ratio);
 }
 

@@ -78,7 +78,7 @@ public class VSModeManager : MonoBehaviour
 
         for(int i = 0; i < Zombies_NR; i++)
         {
-            Rigidbody2D clone = (Rigidbody2D)Instantiate(zombiePrefab, ZombieSpawn.position, transform.rotation);
+            Rigidbody2D clone = Instantiate(zombiePrefab, ZombieSpawn.position, transform.rotation);
             zombies[i] = clone.gameObject.GetComponent<Enemy_Zombie>();
             zombies[i].gameObject.SetActive(false);
         }
