@@ -86,38 +86,38 @@ namespace UnityStandardAssets._2D
                 // The camera centre stays 6 units inside the down and up corners and 10 units
                 // inside the left and right corners. A leftCorner at x = 0 keeps the camera at x
                 // >= 10.
-                float upVerticalSpace = 6;
-                float downVerticalSpace = 10;
+                float verticalSpace = 6;
+                float horizontalSpace = 10;
 
 
                 // If two corners are closer than these margins, the later check wins: right
                 // overrides left, up overrides down.
                 if (downCorner != null)
                 {
-                    if (transform.position.y - upVerticalSpace < downCorner.position.y)
+                    if (transform.position.y - verticalSpace < downCorner.position.y)
                     {
-                        transform.position = new Vector3(transform.position.x, downCorner.position.y + upVerticalSpace, transform.position.z);
+                        transform.position = new Vector3(transform.position.x, downCorner.position.y + verticalSpace, transform.position.z);
                     }
                 }
                 if (leftCorner != null)
                 {
-                    if (transform.position.x - downVerticalSpace < leftCorner.position.x)
+                    if (transform.position.x - horizontalSpace < leftCorner.position.x)
                     {
-                        transform.position = new Vector3(leftCorner.position.x + downVerticalSpace, transform.position.y, transform.position.z);
+                        transform.position = new Vector3(leftCorner.position.x + horizontalSpace, transform.position.y, transform.position.z);
                     }
                 }
                 if (rightCorner != null)
                 {
-                    if (transform.position.x + downVerticalSpace > rightCorner.position.x)
+                    if (transform.position.x + horizontalSpace > rightCorner.position.x)
                     {
-                        transform.position = new Vector3(rightCorner.position.x - downVerticalSpace, transform.position.y, transform.position.z);
+                        transform.position = new Vector3(rightCorner.position.x - horizontalSpace, transform.position.y, transform.position.z);
                     }
                 }
                 if (upCorner != null)
                 {
-                    if (transform.position.y + upVerticalSpace > upCorner.position.y)
+                    if (transform.position.y + verticalSpace > upCorner.position.y)
                     {
-                        transform.position = new Vector3(transform.position.x, upCorner.position.y - upVerticalSpace, transform.position.z);
+                        transform.position = new Vector3(transform.position.x, upCorner.position.y - verticalSpace, transform.position.z);
                     }
                 }
 
