@@ -40,9 +40,7 @@ public class WorldStateManager : MonoBehaviour
         // others holding it.
         tmp_Data = Resources.Load<TemporaryData>("ScriptableObjects/TemporaryData");
 
-        int x = tmp_Data.WorldState;
-
-        worldState = IntToWorldState(x);
+        worldState = IntToWorldState(tmp_Data.WorldState);
 
         // Only the current state's lists are applied; the other states' lists are left untouched.
         switch(worldState)
