@@ -41,11 +41,11 @@ public class ParallaxViaOffset : MonoBehaviour
 
         for (int i = 0; i < parallaxLayers.Length; i++)
         {
-            ParallaxLayer l = parallaxLayers[i];
+            ParallaxLayer layer = parallaxLayers[i];
 
             // Negated so texture moves against the camera; Time.deltaTime here returns the fixed
             // step.
-            NewOffset(l.Renderer, l.ScrollSpeed * -1f * Time.deltaTime, l.AutoScoll, l.yAxis);
+            NewOffset(layer.Renderer, layer.ScrollSpeed * -1f * Time.deltaTime, layer.AutoScoll, layer.yAxis);
         }
 
         lastPosition = CameraMan.position;
