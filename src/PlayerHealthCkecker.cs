@@ -57,7 +57,7 @@ public class PlayerHealthCkecker : MonoBehaviour
         // than once.
         if (healthManager.Health < 0 && !isDead)
         {
-            Rigidbody2D Corpse = Instantiate(SpawnElementAfterDeath, healthManager.transform.position, transform.rotation);
+            Instantiate(SpawnElementAfterDeath, healthManager.transform.position, transform.rotation);
             healthManager.gameObject.SetActive(false);
             isDead = true;
         }
