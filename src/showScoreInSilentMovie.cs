@@ -19,7 +19,7 @@ public class showScoreInSilentMovie : MonoBehaviour
 		 // throws.
 		 tmp_Data = Resources.Load("ScriptableObjects/TemporaryData") as TemporaryData;
 
-		SaveLevelNameToTXT saveLevelNameToTXT = (SaveLevelNameToTXT)gameObject.AddComponent(typeof(SaveLevelNameToTXT));
+		gameObject.AddComponent(typeof(SaveLevelNameToTXT));
 	}
 
 	private void Update()
